@@ -223,7 +223,7 @@ namespace bgapiViewer
             featurePanel1.AddControl(ref tempCamera, this, typeof(Extended_API_controls.PartialScanControl), "PartialScan");
             featurePanel1.AddControl(ref tempCamera, this, typeof(Extended_API_controls.PixelFormatControl), "PixelFormat");
             featurePanel1.AddControl(ref tempCamera, this, typeof(Extended_API_controls.PWMControl), "PWM controller");
-            featurePanel1.AddControl(ref tempCamera, this, typeof(Extended_API_controls.ReadoutModeControl), "ReadoutMode");
+            featurePanel1.AddControl(ref tempCamera, this, typeof(Extended_API_controls.ReadoutControl), "ReadoutMode");
             featurePanel1.AddControl(ref tempCamera, this, typeof(Extended_API_controls.FactorySettingsControl), "Reset");
             featurePanel1.AddControl(ref tempCamera, this, typeof(Extended_API_controls.ScalingControl), "Scaling");
             featurePanel1.AddControl(ref tempCamera, this, typeof(Extended_API_controls.SensorDigitizationTapsControl), "Sensor Digitization Taps");
@@ -612,8 +612,7 @@ namespace bgapiViewer
                 b_blocktextChanged = false;
                 textBox1.SelectionStart = textBox1.Text.Length;      //Set the current caret position at the end
                 textBox1.SelectionLength = 0;    //Clear any selection
-                SetScrollPos(textBox1.Handle, SB_VERT, textBox1.Lines.Length - 1, true);
-                SendMessage(textBox1.Handle, EM_LINESCROLL, 0, textBox1.Lines.Length - 1);
+                textBox1.ScrollToCaret();
             }
         }
 
@@ -630,8 +629,7 @@ namespace bgapiViewer
                     Trace.WriteLine("Serial Command: KeyDown curpos <= sollpos");
                     textBox1.SelectionStart = textBox1.Text.Length;      //Set the current caret position at the end
                     textBox1.SelectionLength = 0;    //Clear any selection
-                    SetScrollPos(textBox1.Handle, SB_VERT, textBox1.Lines.Length - 1, true);
-                    SendMessage(textBox1.Handle, EM_LINESCROLL, 0, textBox1.Lines.Length - 1);
+                    textBox1.ScrollToCaret();
 
                 }
             }
@@ -681,8 +679,7 @@ namespace bgapiViewer
 
                 textBox1.SelectionStart = textBox1.Text.Length;      //Set the current caret position at the end
                 textBox1.SelectionLength = 0;    //Clear any selection
-                SetScrollPos(textBox1.Handle, SB_VERT, textBox1.Lines.Length - 1, true);
-                SendMessage(textBox1.Handle, EM_LINESCROLL, 0, textBox1.Lines.Length - 1);
+                textBox1.ScrollToCaret();
             }
             else
             {
@@ -694,8 +691,7 @@ namespace bgapiViewer
                     Trace.WriteLine("Serial Command: KeyDown curpos <= sollpos");
                     textBox1.SelectionStart = textBox1.Text.Length;      //Set the current caret position at the end
                     textBox1.SelectionLength = 0;    //Clear any selection
-                    SetScrollPos(textBox1.Handle, SB_VERT, textBox1.Lines.Length - 1, true);
-                    SendMessage(textBox1.Handle, EM_LINESCROLL, 0, textBox1.Lines.Length - 1);
+                    textBox1.ScrollToCaret();
 
                 }
             }

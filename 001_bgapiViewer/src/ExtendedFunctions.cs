@@ -8,7 +8,7 @@ namespace bgapiViewer
     /* **********************************************************
   * FramesPerSecondControl                                    *
   * ********************************************************** */
-    public class FramesPerSecondControl : bgapiViewer.PropStateControl
+    public class FramesPerSecondControl : bgapiViewer.Extended_API_controls.PropStateControl
     {
       /// <summary>
       /// Builds the panel for one camera. The panel is disabled when the camera query fails or when
@@ -321,7 +321,7 @@ namespace bgapiViewer
       private bool RefreshFramesPerSecondsControls()
       {
         // get Frame rate - discrete
-        if (this.mCamera.getFramesPerSeconds((int)(((MyCamera)mCamera).CurrentImageFormatList.current), ref this.FPSState, ref this.tFrameRate) != (int)BGAPI.BGAPI_RETURN.SUCCESS) return false;
+        if (this.mCamera.getFramesPerSeconds((int)(((MyCamera)mCamera).CurrentImageFormatList.current), ref this.FPSState, ref this.tFrameRate) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
         // SelectedItem is null before the constructor fills the list. Reselecting here raises
         // SelectedIndexChanged, which sets the rate again and refreshes once more.
         if (this.comboBox1.SelectedItem != null)
@@ -331,7 +331,7 @@ namespace bgapiViewer
         }
 
         // get Frame rate - continuous
-        if (this.mCamera.getFramesPerSecondsContinuous(ref this.FPSContinuousState, ref this.tContinuousFrameRate) != (int)BGAPI.BGAPI_RETURN.SUCCESS) return false;
+        if (this.mCamera.getFramesPerSecondsContinuous(ref this.FPSContinuousState, ref this.tContinuousFrameRate) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
         if (this.FPSContinuousState.bIsAvail)
         {
           this.mMinimum.Text = this.tContinuousFrameRate.minimum.ToString();
@@ -363,7 +363,7 @@ namespace bgapiViewer
       {
         if (!m_SelectedIndexFlag)
         {
-          if (this.mCamera.setFramesPerSeconds((float)comboBox1.SelectedItem) == (int)BGAPI.BGAPI_RETURN.SUCCESS)
+          if (this.mCamera.setFramesPerSeconds((float)comboBox1.SelectedItem) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
           {
             this.RefreshFramesPerSecondsControls();
           }
@@ -399,7 +399,7 @@ namespace bgapiViewer
       private void button_continuous_Click(object sender, EventArgs e)
       {
         int Status = this.mCamera.setFramesPerSecondsContinuous(this.mContinuousFPS);
-        if (Status == (int)BGAPI.BGAPI_RETURN.SUCCESS)
+        if (Status == (int)BGAPI.BGAPI_RetCode.SUCCESS)
         {
           this.RefreshFramesPerSecondsControls();
         }
@@ -427,7 +427,7 @@ namespace bgapiViewer
           fps = this.tContinuousFrameRate.minimum;
         }
         Status = this.mCamera.setFramesPerSecondsContinuous(fps);
-        if (Status == (int)BGAPI.BGAPI_RETURN.SUCCESS)
+        if (Status == (int)BGAPI.BGAPI_RetCode.SUCCESS)
         {
           this.RefreshFramesPerSecondsControls();
           this.textBox_continuous.Text = this.mContinuousFPS.ToString();
@@ -438,7 +438,7 @@ namespace bgapiViewer
     /* **********************************************************
     * FlipControl                                               *
     * ********************************************************** */
-    public class FlipControl : bgapiViewer.PropStateControl
+    public class FlipControl : bgapiViewer.Extended_API_controls.PropStateControl
     {
       /// <summary>
       /// Builds the flip mode panel. The panel is disabled when the query fails or the feature is
@@ -539,7 +539,7 @@ namespace bgapiViewer
       /// </summary>
       private bool RefreshFlipControls()
       {
-        if (this.mCamera.getFlipType(ref this.mFlipState, ref this.mFlipList) != (int)BGAPI.BGAPI_RETURN.SUCCESS) return false;
+        if (this.mCamera.getFlipType(ref this.mFlipState, ref this.mFlipList) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
         return true;
       }
 
@@ -548,7 +548,7 @@ namespace bgapiViewer
         int Status = 0;
         if (!this.bUpdateFlag)
         {
-          if ((Status = this.mCamera.setFlipType((BGAPI.BGAPI_FlipType)comboBox1.SelectedItem)) == (int)BGAPI.BGAPI_RETURN.SUCCESS)
+          if ((Status = this.mCamera.setFlipType((BGAPI.BGAPI_FlipType)comboBox1.SelectedItem)) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
           {
             this.RefreshFlipControls();
           }

@@ -199,7 +199,7 @@ namespace bgapiViewer
         /// </summary>
         public bool RefreshStartFeature()
         {
-            if (getFeature(BGAPI_FeatureId.BGAPI_FEATURE_ID_AcquisitionStart, ref StartFeature) != 1)
+            if (getFeature(BGAPI_FeatureId.BGAPI_FEATURE_ACQUISITION_START, ref StartFeature) != 1)
                 return false;
             if (StartFeature.getState(ref StartState) != 1)
                 return false;
@@ -210,7 +210,7 @@ namespace bgapiViewer
 
         public bool RefreshStopFeature()
         {
-            if (getFeature(BGAPI_FeatureId.BGAPI_FEATURE_ID_AcquisitionStop, ref StopFeature) != 1)
+            if (getFeature(BGAPI_FeatureId.BGAPI_FEATURE_ACQUISITION_STOP, ref StopFeature) != 1)
                 return false;
             if (StopFeature.getState(ref StopState) != 1)
                 return false;

@@ -16,7 +16,7 @@ namespace bgapiViewer {
         /// <summary>
         /// Holds the open editor, or null while collapsed; button1_Click toggles on this.
         /// </summary>
-        private PropStateControl control;
+        private Extended_API_controls.PropStateControl control;
         private Button button1;
         private ImageList imageList2;
 
@@ -57,7 +57,7 @@ namespace bgapiViewer {
             get { return this.basePanel; }
             set { this.basePanel = value; }
         }
-        public PropStateControl PropStateControlRef { get { return this.control; } }
+        public Extended_API_controls.PropStateControl PropStateControlRef { get { return this.control; } }
         #endregion
         #region Construktor
         public PropControl(
@@ -478,9 +478,9 @@ namespace bgapiViewer {
                 state.bIsAvail = stateScalingFactorX.bIsAvail || stateScalingFactorY.bIsAvail;
                 state.bIsLock = stateScalingFactorX.bIsLock && stateScalingFactorY.bIsLock;
                 state.bIsEnabled = stateScalingFactorX.bIsEnabled || stateScalingFactorY.bIsEnabled;
-            } else if (TypeOfControl == typeof(Extended_API_controls.ReadoutModeControl)) {          /***** ReadoutModeControl *****/
+            } else if (TypeOfControl == typeof(Extended_API_controls.ReadoutControl)) {          /***** ReadoutModeControl *****/
                 BGAPIX_TypeListINT mode = new BGAPIX_TypeListINT();
-                if (bgapiCamera.getReadoutMode(ref state, ref mode) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (bgapiCamera.getReadout(ref state, ref mode) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.StartControl)) {                /***** StartControl *****/
                 Feature f = new Feature();
                 Feature f2 = new Feature();
@@ -562,7 +562,7 @@ namespace bgapiViewer {
                 // is called on it.
                 Feature filter = null;
 
-                if (bgapiCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATURE_INTERFACE_TAPS, ref filter) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (bgapiCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATURE_INTERFACETAPSCURRENT, ref filter) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
                 if (filter.getState(ref state) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else return BPropState.ERROR;
             #endregion
@@ -578,8 +578,8 @@ namespace bgapiViewer {
                              return BPropState.ENABLED;
                         else return BPropState.DISABLED;
                     else return BPropState.LOCKED;
-                else return BPropState.NO_HW_FEATURE;
-            else return BPropState.NO_SW_FEATURE;
+                else return BPropState.NOTIMPLEMENTED;
+            else return BPropState.NOTSUPPORTED;
         }
         #endregion
         #region Create PropStateControl
@@ -665,8 +665,8 @@ namespace bgapiViewer {
                     this.control = new Extended_API_controls.FactorySettingsControl(this.bgapiCamera);
                 } else if (this.TypeOfControl == typeof(Extended_API_controls.ScalingControl)) {              // ScalingControl
                     this.control = new Extended_API_controls.ScalingControl(this.bgapiCamera, this.mCameraForm);
-                } else if (this.TypeOfControl == typeof(Extended_API_controls.ReadoutModeControl)) {          // ReadoutModeControl
-                    this.control = new Extended_API_controls.ReadoutModeControl(this.bgapiCamera);
+                } else if (this.TypeOfControl == typeof(Extended_API_controls.ReadoutControl)) {          // ReadoutModeControl
+                    this.control = new Extended_API_controls.ReadoutControl(this.bgapiCamera);
                 } else if (this.TypeOfControl == typeof(Extended_API_controls.StartControl)) {                // StartControl
                     this.control = new Extended_API_controls.StartControl(this.bgapiCamera, this.mCameraForm);
                 } else if (this.TypeOfControl == typeof(Extended_API_controls.SystemCommandControl)) {        // SystemCommandControl

@@ -7,7 +7,7 @@ using BGAPI;
 namespace bgapiViewer
 {
     /// This panel contains several controls. 
-    public class PropPanel : PropStateControl
+    public class PropPanel : Extended_API_controls.PropStateControl
     {
         private const int xpadding = 18;
         private const int ypadding = 4;
@@ -87,7 +87,7 @@ namespace bgapiViewer
         /// </summary>
         /// <param name="whichtype">type for the factory create method</param> 
         /// <param name="param">Object for the factory create method</param>
-        public void AddControl(ref BGAPI.Camera bgapiCamera, CameraForm cameraform, Type whichtype, string title, object param)
+        public void AddControl(ref BGAPI.Camera bgapiCamera, CameraForm cameraform, Type whichtype, string title, object param = null)
         {
             //calculate y value for new control
             int y = 0;

@@ -111,7 +111,7 @@ namespace bgapiViewer.Extended_API_controls
             this.mPrevious = new System.Windows.Forms.Label();
             this.mNext = new System.Windows.Forms.Label();
             this.trackBar1 = new System.Windows.Forms.TrackBar();
-            this.toolTipCombo_expomode = new bgapiViewer.Extended_API_controls.ToolTipCombo();
+            this.toolTipCombo_expomode = new bgapiViewer.ToolTipCombo();
             this.label_mode = new System.Windows.Forms.Label();
             this.label_time = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.trackBar1)).BeginInit();
@@ -306,7 +306,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             // Success refreshes the limits and resets the text to the stored time; on failure
             // nothing is shown.
-            if (mCamera.setExposure(mExposureTime) == (int)BGAPI.ResultCode.RESULT_OK)
+            if (mCamera.setExposure(mExposureTime) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
                 {
                 RefreshExposureControls();
                 textBox1.Text = mExposureTime.ToString();
@@ -315,8 +315,8 @@ namespace bgapiViewer.Extended_API_controls
 
         private bool RefreshExposureControls()
             {
-            if (mCamera.getExposure(ref ExposureState, ref tExposure) != (int)BGAPI.ResultCode.RESULT_OK) return false;
-            if (mCamera.getExposureMode(ref StateOfExpoMode, ref tExposureMode) != (int)BGAPI.ResultCode.RESULT_OK) return false;
+            if (mCamera.getExposure(ref ExposureState, ref tExposure) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
+            if (mCamera.getExposureMode(ref StateOfExpoMode, ref tExposureMode) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
 
             if (ExposureState.bIsAvail == false) EnableControls(false);
             else
@@ -375,7 +375,7 @@ namespace bgapiViewer.Extended_API_controls
             else
                 if(r < tExposure.minimum)
                     r = tExposure.minimum;
-            if(mCamera.setExposure(r) == (int)BGAPI.ResultCode.RESULT_OK)
+            if(mCamera.setExposure(r) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
                 {
                 RefreshExposureControls();
                 textBox1.Text = mExposureTime.ToString();
@@ -393,7 +393,7 @@ namespace bgapiViewer.Extended_API_controls
                 {
                     ctr = System.Convert.ToInt32(textBox1.Text);
                     int r = 0;
-                    if ((r = mCamera.setExposure(ctr)) != (int)BGAPI.ResultCode.RESULT_OK)
+                    if ((r = mCamera.setExposure(ctr)) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
                     MessageBox.Show("Function setExposure retunred with error " + r.ToString(), "Error - Extended API Exposure", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     else
                         mExposureTime = ctr;
@@ -415,7 +415,7 @@ namespace bgapiViewer.Extended_API_controls
                 {
                 int r = 0;
                 ViewerExposureMode selected = (ViewerExposureMode)toolTipCombo_expomode.SelectedItem;
-                if ((r = mCamera.setExposureMode(selected.ExposureMode)) == (int)BGAPI.ResultCode.RESULT_OK)
+                if ((r = mCamera.setExposureMode(selected.ExposureMode)) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
                     RefreshExposureControls();
                 else
                     MessageBox.Show("Camera.setExposureMode returns with error code " + r.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);

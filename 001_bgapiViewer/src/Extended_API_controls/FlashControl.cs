@@ -124,7 +124,7 @@ namespace bgapiViewer.Extended_API_controls
         private void InitializeComponent()
         {
             this.checkBox_enabled = new System.Windows.Forms.CheckBox();
-            this.comboBox_activation = new bgapiViewer.Extended_API_controls.ToolTipCombo();
+            this.comboBox_activation = new bgapiViewer.ToolTipCombo();
             this.label_source = new System.Windows.Forms.Label();
             this.button_delay = new System.Windows.Forms.Button();
             this.numericUpDown_delay = new System.Windows.Forms.NumericUpDown();

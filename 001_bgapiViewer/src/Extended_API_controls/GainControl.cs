@@ -339,7 +339,7 @@ namespace bgapiViewer.Extended_API_controls
 			this.mPrevious = new System.Windows.Forms.Label();
 			this.mNext = new System.Windows.Forms.Label();
 			this.trackBar1 = new System.Windows.Forms.TrackBar();
-			this.comboBox_gaintype = new bgapiViewer.Extended_API_controls.ToolTipCombo();
+			this.comboBox_gaintype = new bgapiViewer.ToolTipCombo();
 			((System.ComponentModel.ISupportInitialize)(this.trackBar1)).BeginInit();
 			this.SuspendLayout();
 			// 

@@ -91,7 +91,7 @@ namespace bgapiViewer.Extended_API_controls
             /// </summary>
             private void InitializeComponent()
             {
-                this.comboBox1 = new bgapiViewer.Extended_API_controls.ToolTipCombo();
+                this.comboBox1 = new bgapiViewer.ToolTipCombo();
                 this.SuspendLayout();
                 // 
                 // comboBox1
@@ -122,35 +122,35 @@ namespace bgapiViewer.Extended_API_controls
             bool RefreshInterfaceTapsControls()
             {
                 // get feature data and the data available for the feature
-                if (mCamera.getFeature(BGAPI.BGAPI_FeatureId.BGAPI_FEATURE_INTERFACETAPSCURRENT, ref curFeature) != (int)BGAPI.ResultCode.RESULT_OK) return false;
+                if (mCamera.getFeature(BGAPI.BGAPI_FeatureId.BGAPI_FEATURE_INTERFACETAPSCURRENT, ref curFeature) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
                 // mState is tested by the constructor right after this call, so the order of these
                 // reads matters.
-                if (curFeature.getState(ref mState) != (int)BGAPI.ResultCode.RESULT_OK) return false;
-                if (curFeature.getValue(ref curValue) != (int)BGAPI.ResultCode.RESULT_OK) return false;
+                if (curFeature.getState(ref mState) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
+                if (curFeature.getValue(ref curValue) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
 
                 // get parameter
-                if (curValue.getInt(ref taps_cur) != (int)BGAPI.ResultCode.RESULT_OK) return false;
+                if (curValue.getInt(ref taps_cur) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
                 BGAPI.Value listValue = null;
-                if (curValue.getParameterList(ref listValue) != (int)BGAPI.ResultCode.RESULT_OK) return false;
+                if (curValue.getParameterList(ref listValue) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
                 BGAPI.Value arrayValue = null;
-                if (listValue.getListValue(ref arrayValue) != (int)BGAPI.ResultCode.RESULT_OK) return false;
+                if (listValue.getListValue(ref arrayValue) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
                 // Fills taps_array, which has room for 32 entries, and sets taps_len to the number
                 // of entries used.
-                if (arrayValue.getArrayInt(taps_array, ref taps_len) != (int)BGAPI.ResultCode.RESULT_OK) return false;
+                if (arrayValue.getArrayInt(taps_array, ref taps_len) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
 
                 return true;
             }
 
             private void comboBox1_SelectedIndexChanged(object sender, System.EventArgs e)
             {
-                int r = (int)BGAPI.ResultCode.RESULT_OK;
+                int r = (int)BGAPI.BGAPI_RetCode.SUCCESS;
                 if (bUpdateFlag == false)
                 {
                     // The value is changed locally first; setFeature then sends the whole feature
                     // to the camera.
-                    if ((r = curValue.setInt((int)comboBox1.SelectedItem)) != (int)BGAPI.ResultCode.RESULT_OK)
+                    if ((r = curValue.setInt((int)comboBox1.SelectedItem)) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
                         MessageBox.Show("CurValue.setint returns with error code " + r.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    else if ((r = mCamera.setFeature(ref curFeature)) == (int)BGAPI.ResultCode.RESULT_OK)
+                    else if ((r = mCamera.setFeature(ref curFeature)) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
                     {
                         // Re-reads taps_cur and the allowed list, but the combo items are not
                         // rebuilt here.

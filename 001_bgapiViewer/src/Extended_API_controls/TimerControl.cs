@@ -159,16 +159,16 @@ namespace bgapiViewer.Extended_API_controls
             ViewerTimer t = (ViewerTimer) comboBox_selector.SelectedItem;
 
             // update delay
-            if (mCamera.getTimerDelay(t.Timer, ref StateDelay, ref tDelay) != (int)BGAPI.CallResult.OK) return false;
+            if (mCamera.getTimerDelay(t.Timer, ref StateDelay, ref tDelay) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
 
             // update duration
-            if (mCamera.getTimerDuration(t.Timer, ref StateDuration, ref tDuration) != (int)BGAPI.CallResult.OK) return false;
+            if (mCamera.getTimerDuration(t.Timer, ref StateDuration, ref tDuration) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
 
             // update source
-            if (mCamera.getTimerTriggerSource(t.Timer, ref StateSource, ref tSource) != (int)BGAPI.CallResult.OK) return false;
+            if (mCamera.getTimerTriggerSource(t.Timer, ref StateSource, ref tSource) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
 
             // update activation
-            if (mCamera.getTimerTriggerActivation(t.Timer, ref StateActivation, ref tActivation) != (int)BGAPI.CallResult.OK) return false;
+            if (mCamera.getTimerTriggerActivation(t.Timer, ref StateActivation, ref tActivation) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
             
             return true;
         }
@@ -344,7 +344,7 @@ namespace bgapiViewer.Extended_API_controls
 
             // reupdate controls
             ViewerTimer t = (ViewerTimer)comboBox_selector.SelectedItem;
-            if ((status = mCamera.setTimerDelay(t.Timer, mDelay)) == (int)BGAPI.CallResult.OK)
+            if ((status = mCamera.setTimerDelay(t.Timer, mDelay)) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 RefreshTimerControls(true);
             }
@@ -394,7 +394,7 @@ namespace bgapiViewer.Extended_API_controls
             // Every scroll step writes to the camera at once. The refresh then sets the slider
             // from the camera's current value, so the position can shift: 250 sends 316, and log10
             // of 316 brings it back to 249.
-            if ((status = mCamera.setTimerDelay(t.Timer, delay)) == (int)BGAPI.CallResult.OK)
+            if ((status = mCamera.setTimerDelay(t.Timer, delay)) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 RefreshTimerControls(true);
             }
@@ -452,7 +452,7 @@ namespace bgapiViewer.Extended_API_controls
 
             // reupdate controls
             ViewerTimer t = (ViewerTimer)comboBox_selector.SelectedItem;
-            if ((status = mCamera.setTimerDuration(t.Timer, mDuration)) == (int)BGAPI.CallResult.OK)
+            if ((status = mCamera.setTimerDuration(t.Timer, mDuration)) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 RefreshTimerControls(true);
             }
@@ -496,7 +496,7 @@ namespace bgapiViewer.Extended_API_controls
 
 
             int status = 0; // verify result of the set function call
-            if ((status = mCamera.setTimerDuration(t.Timer, duration)) == (int)BGAPI.CallResult.OK)
+            if ((status = mCamera.setTimerDuration(t.Timer, duration)) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 RefreshTimerControls(true);
             }
@@ -516,7 +516,7 @@ namespace bgapiViewer.Extended_API_controls
             ViewerTriggerSource ts = (ViewerTriggerSource)comboBox_source.SelectedItem;
 
             int status = 0;
-            if ((status = mCamera.setTimerTriggerSource(t.Timer, ts.TriggerSource)) == (int)BGAPI.CallResult.OK)
+            if ((status = mCamera.setTimerTriggerSource(t.Timer, ts.TriggerSource)) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 RefreshTimerControls(true);
             }
@@ -537,7 +537,7 @@ namespace bgapiViewer.Extended_API_controls
             ViewerTriggerActivation ta = (ViewerTriggerActivation)comboBox_activation.SelectedItem;
 
             int status = 0;
-            if ((status = mCamera.setTimerTriggerActivation(t.Timer, ta.TriggerActivation)) == (int)BGAPI.CallResult.OK)
+            if ((status = mCamera.setTimerTriggerActivation(t.Timer, ta.TriggerActivation)) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 RefreshTimerControls(true);
             }

@@ -68,12 +68,12 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         private void InitializeComponent()
         {
-            this.comboBox_userset = new bgapiViewer.Extended_API_controls.ToolTipCombo();
+            this.comboBox_userset = new bgapiViewer.ToolTipCombo();
             this.label1 = new System.Windows.Forms.Label();
             this.button_load = new System.Windows.Forms.Button();
             this.button_store = new System.Windows.Forms.Button();
             this.label2 = new System.Windows.Forms.Label();
-            this.comboBox_default = new bgapiViewer.Extended_API_controls.ToolTipCombo();
+            this.comboBox_default = new bgapiViewer.ToolTipCombo();
             this.SuspendLayout();
             // 
             // comboBox_userset

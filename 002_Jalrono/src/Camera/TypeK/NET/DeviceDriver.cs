@@ -27,8 +27,8 @@ namespace Jalrono.Camera.TypeK.NET {
             List<IDeviceConnector> pxConnectorList = new List<IDeviceConnector>();
                     
             // Fill it-in with our supported connectors
-            pxConnectorList.Add(new USBGigEDeviceConnector());
-            pxConnectorList.Add(new CamLinkDeviceConnector());
+            pxConnectorList.Add(new DeviceConnectorTypeOne());
+            pxConnectorList.Add(new DeviceConnectorTypeTwo());
 
             // Done
             return pxConnectorList;

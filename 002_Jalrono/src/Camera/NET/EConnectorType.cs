@@ -1,0 +1,10 @@
+namespace Jalrono.Camera.NET {
+
+    /// <summary>
+    /// The device connector types.
+    /// </summary>
+    public enum EConnectorType {
+        USBGIGE,
+        CAMLINK
+    }
+}
