@@ -71,9 +71,11 @@ namespace BGAPI
             return -1;
         }
 
-        static bool Near(double a, double b)
+        /// <summary>A value handed over as float matches a listed fraction that float can't hold exactly.</summary>
+        static bool Near(double listed, double value)
         {
-            return global::System.Math.Abs(a - b) <= 1e-6 * global::System.Math.Max(1, global::System.Math.Abs(b));
+            return listed == value || (listed != global::System.Math.Floor(listed)
+                && global::System.Math.Abs(listed - value) <= 1e-6 * global::System.Math.Abs(listed));
         }
 
         static void Fill(Setting s, ref BGAPIX_TypeRangeINT range)

@@ -1,0 +1,269 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using BGAPI;
+using bgapiViewer;
+using bgapiViewer.Extended_API_controls;
+using Xunit;
+
+namespace CLConfigTool.Tests
+{
+    /// <summary>
+    /// The feature editors of the camera window: each opened through its entry, showing the camera's
+    /// value, and writing the user's change to the camera.
+    /// </summary>
+    public class FeatureEditorTests
+    {
+        delegate int StateGetter(ref BGAPI_FeatureState state);
+        delegate int ListGetter(ref BGAPI_FeatureState state, ref BGAPIX_TypeListINT list);
+        delegate int RangeGetter(ref BGAPI_FeatureState state, ref BGAPIX_TypeRangeINT range);
+
+        static bool Enabled(StateGetter get)
+        {
+            BGAPI_FeatureState state = new BGAPI_FeatureState();
+            Assert.Equal(1, get(ref state));
+            return state.bIsEnabled;
+        }
+
+        /// <summary>The value the camera has chosen from its list.</summary>
+        static int Chosen(ListGetter get)
+        {
+            BGAPI_FeatureState state = new BGAPI_FeatureState();
+            BGAPIX_TypeListINT list = new BGAPIX_TypeListINT();
+            Assert.Equal(1, get(ref state, ref list));
+            return list.array[list.current];
+        }
+
+        static int Current(RangeGetter get)
+        {
+            BGAPI_FeatureState state = new BGAPI_FeatureState();
+            BGAPIX_TypeRangeINT range = new BGAPIX_TypeRangeINT();
+            Assert.Equal(1, get(ref state, ref range));
+            return range.current;
+        }
+
+        /// <summary>The camera's time in nanoseconds (its ticks are microseconds).</summary>
+        static long CameraTime(Camera camera)
+        {
+            BGAPI_FeatureState state = new BGAPI_FeatureState();
+            BGAPIX_TypeINT high = new BGAPIX_TypeINT(), low = new BGAPIX_TypeINT(), fh = new BGAPIX_TypeINT(), fl = new BGAPIX_TypeINT();
+            Assert.Equal(1, camera.getTimeStamp(ref state, ref high, ref low, ref fh, ref fl));
+            return ((long)(uint)high.current << 32 | (uint)low.current) * 1000;
+        }
+
+        /// <summary>A time shown as "0d:0h:00m:01s:234ms:567us000ns", in nanoseconds.</summary>
+        static long ShownTime(string text)
+        {
+            long[] n = Regex.Matches(text, @"\d+").Cast<Match>().Select(m => long.Parse(m.Value)).ToArray();
+            Assert.Equal(7, n.Length);
+            long[] scale = { 24, 60, 60, 1000, 1000, 1000 };
+            long value = n[0];
+            for (int i = 0; i < scale.Length; i++) value = value * scale[i] + n[i + 1];
+            return value;
+        }
+
+        [Fact]
+        public void DefectPixelCorrection_SwitchesTheCorrectionOff()
+        {
+            using (Program p = new Program())
+            {
+                DefectPixel editor = CameraWindowTests.OpenEditor<DefectPixel>(p.Open(0), "DefectPixelCorrection");
+                CheckBox box = Ui.Get<CheckBox>(editor, "checkBox1");
+                Assert.True(box.Checked);
+
+                box.Checked = false;
+                Assert.False(Enabled(p.Node(0).myCamera.getDefectPixelCorrection));
+            }
+        }
+
+        [Fact]
+        public void GainAutoBalance_WritesTheChosenMode()
+        {
+            using (Program p = new Program())
+            {
+                GainAutoBalanceControl editor = CameraWindowTests.OpenEditor<GainAutoBalanceControl>(p.Open(0), "GainAutoBalance");
+                ComboBox modes = Ui.Get<ComboBox>(editor, "comboBox1");
+                Assert.Equal("OFF", modes.SelectedItem.ToString());
+
+                modes.SelectedIndex = 2;
+                Assert.Equal((int)BGAPI_AutomaticMode.BGAPI_AUTOMATICMODE_CONTINUOUS, Chosen(p.Node(0).myCamera.getGainAutoBalance));
+                Assert.Equal("CONTINUOUS", modes.SelectedItem.ToString());
+            }
+        }
+
+        [Fact]
+        public void HeartBeat_SwitchesOff_AndSetsTheTimeout()
+        {
+            using (Program p = new Program())
+            {
+                HeartBeatControl editor = CameraWindowTests.OpenEditor<HeartBeatControl>(p.Open(0), "HeartBeatTimeout");
+                TextBox timeout = Ui.Get<TextBox>(editor, "textBox_timeout");
+                Assert.Equal("3000", timeout.Text);
+                Assert.Equal("500 - 60000 ms", Ui.Get<Label>(editor, "label_range").Text);
+
+                Ui.Get<CheckBox>(editor, "checkBox_enable").Checked = false;
+                timeout.Text = "4500";
+                Ui.Click(editor, "button_timeout_Click");
+                Assert.False(Enabled(p.Node(0).myCamera.getGVSHeartBeatEnable));
+                Assert.Equal(4500, Current(p.Node(0).myCamera.getGVSHeartBeatTimeout));
+            }
+        }
+
+        [Fact]
+        public void ImageFormat_WritesTheChosenFormat_AndKeepsTheCamerasListCurrent()
+        {
+            using (Program p = new Program())
+            {
+                ImageFormatControl editor = CameraWindowTests.OpenEditor<ImageFormatControl>(p.Open(0), "ImageFormat");
+                ComboBox formats = Ui.Get<ComboBox>(editor, "comboBox1");
+                Assert.Equal("Format 0", formats.SelectedItem);
+
+                formats.SelectedIndex = 2;
+                MyCamera camera = p.Node(0).myCamera;
+                Assert.Equal(2, Chosen(camera.getImageFormat));
+                Assert.Equal(2, camera.CurrentImageFormatList.current);
+                camera.doFactorySettings();   // the next window opens with format 0 again
+            }
+        }
+
+        [Fact]
+        public void IO_SelectsALine_AndSetsItHigh()
+        {
+            using (Program p = new Program())
+            {
+                IOControl editor = CameraWindowTests.OpenEditor<IOControl>(p.Open(0), "I/O's");
+                ComboBox line = Ui.Get<ComboBox>(editor, "comboBox_line");
+                CheckBox high = Ui.Get<CheckBox>(editor, "checkBox_high");
+                Assert.Equal("Line 0", line.SelectedItem);
+                Assert.False(high.Checked);
+
+                line.SelectedIndex = 2;
+                high.Checked = true;
+                BGAPI_FeatureState state = new BGAPI_FeatureState();
+                BGAPIX_TypeListINT lines = new BGAPIX_TypeListINT();
+                BGAPIX_TypeINT status = new BGAPIX_TypeINT();
+                Assert.Equal(1, p.Node(0).myCamera.getLines(ref state, ref lines, ref status));
+                Assert.Equal(2, lines.array[lines.current]);
+                Assert.Equal(1 << 2, status.current);
+            }
+        }
+
+        [Fact]
+        public void PacketDelay_WritesTheTypedDelayOnEnter()
+        {
+            using (Program p = new Program())
+            {
+                PacketDelayControl editor = CameraWindowTests.OpenEditor<PacketDelayControl>(p.Open(0), "PacketDelay");
+                TextBox box = Ui.Get<TextBox>(editor, "textBox1");
+                Assert.Equal("0", box.Text);
+
+                box.Text = "250";
+                Ui.Call(editor, "textBox1_KeyDown", box, new KeyEventArgs(Keys.Return));
+                BGAPI_FeatureState state = new BGAPI_FeatureState();
+                BGAPIX_TypeINT delay = new BGAPIX_TypeINT();
+                Assert.Equal(1, p.Node(0).myCamera.getGVSPacketDelay(ref state, ref delay));
+                Assert.Equal(250, delay.current);
+            }
+        }
+
+        [Fact]
+        public void PacketSize_ShowsTheRange_AndWritesTheSliderValue()
+        {
+            using (Program p = new Program())
+            {
+                PacketSizeControl editor = CameraWindowTests.OpenEditor<PacketSizeControl>(p.Open(0), "PacketSize");
+                TextBox box = Ui.Get<TextBox>(editor, "textBox1");
+                Assert.Equal(new[] { "1500", "576", "9000" },
+                    new[] { box.Text, Ui.Get<Label>(editor, "mMinimum").Text, Ui.Get<Label>(editor, "mMaximum").Text });
+
+                Ui.Get<TrackBar>(editor, "trackBar1").Value = 4000;
+                Ui.Click(editor, "trackBar1_Scroll");
+                Assert.Equal(4000, Current(p.Node(0).myCamera.getPacketSize));
+                Assert.Equal("4000", box.Text);
+            }
+        }
+
+        [Fact]
+        public void PixelFormat_WritesTheChosenFormatOfTheCurrentImageFormat()
+        {
+            using (Program p = new Program())
+            {
+                PixelFormatControl editor = CameraWindowTests.OpenEditor<PixelFormatControl>(p.Open(0), "PixelFormat");
+                ComboBox formats = Ui.Get<ComboBox>(editor, "comboBox1");
+                Assert.Equal("0x01080001", formats.SelectedItem);
+
+                formats.SelectedIndex = 2;
+                MyCamera camera = p.Node(0).myCamera;
+                Assert.Equal(0x01100005, Chosen((ref BGAPI_FeatureState s, ref BGAPIX_TypeListINT l) => camera.getPixelFormat(0, ref s, ref l)));
+            }
+        }
+
+        [Fact]
+        public void SystemCommand_SetsTheTypedDeviceKey()
+        {
+            using (Program p = new Program())
+            {
+                CameraForm form = p.Open(0);
+                SystemCommandControl editor = CameraWindowTests.OpenEditor<SystemCommandControl>(form, "SystemCommand");
+                Label cameraKey = Ui.Get<Label>(editor, "label_camerakey");
+                Assert.Equal("Camera key: 0", cameraKey.Text);
+
+                Ui.Get<TextBox>(editor, "textBox_key").Text = "1234";
+                Ui.Click(editor, "button_set_Click");
+                Assert.Equal(1234, Current(p.Node(0).myCamera.getActionCommands));
+                Assert.Equal("Camera key: 1234", cameraKey.Text);
+                Assert.Equal(1234u, form.LastDeviceKey);
+            }
+        }
+
+        [Fact]
+        public void Temperature_ShowsBothSensors_AndTheCooledValueAfterATick()
+        {
+            using (Program p = new Program())
+            {
+                TemperatureControl editor = CameraWindowTests.OpenEditor<TemperatureControl>(p.Open(0), "Temperature");
+                Label shown = Ui.Get<Label>(editor, "label_temperature");
+                Assert.Equal("Sensor 0: 45 \u00B0C" + Environment.NewLine + "Sensor 1: 40 \u00B0C", shown.Text);
+
+                p.Node(0).myCamera.setCooler(true);
+                Ui.Click(editor, "timer1_Tick");
+                Assert.Equal("Sensor 0: 25 \u00B0C" + Environment.NewLine + "Sensor 1: 40 \u00B0C", shown.Text);
+            }
+        }
+
+        [Fact]
+        public void TestPattern_WritesTheChosenPattern()
+        {
+            using (Program p = new Program())
+            {
+                TestPatternControl editor = CameraWindowTests.OpenEditor<TestPatternControl>(p.Open(0), "TestPattern");
+                ComboBox patterns = Ui.Get<ComboBox>(editor, "comboBox1");
+                Assert.Equal("Off", patterns.SelectedItem);
+
+                patterns.SelectedIndex = 3;
+                Assert.Equal(3, Chosen(p.Node(0).myCamera.getTestPattern));
+                Assert.Equal("Pattern 3", patterns.SelectedItem);
+            }
+        }
+
+        [Fact]
+        public void Timestamp_ShowsTheCamerasTime_AndALaterOneWhenReadAgain()
+        {
+            using (Program p = new Program())
+            {
+                CameraForm form = p.Open(0);
+                long before = CameraTime(p.Node(0).myCamera);
+                TimestampControl editor = CameraWindowTests.OpenEditor<TimestampControl>(form, "Timestamp");
+                Label shown = Ui.Get<Label>(editor, "label_timestamp");
+                long first = ShownTime(shown.Text);
+                Assert.InRange(first, before, CameraTime(p.Node(0).myCamera));
+
+                Thread.Sleep(20);
+                Ui.Click(editor, "button_read_Click");
+                Assert.True(ShownTime(shown.Text) > first);
+            }
+        }
+    }
+}
