@@ -155,11 +155,11 @@ namespace BGAPI
         public int setFlashActivation(BGAPI_Activation activation) { return Write("FlashActivation", (int)activation); }
         public int getFlashDelay(ref BGAPI_FeatureState state, ref BGAPIX_TypeRangeINT delay) { return Read("FlashDelay", ref state, ref delay); }
 
-        /// <summary>The flash delay is counted from the trigger, so it is handed over with the trigger delay, which must be the camera's.</summary>
+        /// <summary>The flash delay is counted from the trigger, so it is handed over with a trigger delay, which must lie in the trigger delay's range.</summary>
         public int setFlashDelay(int delay, int triggerDelay)
         {
-            if (Device != null && triggerDelay != (int)Device["TriggerDelay"].Value)
-                return Done((int)BGAPI_RetCode.INVALIDPARAMETER, 1, "setFlashDelay");
+            if (Device != null && (triggerDelay < Device["TriggerDelay"].Min || triggerDelay > Device["TriggerDelay"].Max))
+                return Done((int)BGAPI_RetCode.OUTOFRANGE, 1, "setFlashDelay");
             return Write("FlashDelay", delay);
         }
 
@@ -296,26 +296,28 @@ namespace BGAPI
         public int getHDRNumberOfImages(ref BGAPI_FeatureState state, ref BGAPIX_TypeRangeINT images) { return Read("HDRNumberOfImages", ref state, ref images); }
         public int setHDRNumberOfImages(int images) { return Write("HDRNumberOfImages", images); }
 
-        /// <summary>The parameters of one HDR image; only the images in use have them.</summary>
+        /// <summary>The parameters of one HDR image; each image the camera can take has them.</summary>
         public int getHDRParameters(int image, ref BGAPI_FeatureState state, ref BGAPIX_TypeArrayINT parameters)
         {
-            if (Device != null && (image < 0 || image >= Device["HDRNumberOfImages"].Value))
-                return Done((int)BGAPI_RetCode.OUTOFRANGE, 2, "getHDRParameters");
+            if (!HDRImage(image)) return Done((int)BGAPI_RetCode.OUTOFRANGE, 2, "getHDRParameters");
             return Read(Key("HDRParameters", image), ref state, ref parameters);
         }
 
         public int getHDRParameter(int image, BGAPI_HDRParameter parameter, ref BGAPI_FeatureState state, ref BGAPIX_TypeRangeFLOAT value)
         {
-            if (Device != null && (image < 0 || image >= Device["HDRNumberOfImages"].Value))
-                return Done((int)BGAPI_RetCode.OUTOFRANGE, 2, "getHDRParameter");
+            if (!HDRImage(image)) return Done((int)BGAPI_RetCode.OUTOFRANGE, 2, "getHDRParameter");
             return Read(Key(Key("HDRParameter", image), parameter), ref state, ref value);
         }
 
         public int setHDRParameter(int image, BGAPI_HDRParameter parameter, float value)
         {
-            if (Device != null && (image < 0 || image >= Device["HDRNumberOfImages"].Value))
-                return Done((int)BGAPI_RetCode.OUTOFRANGE, 1, "setHDRParameter");
+            if (!HDRImage(image)) return Done((int)BGAPI_RetCode.OUTOFRANGE, 1, "setHDRParameter");
             return Write(Key(Key("HDRParameter", image), parameter), value);
+        }
+
+        bool HDRImage(int image)
+        {
+            return Device == null || (image >= 0 && image < Device["HDRNumberOfImages"].Max);
         }
 
         public int getMessage(ref BGAPI_FeatureState state, ref BGAPIX_TypeListINT messages) { return Read("Message", ref state, ref messages); }

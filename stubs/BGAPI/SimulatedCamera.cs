@@ -73,18 +73,18 @@ namespace BGAPI
             Range("Gamma", 0.4, 2.5, 1);
             foreach (string c in new string[] { "L", "a", "b" })
             {
-                Range("Offset" + c, -128, 127, 0).Impl = colour;
-                Range("Gain" + c, 0, 4, 1).Impl = colour;
+                Supported(Range("Offset" + c, -128, 127, 0), colour);
+                Supported(Range("Gain" + c, 0, 4, 1), colour);
             }
-            List("GainAutoBalance", typeof(BGAPI_AutomaticMode), 0).Impl = colour;
-            Switch("WhiteBalance", false).Impl = colour;
+            Supported(List("GainAutoBalance", typeof(BGAPI_AutomaticMode), 0), colour);
+            Supported(Switch("WhiteBalance", false), colour);
             foreach (string c in new string[] { "Red", "Green", "Blue" })
-                Range("WhiteBalance" + c, 0.5, 4, 1).Impl = colour;
-            Roi("WhiteBalanceRoi", true).Impl = colour;
+                Supported(Range("WhiteBalance" + c, 0.5, 4, 1), colour);
+            Supported(Roi("WhiteBalanceRoi", true), colour);
             Range("ScalingFactorX", 0.25, 4, 1);
             Range("ScalingFactorY", 0.25, 4, 1);
             Switch("BrightnessCorrection", false);
-            Switch("Cooler", false).Impl = colour;
+            Supported(Switch("Cooler", false), colour);
             Switch("DefectPixelCorrection", true);
             Command("AsyncReset");
             Command("FactorySettings");
@@ -127,16 +127,15 @@ namespace BGAPI
             Range(Key("DeviceClockFrequency", BGAPI_DeviceClock.BGAPI_DEVICECLOCK_SENSOR), 1e6, 50e6, 24e6);
             Values("CameraLinkClockFrequency", 40e6, 40e6, 65e6, 85e6);
             Values("SensorClockFrequency", 24e6, 24e6, 40e6);
-            Command("GevClockFrequency").Impl = false;
-            Command("SysClockFrequency").Impl = false;
+            Supported(Command("GevClockFrequency"), false);
+            Supported(Command("SysClockFrequency"), false);
             Values("SlowDown", 1, 1, 2, 4);
             Values("InterfaceTaps", 2, 1, 2, 3, 4, 8);
 
-            Ids("LookUpTable", typeof(BGAPI_LookUpTable)).Impl = colour;
+            Supported(Ids("LookUpTable", typeof(BGAPI_LookUpTable)), colour);
             foreach (object l in global::System.Enum.GetValues(typeof(BGAPI_LookUpTable)))
             {
-                Setting s = Switch(Key("LookUpTableState", l), false);
-                s.Impl = colour;
+                Setting s = Supported(Switch(Key("LookUpTableState", l), false), colour);
                 s.Min = 0;
                 s.Max = 255;
                 s.Values = Identity(256);
@@ -159,10 +158,13 @@ namespace BGAPI
 
             Address("Multicast", false, 239, 255, 0, 1);
             Address("MulticastMessage", false, 239, 255, 0, 2);
-            Address("PersistentIP", false, 192, 168, 0, 10);
-            Address("PersistentSubnet", true, 255, 255, 255, 0);
-            Address("PersistentGateway", true, 192, 168, 0, 1);
-            Switch("DHCP", true).Avail = network;
+            // The persistent network settings outlast user sets, factory settings and reboots.
+            Address("PersistentIP", false, 192, 168, 0, 10).Stored = false;
+            Address("PersistentSubnet", true, 255, 255, 255, 0).Stored = false;
+            Address("PersistentGateway", true, 192, 168, 0, 1).Stored = false;
+            Setting dhcp = Switch("DHCP", true);
+            dhcp.Avail = network;
+            dhcp.Stored = false;
             Switch("HeartBeatEnable", true).Avail = network;
             Range("HeartBeatTimeout", 500, 60000, 3000).Avail = network;
             Range("PacketDelay", 0, 100000, 0).Avail = network;
@@ -233,6 +235,13 @@ namespace BGAPI
                 if (f.Value.Values != null) s.Values = (int[])f.Value.Values.Clone();
             }
             Dependencies();
+        }
+
+        /// <summary>A feature the camera's software does not support is not available either.</summary>
+        static Setting Supported(Setting s, bool supported)
+        {
+            s.Impl = s.Avail = supported;
+            return s;
         }
 
         static int[] Identity(int n)

@@ -155,11 +155,11 @@ namespace BGAPI
         BGAPI_USERSET_USERSET2
     }
 
-    public enum BGAPI_Counter { BGAPI_COUNTER_COUNTER1, BGAPI_COUNTER_COUNTER2 }
+    public enum BGAPI_Counter { BGAPI_COUNTER_1, BGAPI_COUNTER_2 }
 
-    public enum BGAPI_Timer { BGAPI_TIMER_TIMER1, BGAPI_TIMER_TIMER2 }
+    public enum BGAPI_Timer { BGAPI_TIMER_1, BGAPI_TIMER_2 }
 
-    public enum BGAPI_PWM { BGAPI_PWM_PWM1, BGAPI_PWM_PWM2 }
+    public enum BGAPI_PWM { BGAPI_PWM_1, BGAPI_PWM_2 }
 
     public enum BGAPI_DeviceClock
     {

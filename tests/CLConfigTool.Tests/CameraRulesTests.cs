@@ -62,7 +62,7 @@ namespace CLConfigTool.Tests
                 CameraForm form = p.Open(0);
                 MyCamera camera = p.Node(0).myCamera;
                 camera.setFrameCounter(0, 0);
-                camera.setCounter(BGAPI_Counter.BGAPI_COUNTER_COUNTER1, 0);
+                camera.setCounter(BGAPI_Counter.BGAPI_COUNTER_1, 0);
                 TriggerControl trigger = CameraWindowTests.OpenEditor<TriggerControl>(form, "Trigger");
                 Assert.Equal((int)BGAPI_RetCode.NOTAVAILABLE, camera.doTrigger());
 
@@ -74,7 +74,7 @@ namespace CLConfigTool.Tests
                 BGAPIX_TypeRangeINT software = new BGAPIX_TypeRangeINT(), hardware = new BGAPIX_TypeRangeINT(), counter = new BGAPIX_TypeRangeINT();
                 camera.getFrameCounter(ref state, ref software, ref hardware);
                 Assert.Equal(2, software.current);
-                camera.getCounter(BGAPI_Counter.BGAPI_COUNTER_COUNTER1, ref state, ref counter);
+                camera.getCounter(BGAPI_Counter.BGAPI_COUNTER_1, ref state, ref counter);
                 Assert.Equal(2, counter.current);
             }
         }
