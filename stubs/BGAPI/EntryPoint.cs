@@ -62,6 +62,7 @@ namespace BGAPI
     {
         internal readonly int index;
         internal readonly List<TraceObject> traces = new List<TraceObject>();
+        readonly List<Camera> cameras = new List<Camera>();
         bool opened, released;
 
         internal System(int index)
@@ -105,6 +106,7 @@ namespace BGAPI
             if (cameraIndex < 0 || cameraIndex >= EntryPoint.Bus.Length) return Done((int)BGAPI_RetCode.INVALIDPARAMETER, 1);
             if (camera == null) camera = new Camera();
             camera.Attach(this, EntryPoint.Bus[cameraIndex]);
+            cameras.Add(camera);
             return Done((int)BGAPI_RetCode.SUCCESS, 1);
         }
 
@@ -112,12 +114,16 @@ namespace BGAPI
         {
             if (camera == null || !camera.Attached) return Done((int)BGAPI_RetCode.INVALIDPARAMETER, 1);
             camera.Detach();
+            cameras.Remove(camera);
             return Done((int)BGAPI_RetCode.SUCCESS, 1);
         }
 
+        /// <summary>Releases the system and the cameras it still holds.</summary>
         public int release()
         {
             if (released) return Done((int)BGAPI_RetCode.NOTOPEN, 1);
+            foreach (Camera camera in cameras)
+                if (camera.Attached) camera.Detach();
             int result = Done((int)BGAPI_RetCode.SUCCESS, 1);
             released = true;
             EntryPoint.Released(this);

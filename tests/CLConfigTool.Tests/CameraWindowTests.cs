@@ -63,6 +63,22 @@ namespace CLConfigTool.Tests
         }
 
         [Fact]
+        public void EnterOnTheSelectedCamera_OpensIt_AndSpaceClosesIt()
+        {
+            using (Program p = new Program())
+            {
+                p.Main.treeView1.SelectedNode = p.Node(1);
+                Ui.Call(p.Main, "treeView1_KeyDown", p.Main.treeView1, new KeyEventArgs(Keys.Return));
+                Assert.Equal("CL-Sim 1280M(SIM00002)", p.Node(1).camForm.Text);
+
+                p.Main.treeView1.SelectedNode = p.Node(1);
+                Ui.Call(p.Main, "treeView1_KeyDown", p.Main.treeView1, new KeyEventArgs(Keys.Space));
+                Assert.Null(p.Node(1).camForm);
+                Assert.Null(p.Node(1).myCamera);
+            }
+        }
+
+        [Fact]
         public void ClickingAnEntry_OpensItsEditorBelowIt_AndClickingAgainClosesIt()
         {
             using (Program p = new Program())

@@ -32,6 +32,24 @@ namespace CLConfigTool.Tests
         }
 
         [Fact]
+        public void Exit_ClosesTheCameraWindows_AndReleasesCamerasAndSystem()
+        {
+            Program p = new Program();
+            CameraForm form = p.Open(0);
+            MyCamera camera = p.Node(0).myCamera;
+
+            Ui.Click(p.Main, "menuItemBeenden_Click");
+            Application.DoEvents();   // takes up the quit message Exit leaves for a running message loop
+
+            Assert.True(form.IsDisposed);
+            Assert.Empty(p.Main.treeView1.Nodes);
+            Assert.Equal((int)BGAPI.BGAPI_RetCode.NOTOPEN, camera.open());
+            BGAPI.System system = null;
+            Assert.Equal(1, BGAPI.EntryPoint.createSystem(0, ref system));
+            system.release();
+        }
+
+        [Fact]
         public void Options_ShowSystemCamerasAndTraceTabs_WithTheSystem()
         {
             using (Program p = new Program())
