@@ -9,7 +9,6 @@ namespace BGAPI
     {
         SUCCESS = 1,
         ALREADYDONE = 2,
-        FAIL = -1,
         NOTIMPLEMENTED = -2,
         NOTAVAILABLE = -3,
         OUTOFRANGE = -4,
