@@ -123,7 +123,7 @@ namespace CLConfigTool.Tests
         }
 
         /// <summary>Types a line into the serial window and presses Enter.</summary>
-        static void Type(CameraForm form, string command)
+        internal static void Type(CameraForm form, string command)
         {
             TextBox serial = Ui.Get<TextBox>(form, "textBox1");
             serial.Text += command + Environment.NewLine;

@@ -157,6 +157,24 @@ namespace CLConfigTool.Tests
         }
 
         [Fact]
+        public void TraceMaskWithoutInformation_WritesOnlyTheFailingCalls()
+        {
+            string file = Path.GetTempFileName();
+            using (Program p = new Program())
+            {
+                TracePanel panel = EnableSystemTrace(p);
+                panel.TraceFileName = file;
+                Ui.Get<CheckBox>(panel, "checkBox_information").Checked = false;
+
+                CameraForm form = p.Open(0);
+                CameraWindowTests.Type(form, "reboot now");
+                DisableTrace(p);
+            }
+
+            Assert.Equal("BGAPI Camera CL-Sim 1280C(SIM00001): setCommand returns -7" + Environment.NewLine, File.ReadAllText(file));
+        }
+
+        [Fact]
         public void TraceToCallback_ShowsTheLinesInTheMessageWindow()
         {
             using (Program p = new Program())
