@@ -85,7 +85,7 @@ namespace BGAPI
         public int doWhiteBalance(int left, int top, int right, int bottom)
         {
             int r = Writable("WhiteBalance");
-            if (r == SUCCESS && !(0 <= left && left < right && right < SimulatedCamera.Width && 0 <= top && top < bottom && bottom < SimulatedCamera.Height))
+            if (r == SUCCESS && !OnSensor(left, top, right, bottom))
                 r = (int)BGAPI_RetCode.OUTOFRANGE;
             if (r == SUCCESS)
             {
@@ -95,6 +95,12 @@ namespace BGAPI
                 Device["WhiteBalanceBlue"].Value = 1 / 0.9;
             }
             return Done(r, 1, "doWhiteBalance");
+        }
+
+        /// <summary>Whether a region lies on the sensor with its left/top corner before its right/bottom one.</summary>
+        static bool OnSensor(int left, int top, int right, int bottom)
+        {
+            return 0 <= left && left < right && right < SimulatedCamera.Width && 0 <= top && top < bottom && bottom < SimulatedCamera.Height;
         }
 
         int Read(string key, ref BGAPI_FeatureState state, ref BGAPIX_TypeROI roi, [global::System.Runtime.CompilerServices.CallerMemberName] string call = null)
@@ -450,7 +456,7 @@ namespace BGAPI
         public int setPartialScan(bool enable, int left, int top, int right, int bottom)
         {
             int r = Writable("PartialScan");
-            if (r == SUCCESS && !(0 <= left && left < right && right < SimulatedCamera.Width && 0 <= top && top < bottom && bottom < SimulatedCamera.Height))
+            if (r == SUCCESS && !OnSensor(left, top, right, bottom))
                 r = (int)BGAPI_RetCode.OUTOFRANGE;
             if (r == SUCCESS)
             {
@@ -475,7 +481,13 @@ namespace BGAPI
         /// <summary>Sets the pixel format of the current image format.</summary>
         public int setPixelFormat(int pixelFormat)
         {
-            return Write(Device == null ? "PixelFormat/0" : Key("PixelFormat", Device["ImageFormat"].Value), pixelFormat);
+            return Write(OfCurrentFormat("PixelFormat"), pixelFormat);
+        }
+
+        /// <summary>The key of a feature kept per image format, for the current image format.</summary>
+        string OfCurrentFormat(string name)
+        {
+            return Key(name, Device == null ? 0 : Device["ImageFormat"].Value);
         }
 
         public int getFramesPerSeconds(int format, ref BGAPI_FeatureState state, ref BGAPIX_TypeListFLOAT rates) { return Read(Key("FramesPerSeconds", format), ref state, ref rates); }
@@ -483,7 +495,7 @@ namespace BGAPI
         /// <summary>Sets the frame rate of the current image format.</summary>
         public int setFramesPerSeconds(float rate)
         {
-            return Write(Device == null ? "FramesPerSeconds/0" : Key("FramesPerSeconds", Device["ImageFormat"].Value), rate);
+            return Write(OfCurrentFormat("FramesPerSeconds"), rate);
         }
 
         public int getFramesPerSecondsContinuous(ref BGAPI_FeatureState state, ref BGAPIX_TypeRangeFLOAT rate) { return Read("FramesPerSecondsContinuous", ref state, ref rate); }
