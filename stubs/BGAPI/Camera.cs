@@ -390,7 +390,7 @@ namespace BGAPI
         internal string ConfigurationXml()
         {
             global::System.IO.StringWriter text = new global::System.IO.StringWriter();
-            global::System.Xml.XmlWriterSettings settings = new global::System.Xml.XmlWriterSettings { Indent = true };
+            global::System.Xml.XmlWriterSettings settings = new global::System.Xml.XmlWriterSettings { Indent = true, OmitXmlDeclaration = true };
             using (global::System.Xml.XmlWriter xml = global::System.Xml.XmlWriter.Create(text, settings))
             {
                 xml.WriteStartElement("CameraConfiguration");

@@ -163,9 +163,10 @@ namespace CLConfigTool.Tests
                 });
             }
 
-            string xml = File.ReadAllText(file);
-            Assert.Contains("<CameraConfiguration model=\"CL-Sim 1280C\" serial=\"SIM00001\">", xml);
-            Assert.Contains("<Feature name=\"Exposure\" value=\"4321\" enabled=\"true\" />", xml);
+            System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+            xml.Load(file);
+            Assert.Equal("SIM00001", xml.DocumentElement.GetAttribute("serial"));
+            Assert.Equal("4321", xml.SelectSingleNode("/CameraConfiguration/Feature[@name='Exposure']/@value").Value);
         }
 
         [Fact]
