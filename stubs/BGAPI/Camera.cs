@@ -35,7 +35,7 @@ namespace BGAPI
         /// <summary>Released: acquisition stops and the object no longer reaches the camera.</summary>
         internal void Detach()
         {
-            if (Device.Acquiring) Start(false);
+            Start(false);
             Device = null;
             messageCallback = null;
             images.Clear();
@@ -49,7 +49,7 @@ namespace BGAPI
             return result;
         }
 
-        static void Fill(Setting s, ref BGAPI_FeatureState state)
+        internal static void Fill(Setting s, ref BGAPI_FeatureState state)
         {
             state.bIsImpl = s.Impl;
             state.bIsAvail = s.Avail;

@@ -26,10 +26,7 @@ namespace BGAPI
         {
             Setting s = Setting;
             if (s == null) return (int)BGAPI_RetCode.NOTOPEN;
-            state.bIsImpl = s.Impl;
-            state.bIsAvail = s.Avail;
-            state.bIsLock = s.Lock;
-            state.bIsEnabled = s.Enabled;
+            Camera.Fill(s, ref state);
             return (int)BGAPI_RetCode.SUCCESS;
         }
 

@@ -27,10 +27,10 @@ namespace CLConfigTool.Tests
                 Ui.Click(userSets, "button_store_Click");
 
                 Ui.Click(CameraWindowTests.OpenEditor<FactorySettingsControl>(form, "Reset"), "button1_Click");
-                Assert.Equal(20000, CameraWindowTests.Exposure(camera));
+                Assert.Equal(20000, FeatureEditorTests.Current(camera.getExposure));
 
                 Ui.Click(userSets, "button_load_Click");
-                Assert.Equal(12345, CameraWindowTests.Exposure(camera));
+                Assert.Equal(12345, FeatureEditorTests.Current(camera.getExposure));
             }
         }
 

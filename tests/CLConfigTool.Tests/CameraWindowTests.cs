@@ -27,14 +27,6 @@ namespace CLConfigTool.Tests
             return (T)pc.PropStateControlRef;
         }
 
-        internal static int Exposure(Camera camera)
-        {
-            BGAPI_FeatureState state = new BGAPI_FeatureState();
-            BGAPIX_TypeRangeINT exposure = new BGAPIX_TypeRangeINT();
-            Assert.Equal(1, camera.getExposure(ref state, ref exposure));
-            return exposure.current;
-        }
-
         [Fact]
         public void DoubleClick_OpensTheWindowWithAnEntryPerFeature_AndClosesIt()
         {
@@ -112,12 +104,12 @@ namespace CLConfigTool.Tests
 
                 box.Text = "12345";
                 Ui.Call(editor, "textBox1_KeyDown", box, new KeyEventArgs(Keys.Return));
-                Assert.Equal(12345, Exposure(p.Node(0).myCamera));
+                Assert.Equal(12345, FeatureEditorTests.Current(p.Node(0).myCamera.getExposure));
 
                 box.Text = "5";
                 Assert.Equal(new[] { "Function setExposure retunred with error -4" },
                     Ui.Answering(() => Ui.Call(editor, "textBox1_KeyDown", box, new KeyEventArgs(Keys.Return))));
-                Assert.Equal(12345, Exposure(p.Node(0).myCamera));
+                Assert.Equal(12345, FeatureEditorTests.Current(p.Node(0).myCamera.getExposure));
                 Assert.Equal("12345", box.Text);
             }
         }
@@ -143,7 +135,7 @@ namespace CLConfigTool.Tests
                 string[] lines = Ui.Get<TextBox>(form, "textBox1").Lines;
                 Assert.Equal(new[] { ">set Exposure 777", "OK", ">get Exposure", "Exposure = 777", ">reboot now", "Command failed with error -7", ">" },
                     lines.Skip(lines.Length - 7).ToArray());
-                Assert.Equal(777, Exposure(p.Node(0).myCamera));
+                Assert.Equal(777, FeatureEditorTests.Current(p.Node(0).myCamera.getExposure));
             }
         }
 

@@ -18,7 +18,7 @@ namespace CLConfigTool.Tests
     {
         delegate int StateGetter(ref BGAPI_FeatureState state);
         delegate int ListGetter(ref BGAPI_FeatureState state, ref BGAPIX_TypeListINT list);
-        delegate int RangeGetter(ref BGAPI_FeatureState state, ref BGAPIX_TypeRangeINT range);
+        internal delegate int RangeGetter(ref BGAPI_FeatureState state, ref BGAPIX_TypeRangeINT range);
 
         static bool Enabled(StateGetter get)
         {
@@ -36,7 +36,7 @@ namespace CLConfigTool.Tests
             return list.array[list.current];
         }
 
-        static int Current(RangeGetter get)
+        internal static int Current(RangeGetter get)
         {
             BGAPI_FeatureState state = new BGAPI_FeatureState();
             BGAPIX_TypeRangeINT range = new BGAPIX_TypeRangeINT();

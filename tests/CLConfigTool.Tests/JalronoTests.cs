@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using Jalrono.ApiLF;
 using Jalrono.ApiLF.NET;
@@ -46,7 +45,7 @@ namespace CLConfigTool.Tests {
             IntPtr pSourceName = Marshal.StringToHGlobalAnsi("camera0");
             IntPtr pMessage = Marshal.StringToHGlobalAnsi("device found");
             try {
-                GetNativeDelegate(xConnector).Delegate(EStatusSource.ID.CONNECTOR, EStatusMessage.ID.INFO,
+                Ui.Get<NativeDelegateHolder>(xConnector, "m_xNativeDelegate").Delegate(EStatusSource.ID.CONNECTOR, EStatusMessage.ID.INFO,
                                                        (sbyte*)pSourceName, (sbyte*)pMessage, 7, null);
             } finally {
                 Marshal.FreeHGlobal(pSourceName);
@@ -65,19 +64,6 @@ namespace CLConfigTool.Tests {
             xHolder.Dispose();
 
             Assert.Same(xHandler, xHolder.Delegate);
-        }
-
-        /// <summary>
-        /// Return the connector's m_xNativeDelegate, declared in one of its base classes.
-        /// </summary>
-        private static NativeDelegateHolder GetNativeDelegate(IDeviceConnector xConnector) {
-            for (Type xType = xConnector.GetType(); xType != null; xType = xType.BaseType) {
-                FieldInfo xField = xType.GetField("m_xNativeDelegate", BindingFlags.NonPublic | BindingFlags.Instance);
-                if (xField != null) {
-                    return (NativeDelegateHolder)xField.GetValue(xConnector);
-                }
-            }
-            return null;
         }
     }
 }
