@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using BGAPI;
 using bgapiViewer;
 using Xunit;
 
@@ -92,10 +93,17 @@ namespace CLConfigTool.Tests
             return Node(index).camForm;
         }
 
+        /// <summary>A feature of the simulated camera, for a test to put it in a state a camera may have.</summary>
+        internal static Setting Feature(int index, string key)
+        {
+            return EntryPoint.Bus[index][key];
+        }
+
         public void Dispose()
         {
             Ui.Call(Main, "DeInitialize");
             Main.Dispose();
+            foreach (SimulatedCamera camera in EntryPoint.Bus) camera.LoadDefaults();
         }
     }
 }
