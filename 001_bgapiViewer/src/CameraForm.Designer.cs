@@ -605,7 +605,7 @@ namespace bgapiViewer
 
             Trace.WriteLine("Serial Command: TextChanged");
 
-            if (textBox1.Lines[textBox1.Lines.Length - 1] == "" && textBox1.Lines[textBox1.Lines.Length - 2].Length == 1)
+            if (textBox1.Lines.Length > 1 && textBox1.Lines[textBox1.Lines.Length - 1] == "" && textBox1.Lines[textBox1.Lines.Length - 2].Length == 1)
             {
                 b_blocktextChanged = true;
                 textBox1.Text += ">";

@@ -103,7 +103,7 @@ namespace bgapiViewer
             Point cfPos = new Point();
             Rectangle rw = new Rectangle(headForm.Bounds.Right, headForm.Bounds.Top,
                 camForm.Width, camForm.Height);
-            if (SystemInformation.VirtualScreen.Contains(cfPos) &&
+            if (SystemInformation.VirtualScreen.Contains(rw.Location) &&
                 SystemInformation.VirtualScreen.Contains(new Point(rw.Right, rw.Bottom)))
             {
                 cfPos.X = headForm.Bounds.Right;

@@ -407,7 +407,7 @@ namespace bgapiViewer
 						string bgapiCXPlinkName = "Not created";
 
 						// create bgapi system
-						if (systree.CreateSystem() == 1)
+						if ((ret = systree.CreateSystem()) == 1)
 						{
 							// print out system information
 							BGAPI.BGAPI_FeatureState b = new BGAPI.BGAPI_FeatureState();
@@ -532,8 +532,6 @@ namespace bgapiViewer
 						}
 						else
 						{
-							// This prints ret, which still holds the countSystems result, not the
-							// code from CreateSystem.
 							this.StatusBox.AppendText("Function createSystem (" + i + ") failed with errorcode" + ret + "\n");
 							this.StatusBox.Refresh();
 						}
@@ -655,6 +653,7 @@ namespace bgapiViewer
 			{
 				this.StatusBox.AppendText("create camera " + node.Index + " failed with " + ret + ".\n");
 				this.StatusBox.Refresh();
+				return;
 			}
 			else
 			{
@@ -669,6 +668,8 @@ namespace bgapiViewer
 				{
 					this.StatusBox.AppendText("open camera " + node.Index + " failed with " + ret + ".\n");
 					this.StatusBox.Refresh();
+					this.DeActivate(node);
+					return;
 				}
 
 				BGAPI.BGAPI_FeatureState b = new BGAPI.BGAPI_FeatureState();
@@ -716,6 +717,7 @@ namespace bgapiViewer
 			{
 				this.StatusBox.AppendText("release camera " + node.Index + " failed with " + ret + ".\n");
 				this.StatusBox.Refresh();
+				return;
 			}
 			else
 			{

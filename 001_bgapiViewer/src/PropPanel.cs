@@ -183,12 +183,12 @@ namespace bgapiViewer
                 }
 
             }
-            if (adjustSize)
+            if (adjustSize && this.Controls.Count > 0)
             {
                 Size size = new Size(0, 0);
 
                 // Height is taken from the bottom of the last entry in Controls, whatever its
-                // type, so adjustSize needs at least one child here.
+                // type; a panel without children keeps its size.
                 if (this.Controls[this.Controls.Count - 1].Location.Y +
                     this.Controls[this.Controls.Count - 1].Size.Height != this.Size.Height)
                     size.Height = (this.Controls[this.Controls.Count - 1].Location.Y +

@@ -833,13 +833,13 @@ namespace bgapiViewer
 			this.checkBox_warning.Checked = p.checkBox_warning.Checked;
 			this.checkBox_error.Checked = p.checkBox_error.Checked;
 
+			// Copied before the four level boxes, because changing "All" overwrites them and the
+			// level value.
+			this.checkBox_levelall.Checked = p.checkBox_levelall.Checked;
 			this.checkBox_level1.Checked = p.checkBox_level1.Checked;
 			this.checkBox_level2.Checked = p.checkBox_level2.Checked;
 			this.checkBox_level3.Checked = p.checkBox_level3.Checked;
 			this.checkBox_level4.Checked = p.checkBox_level4.Checked;
-			// Copied last, because changing "All" overwrites all four level boxes and the level
-			// value.
-			this.checkBox_levelall.Checked = p.checkBox_levelall.Checked;
 		}
         #endregion
 	}

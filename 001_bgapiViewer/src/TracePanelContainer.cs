@@ -160,11 +160,12 @@ namespace bgapiViewer
 				label_noobjects.Visible = true;
 			}
 			//first set the trace support settings for the bgapi library
-			if( !setTraceSupportValue( (BGAPI.BGAPI_TraceSupport)comboBox_tracesupport.SelectedItem ) )
+			if( comboBox_tracesupport.Items.Count == 0 || !setTraceSupportValue( (BGAPI.BGAPI_TraceSupport)comboBox_tracesupport.SelectedItem ) )
 			{
-				// When setting the mode fails, the combo box loses all its entries, so
-				// SelectedItem is null and the cast below throws.
+				// When setting the mode fails, the combo box loses all its entries and the tabs
+				// stay as they are, now and on every later call.
 				comboBox_tracesupport.Items.Clear();
+				return;
 			}
 
 			//Case 1: Tracesupport is off: Select first existing Tracepanel or create new one
@@ -173,16 +174,16 @@ namespace bgapiViewer
 				BGAPI.BGAPI_TraceSupport ts_oldval = BGAPI.BGAPI_TraceSupport.BGAPI_TRACE_SUPPORT_OFF;
 				if(tabControl1.TabPages.Count > 0)
 				{
-					// Only the last tab decides the result. Because the second test has an else, a
-					// "System trace settings" tab ends as PER_OBJECT, and only a "Camera trace
-					// settings" tab ends as GLOBAL.
+					// Only the last tab decides the result: a "System trace settings" or "Camera
+					// trace settings" tab means GLOBAL, the "Global trace settings" tab leaves OFF,
+					// any other tab means PER_OBJECT.
 					foreach(TracePanel tp in tabControl1.TabPages)
 					{
 						if(tp.Text == "System trace settings")
 							ts_oldval = BGAPI.BGAPI_TraceSupport.BGAPI_TRACE_SUPPORT_GLOBAL;
-						if(tp.Text == "Camera trace settings")
+						else if(tp.Text == "Camera trace settings")
 							ts_oldval = BGAPI.BGAPI_TraceSupport.BGAPI_TRACE_SUPPORT_GLOBAL;
-						else
+						else if(tp.Text != "Global trace settings")
 							ts_oldval = BGAPI.BGAPI_TraceSupport.BGAPI_TRACE_SUPPORT_PER_OBJECT;
 					}
 				}

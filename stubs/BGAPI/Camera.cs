@@ -36,6 +36,7 @@ namespace BGAPI
         internal void Detach()
         {
             Start(false);
+            if (Device.OpenedBy == this) Device.OpenedBy = null;
             Device = null;
             messageCallback = null;
             images.Clear();
@@ -207,7 +208,9 @@ namespace BGAPI
         {
             if (Device == null) return Done((int)BGAPI_RetCode.NOTOPEN, 1, "open");
             if (opened) return Done((int)BGAPI_RetCode.ALREADYDONE, 1, "open");
+            if (Device.OpenedBy != null) return Done((int)BGAPI_RetCode.NOTAVAILABLE, 1, "open");
             opened = true;
+            Device.OpenedBy = this;
             return Done(SUCCESS, 1, "open");
         }
 

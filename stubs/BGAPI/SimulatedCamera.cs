@@ -40,6 +40,8 @@ namespace BGAPI
         internal readonly Dictionary<string, Setting> Features = new Dictionary<string, Setting>();
         internal readonly Dictionary<BGAPI_UserSet, Dictionary<string, Setting>> UserSets = new Dictionary<BGAPI_UserSet, Dictionary<string, Setting>>();
         internal bool Acquiring;
+        /// <summary>The camera object that has the camera open; another object can't open it meanwhile.</summary>
+        internal Camera OpenedBy;
         internal readonly global::System.Diagnostics.Stopwatch Clock = global::System.Diagnostics.Stopwatch.StartNew();
         readonly bool colour, network;
 

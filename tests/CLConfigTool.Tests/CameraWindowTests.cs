@@ -70,6 +70,60 @@ namespace CLConfigTool.Tests
             }
         }
 
+        static int Count(Program p, string line)
+        {
+            return p.Main.StatusBox.Text.Split('\n').Count(l => l == line);
+        }
+
+        [Fact]
+        public void DoubleClick_LeavesTheNodeClosed_WhenTheCameraCanNotBeCreatedOrOpened()
+        {
+            using (Program p = new Program())
+            {
+                // Another holder of the same system opens camera 0 first: the program's open fails.
+                BGAPI.System system = null;
+                EntryPoint.createSystem(0, ref system);
+                Camera other = null;
+                system.createCamera(0, ref other);
+                other.open();
+                Ui.Answering(() => p.DoubleClick(0));
+                Assert.Contains("open camera 0 failed with -3.", p.Main.StatusBox.Text);
+                Assert.Equal(0, p.Node(0).ImageIndex);
+                Assert.Null(p.Node(0).camForm);
+                Assert.Null(p.Node(0).myCamera);
+
+                system.releaseCamera(ref other);
+                p.DoubleClick(0);
+                Assert.NotNull(p.Node(0).camForm);
+                p.DoubleClick(0);
+
+                // The system is released elsewhere: createCamera fails, and each double-click tries again.
+                system.release();
+                Ui.Answering(() => p.DoubleClick(0));
+                Ui.Answering(() => p.DoubleClick(0));
+                Assert.Equal(2, Count(p, "create camera 0 failed with -6."));
+                Assert.Equal(0, p.Node(0).ImageIndex);
+            }
+        }
+
+        [Fact]
+        public void DoubleClick_KeepsTheCamera_WhenItsReleaseFails_AndTriesAgainNextTime()
+        {
+            using (Program p = new Program())
+            {
+                p.Open(0);
+                BGAPI.System system = null;
+                EntryPoint.createSystem(0, ref system);
+                system.release();   // released elsewhere: the camera object no longer reaches the camera
+
+                Ui.Answering(() => p.DoubleClick(0));
+                Assert.Equal(1, p.Node(0).ImageIndex);
+                Assert.NotNull(p.Node(0).myCamera);
+                Ui.Answering(() => p.DoubleClick(0));
+                Assert.Equal(2, Count(p, "release camera 0 failed with -5."));
+            }
+        }
+
         [Fact]
         public void ClickingAnEntry_OpensItsEditorBelowIt_AndClickingAgainClosesIt()
         {
@@ -136,6 +190,19 @@ namespace CLConfigTool.Tests
                 Assert.Equal(new[] { ">set Exposure 777", "OK", ">get Exposure", "Exposure = 777", ">reboot now", "Command failed with error -7", ">" },
                     lines.Skip(lines.Length - 7).ToArray());
                 Assert.Equal(777, FeatureEditorTests.Current(p.Node(0).myCamera.getExposure));
+            }
+        }
+
+        [Fact]
+        public void SerialWindow_ClearedByTheUser_TakesTheNextCommand()
+        {
+            using (Program p = new Program())
+            {
+                CameraForm form = p.Open(0);
+                TextBox serial = Ui.Get<TextBox>(form, "textBox1");
+                serial.Text = "";
+                Type(form, ">get Exposure");
+                Assert.Contains("Exposure = 20000", serial.Lines);
             }
         }
 

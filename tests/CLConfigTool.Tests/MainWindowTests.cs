@@ -136,6 +136,25 @@ namespace CLConfigTool.Tests
         }
 
         [Fact]
+        public void TraceOff_KeepsTheFileNameTheUserEntered_WhenACameraOpens()
+        {
+            using (Program p = new Program())
+            {
+                Ui.Click(p.Main, "menuItem7_Click");
+                BGAPIOptionen options = Ui.Get<BGAPIOptionen>(p.Main, "mOptions");
+                TabPage trace = Ui.Get<TabControl>(options, "tabControl1").TabPages[2];
+                TracePanel panel = (TracePanel)Ui.Get<TabControl>(trace, "tabControl1").TabPages[0];
+                Assert.Equal("Global trace settings", panel.Text);
+                panel.TraceFileName = "my_trace.log";
+
+                p.DoubleClick(0);   // brings the trace pages up to date
+
+                Assert.Equal("my_trace.log", panel.TraceFileName);
+                options.Hide();
+            }
+        }
+
+        [Fact]
         public void TraceToFile_FillsTheFileWithTheCallsOfTheCameraOpenedNext()
         {
             string file = Path.GetTempFileName();
