@@ -65,6 +65,32 @@ namespace CLConfigTool.Tests
         }
 
         [Fact]
+        public void Counter_WritesTheTypedValueOnEnter_ATooLargeOneAsTheMaximum_AndOpensWithoutCounters()
+        {
+            using (Program p = new Program())
+            {
+                Setting counter = Program.Feature(0, SimulatedCamera.Key("Counter", BGAPI_Counter.BGAPI_COUNTER_1));
+                counter.Max = 1000;
+                CounterControl editor = CameraWindowTests.OpenEditor<CounterControl>(p.Open(0), "Counter control");
+                TextBox box = Ui.Get<TextBox>(editor, "textBox_value");
+
+                box.Text = "250";
+                Ui.Call(editor, "textBox_value_KeyDown", box, new KeyEventArgs(Keys.D0));
+                Assert.Equal(0, counter.Value);
+                Ui.Call(editor, "textBox_value_KeyDown", box, new KeyEventArgs(Keys.Return));
+                Assert.Equal(250, counter.Value);
+
+                box.Text = "99999999999";
+                Ui.Click(editor, "button_value_Click");
+                Assert.Equal(1000, counter.Value);
+
+                Program.Feature(1, "Counters").List = new double[0];
+                CameraForm mono = p.Open(1);
+                Assert.Empty(Ui.Answering(() => Assert.False(CameraWindowTests.OpenEditor<CounterControl>(mono, "Counter control").Enabled)));
+            }
+        }
+
+        [Fact]
         public void DefectPixelCorrection_SwitchesTheCorrectionOff()
         {
             using (Program p = new Program())
@@ -75,6 +101,25 @@ namespace CLConfigTool.Tests
 
                 box.Checked = false;
                 Assert.False(Enabled(p.Node(0).myCamera.getDefectPixelCorrection));
+            }
+        }
+
+        [Fact]
+        public void DeviceClock_OffersOnlyAvailableClocks_AndKeepsTheFrequencyOnATypo()
+        {
+            using (Program p = new Program())
+            {
+                Program.Feature(0, "SensorClockFrequency").Avail = false;
+                DeviceClockControl editor = CameraWindowTests.OpenEditor<DeviceClockControl>(p.Open(0), "Device Clock");
+                Assert.Equal(new[] { "GENERAL" }, Ui.Get<ComboBox>(editor, "comboBox_DeviceClock").Items.Cast<object>().Select(i => i.ToString()));
+
+                // Without the clock frequency features the clocks are edited as a range, typed in MHz.
+                Program.Feature(1, "CameraLinkClockFrequency").Avail = false;
+                Program.Feature(1, "SensorClockFrequency").Avail = false;
+                editor = CameraWindowTests.OpenEditor<DeviceClockControl>(p.Open(1), "Device Clock");
+                Ui.Get<TextBox>(editor, "textBox_frequency").Text = "fast";
+                Ui.Click(editor, "button_frequency_Click");
+                Assert.Equal(40e6, Program.Feature(1, SimulatedCamera.Key("DeviceClockFrequency", BGAPI_DeviceClock.BGAPI_DEVICECLOCK_GENERAL)).Value);
             }
         }
 
@@ -90,6 +135,27 @@ namespace CLConfigTool.Tests
                 modes.SelectedIndex = 2;
                 Assert.Equal((int)BGAPI_AutomaticMode.BGAPI_AUTOMATICMODE_CONTINUOUS, Chosen(p.Node(0).myCamera.getGainAutoBalance));
                 Assert.Equal("CONTINUOUS", modes.SelectedItem.ToString());
+            }
+        }
+
+        [Fact]
+        public void Gain_KeepsTheGainOnATypo_AndShowsTheChosenTypesRange()
+        {
+            using (Program p = new Program())
+            {
+                CameraForm form = p.Open(0);
+                MyCamera camera = p.Node(0).myCamera;
+                camera.setGainAutoMode(BGAPI_AutomaticMode.BGAPI_AUTOMATICMODE_OFF);
+                camera.setGain(6);
+                GainControl editor = CameraWindowTests.OpenEditor<GainControl>(form, "Gain");
+                TextBox box = Ui.Get<TextBox>(editor, "textBox1");
+
+                box.Text = "six";
+                Ui.Click(editor, "button1_Click");
+                Assert.Equal(6, Program.Feature(0, "Gain").Value);
+
+                Ui.Get<ComboBox>(editor, "comboBox_gaintype").SelectedIndex = 1;   // digital gain
+                Assert.Equal(new[] { "1", "4", "1" }, new[] { Ui.Get<Label>(editor, "mMinimum").Text, Ui.Get<Label>(editor, "mMaximum").Text, box.Text });
             }
         }
 
@@ -249,6 +315,27 @@ namespace CLConfigTool.Tests
         }
 
         [Fact]
+        public void Timer_WritesTheTypedDelayAndDurationOnEnter()
+        {
+            using (Program p = new Program())
+            {
+                TimerControl editor = CameraWindowTests.OpenEditor<TimerControl>(p.Open(0), "Timer control");
+                foreach (string name in new[] { "Delay", "Duration" })
+                {
+                    Setting timer = Program.Feature(0, SimulatedCamera.Key("Timer" + name, BGAPI_Timer.BGAPI_TIMER_1));
+                    double before = timer.Value;
+                    TextBox box = Ui.Get<TextBox>(editor, "textBox_" + name.ToLower());
+
+                    box.Text = "250";
+                    Ui.Call(editor, "textBox_" + name.ToLower() + "_KeyDown", box, new KeyEventArgs(Keys.D0));
+                    Assert.Equal(before, timer.Value);
+                    Ui.Call(editor, "textBox_" + name.ToLower() + "_KeyDown", box, new KeyEventArgs(Keys.Return));
+                    Assert.Equal(250, timer.Value);
+                }
+            }
+        }
+
+        [Fact]
         public void Timestamp_ShowsTheCamerasTime_AndALaterOneWhenReadAgain()
         {
             using (Program p = new Program())
@@ -263,6 +350,37 @@ namespace CLConfigTool.Tests
                 Thread.Sleep(20);
                 Ui.Click(editor, "button_read_Click");
                 Assert.True(ShownTime(shown.Text) > first);
+            }
+        }
+
+        [Fact]
+        public void Transmission_WritesTheTypedDelayOnEnter()
+        {
+            using (Program p = new Program())
+            {
+                TransmissionControl editor = CameraWindowTests.OpenEditor<TransmissionControl>(p.Open(0), "Transmission Delay");
+                TextBox box = Ui.Get<TextBox>(editor, "textBox1");
+
+                box.Text = "250";
+                Ui.Call(editor, "textBox1_KeyDown", box, new KeyEventArgs(Keys.D0));
+                Assert.Equal(0, Program.Feature(0, "TransmissionDelay").Value);
+                Ui.Call(editor, "textBox1_KeyDown", box, new KeyEventArgs(Keys.Return));
+                Assert.Equal(250, Program.Feature(0, "TransmissionDelay").Value);
+            }
+        }
+
+        [Fact]
+        public void Trigger_OffersTheSources_WhileTriggeringIsOff()
+        {
+            using (Program p = new Program())
+            {
+                CameraForm form = p.Open(0);
+                Program.Feature(0, "TriggerSource").Enabled = false;   // as a camera may report it while triggering is off
+                TriggerControl editor = CameraWindowTests.OpenEditor<TriggerControl>(form, "Trigger");
+
+                Ui.Get<CheckBox>(editor, "checkBox_enable").Checked = true;
+                Ui.Get<ComboBox>(editor, "comboBox_source").SelectedIndex = 2;
+                Assert.Equal((int)BGAPI_TriggerSource.BGAPI_TRIGGERSOURCE_ASYNCIN2, Chosen(p.Node(0).myCamera.getTriggerSource));
             }
         }
     }

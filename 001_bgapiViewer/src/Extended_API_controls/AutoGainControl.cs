@@ -262,7 +262,9 @@ namespace bgapiViewer.Extended_API_controls
 			}
 			catch
 			{
-				mMaxGain = 0.0f;
+				// Empty or unparsable text falls back to the camera's current maximum, so setting
+				// it leaves the maximum as it is and shows the camera's value again.
+				mMaxGain = tMaxGain.current;
 			}
 
 			// Only text that passed the check is stored, so it is the restore point for the next

@@ -108,8 +108,8 @@ namespace bgapiViewer.Extended_API_controls
     #region Interactions
 
     /// <summary>
-    /// Writes the chosen state to the camera unless the change came from the constructor. Failures
-    /// are ignored and the combo box keeps the user's choice.
+    /// Writes the chosen state to the camera unless the change came from the constructor. A failure
+    /// is shown and the combo box goes back to the camera's state.
     /// </summary>
     private void comboBox1_SelectedIndexChanged(object sender, System.EventArgs e)
     {
@@ -117,6 +117,12 @@ namespace bgapiViewer.Extended_API_controls
 		{ int retValue = mCamera.setCooler( comboBox1.SelectedIndex==0 ? false : true);
 		  if (retValue == 1)
 		    RefreshCoolerControls(); // only for state of the control itself. Not for the other GUI part in the viewer!!
+		  else
+		  { MessageBox.Show("Camera.setCooler returns with error code " + retValue.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
+		    m_SelectedIndexFlag = true;
+		    comboBox1.SelectedIndex = CoolerState.bIsEnabled ? 1 : 0;
+		    m_SelectedIndexFlag = false;
+		  }
 		}
 	}
 	#endregion Interactions

@@ -90,8 +90,8 @@ namespace bgapiViewer.Extended_API_controls
         #region Construction / Destruction
 
         /// <summary>
-        /// Reads the counter list once. If the feature is missing or locked, the whole panel is
-        /// disabled and no per-counter reads are made.
+        /// Reads the counter list once. If the feature is missing or locked, or lists no counter, the
+        /// whole panel is disabled and no per-counter reads are made.
         /// </summary>
         public CounterControl(Camera camera)
         {
@@ -100,7 +100,7 @@ namespace bgapiViewer.Extended_API_controls
 
             mCamera.getCounters(ref CounterState, ref tCounters);
 
-            if (CounterState.bIsAvail == false || CounterState.bIsLock == true)
+            if (CounterState.bIsAvail == false || CounterState.bIsLock == true || tCounters.length == 0)
             {
                 this.Enabled = false;
                 return;
@@ -168,7 +168,8 @@ namespace bgapiViewer.Extended_API_controls
                 label_value.Enabled = true;
                 textBox_value.Enabled = true;
                 button_value.Enabled = true;
-                button_update.Enabled = true;
+                // While polling is on, the manual update button stays disabled.
+                button_update.Enabled = !checkBox_value.Checked;
                 checkBox_value.Enabled = true;
                 numericUpDown_value.Enabled = true;
                 textBox_value.Text = tValue.current.ToString();
@@ -277,11 +278,16 @@ namespace bgapiViewer.Extended_API_controls
                 }
             }
 
-            // An empty text or one beyond int range, such as "99999999999", throws here and leaves
-            // mValue at 0. SetValue then clamps that 0 to the minimum.
+            // An empty text throws here and leaves mValue at 0, which SetValue clamps to the
+            // minimum. One beyond int range, such as "99999999999", gives int.MaxValue, which
+            // SetValue clamps to the maximum.
             try
             {
                 mValue = Convert.ToInt32(textBox_value.Text);
+            }
+            catch (OverflowException)
+            {
+                mValue = int.MaxValue;
             }
             catch
             {
@@ -313,12 +319,11 @@ namespace bgapiViewer.Extended_API_controls
         }
 
         /// <summary>
-        /// Runs on every key press. KeyDown comes before the key's character reaches the text, so
-        /// mValue still holds the value from the previous edit.
+        /// Enter sends the typed value; other keys only edit the text.
         /// </summary>
         private void textBox_value_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            if (mUpdateFlag == true) return;
+            if (mUpdateFlag == true || e.KeyCode != Keys.Return) return;
             SetValue();
         }
 

@@ -162,6 +162,8 @@ namespace bgapiViewer.Extended_API_controls
             }
             catch
             {
+                // A control left half set up is not offered for editing.
+                Enabled = false;
             }
         }
 
@@ -201,7 +203,9 @@ namespace bgapiViewer.Extended_API_controls
             }
             catch
             {
-                value = tFrequency.current;
+                // Text that is not a number falls back to the camera's current frequency, in MHz
+                // like the text.
+                value = tFrequency.current / 1000000;
             }
             // The text is in MHz and is stored in Hz, so "48" becomes 48,000,000. Nothing is sent
             // to the camera until the set button is pressed.
@@ -404,6 +408,8 @@ namespace bgapiViewer.Extended_API_controls
             if(mCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATUREID_SENSORCLOCKFREQUENCY, ref SensorClockFrequencyFeature) != 1)
                 return false;
             if(SensorClockFrequencyFeature.getState(ref SensorClockFrequencyState) != 1)
+                return false;
+            if(SensorClockFrequencyState.bIsAvail == false)
                 return false;
             if(SensorClockFrequencyFeature.getValue(ref SensorClockFrequencyValue) != 1)
                 return false;

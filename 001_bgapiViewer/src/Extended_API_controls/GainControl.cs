@@ -489,7 +489,8 @@ namespace bgapiViewer.Extended_API_controls
 
         /// <summary>
         /// This runs on every keystroke and also when code assigns textBox1.Text. Text that does
-        /// not parse stores 0 as the pending value, so pressing set then sends 0.
+        /// not parse stores the camera's current gain as the pending value, so pressing set leaves
+        /// the gain as it is and shows the camera's value again.
         /// </summary>
         private void textBox1_TextChanged(object sender, EventArgs e)
 		{
@@ -503,9 +504,9 @@ namespace bgapiViewer.Extended_API_controls
 			catch
 			{
 				if (((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).IsAnalog)
-					((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainToSetAnalog = 0.0f;
+					((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainToSetAnalog = ((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainRangeFloat.current;
 				else
-					((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainToSetDigital = 0;
+					((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainToSetDigital = ((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainRangeInt.current;
 			}
 
 		}
@@ -623,10 +624,12 @@ namespace bgapiViewer.Extended_API_controls
 		}
 
 		/// <summary>
-		/// Controls are enabled only when the gain is available, implemented and not locked.
+		/// Shows the chosen gain type's range and value. Controls are enabled only when the gain is
+		/// available, implemented and not locked.
 		/// </summary>
 		private void comboBox_gaintype_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			RefreshGainControls();
 			if (!((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).IsAvail || 
 				((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).IsLocked || 
 				!((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).IsImpl)

@@ -163,9 +163,9 @@ namespace bgapiViewer.Extended_API_controls
             }
             catch
             {
-                // Empty or non-numeric text stores 0 in mGamma, and the set button sends that
-                // value.
-                num = 0;					// conversion failed, or text empty
+                // Empty or non-numeric text stores the camera's current gamma in mGamma, so the set
+                // button leaves gamma as it is and shows the camera's value again.
+                num = tGamma.current;		// conversion failed, or text empty
                 // e.g. character typed instead of number
             }
             mGamma = num;							// set new float value from textbox

@@ -92,8 +92,8 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         private string mOldDelay;
         /// <summary>
-        /// Parsed value of textBox_delay, or 0 when the text is empty or out of int range. SetDelay
-        /// sends this value.
+        /// Parsed value of textBox_delay, 0 when the text is empty, int.MaxValue when it is beyond
+        /// int range. SetDelay sends this value.
         /// </summary>
         private int mDelay;
 
@@ -115,9 +115,9 @@ namespace bgapiViewer.Extended_API_controls
             mCamera = camera;
 
             mCamera.getTimers(ref TimerState, ref tTimers);
-            // An unavailable or locked timer feature disables the whole control, and no timer is
-            // listed.
-            if (!TimerState.bIsAvail || TimerState.bIsLock)
+            // An unavailable or locked timer feature, or one listing no timer, disables the whole
+            // control, and no timer is listed.
+            if (!TimerState.bIsAvail || TimerState.bIsLock || tTimers.length == 0)
             {
                 this.Enabled = false;
             }
@@ -317,9 +317,13 @@ namespace bgapiViewer.Extended_API_controls
             // store string as new integer value
             try
             {
-                // Empty text and digit strings beyond int range both throw, so "" and
-                // "99999999999" both leave mDelay at 0.
+                // Empty text throws and leaves mDelay at 0; digit strings beyond int range such as
+                // "99999999999" give int.MaxValue, which SetDelay clamps to the maximum.
                 mDelay = Convert.ToInt32(textBox_delay.Text);
+            }
+            catch (OverflowException)
+            {
+                mDelay = int.MaxValue;
             }
             catch
             {
@@ -357,7 +361,7 @@ namespace bgapiViewer.Extended_API_controls
 
         private void textBox_delay_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            if (mUpdateFlag) return;
+            if (mUpdateFlag || e.KeyCode != Keys.Return) return;
             SetDelay();
         }
 
@@ -431,6 +435,10 @@ namespace bgapiViewer.Extended_API_controls
             {
                 mDuration = Convert.ToInt32(textBox_duration.Text);
             }
+            catch (OverflowException)
+            {
+                mDuration = int.MaxValue;
+            }
             catch
             {
                 mDuration = 0;
@@ -465,7 +473,7 @@ namespace bgapiViewer.Extended_API_controls
 
         private void textBox_duration_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            if (mUpdateFlag) return;
+            if (mUpdateFlag || e.KeyCode != Keys.Return) return;
             SetDuration();
         }
 

@@ -258,9 +258,13 @@ namespace bgapiViewer.Extended_API_controls
             }
             try
             {
-                // An empty string or a number too large for int ends up as 0, which SetDelay then
-                // raises to the minimum.
+                // An empty string ends up as 0, which SetDelay then raises to the minimum; a number
+                // too large for int ends up as int.MaxValue, which SetDelay lowers to the maximum.
                 this.mDelay = Convert.ToInt32(this.textBox1.Text);
+            }
+            catch (OverflowException)
+            {
+                this.mDelay = int.MaxValue;
             }
             catch
             {
@@ -298,8 +302,8 @@ namespace bgapiViewer.Extended_API_controls
 
         private void textBox1_KeyDown(object sender, KeyEventArgs e)
         {
-            // Every key press, not only Enter, sends the current value to the camera.
-            if (!this.bUpdateFlag)
+            // Only Enter sends the typed value to the camera.
+            if (!this.bUpdateFlag && (e.KeyCode == Keys.Return))
             {
                 this.SetDelay();
             }

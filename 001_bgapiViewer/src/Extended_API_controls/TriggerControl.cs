@@ -60,9 +60,10 @@ namespace bgapiViewer.Extended_API_controls
       // get trigger source and init UI ctrls
       TriggerControl.ViewerTriggerSource ts;
       mCamera.getTriggerSource(ref StateSource, ref tSource);
-      // The source list is filled only when the feature is available, unlocked and enabled.
-      // Otherwise the combo box stays empty and disabled.
-      if ((StateSource.bIsAvail == true) && (StateSource.bIsLock == false) && (StateSource.bIsEnabled == true))
+      // The source list is filled when the feature is available and unlocked, also while the
+      // camera reports it not enabled because triggering is off, so a source can be chosen before
+      // triggering is switched on. Otherwise the combo box stays empty and disabled.
+      if ((StateSource.bIsAvail == true) && (StateSource.bIsLock == false))
       { for (int i = 0; i < tSource.length; i++)
         { ts = new ViewerTriggerSource((BGAPI_TriggerSource)tSource.array[i]);
           comboBox_source.Items.Add(ts);
@@ -109,11 +110,13 @@ namespace bgapiViewer.Extended_API_controls
       // get trigger delay and init UI ctrls
       mCamera.getTriggerDelay(ref StateDelay, ref tDelay);
       if (StateDelay.bIsAvail == true)
-      { numericUpDown_delay.BeginInit();
+      { mbCheckState = true;
+        numericUpDown_delay.BeginInit();
         numericUpDown_delay.Minimum = tDelay.minimum;
         numericUpDown_delay.Maximum = tDelay.maximum;
         numericUpDown_delay.Value = (decimal)tDelay.current;
         numericUpDown_delay.EndInit();
+        mbCheckState = false;
 		// The form keeps the delay it last saw so it can be used outside this control.
 		mCameraForm.LastTriggerDelay = tDelay.current;
       }
@@ -409,11 +412,13 @@ namespace bgapiViewer.Extended_API_controls
           System.Windows.Forms.MessageBox.Show("Camera.getTriggerDelay returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
         else
         { if (StateDelay.bIsAvail == true)
-          { numericUpDown_delay.BeginInit();
+          { mbCheckState = true;
+            numericUpDown_delay.BeginInit();
             numericUpDown_delay.Minimum = tDelay.minimum;
             numericUpDown_delay.Maximum = tDelay.maximum;
             numericUpDown_delay.Value = (decimal) tDelay.current;
             numericUpDown_delay.EndInit();
+            mbCheckState = false;
           }
         }
 
@@ -445,10 +450,11 @@ namespace bgapiViewer.Extended_API_controls
 
     /// <summary>
     /// This also fires when the value changes programmatically, including during the refresh after
-    /// a source change. That writes the delay back to the camera.
+    /// a source change; mbCheckState keeps those changes from being written back to the camera.
     /// </summary>
     private void numericUpDown_delay_ValueChanged(object sender, System.EventArgs e)
-    { 
+    { if (mbCheckState == true)
+        return;
       int ret = mCamera.setTriggerDelay((int)numericUpDown_delay.Value);
       if (ret != 1)
         System.Windows.Forms.MessageBox.Show("Camera.setTriggerDelay returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
