@@ -281,6 +281,7 @@ namespace bgapiViewer
 			{
 				if(components != null)
 					components.Dispose();
+				DrawingTimer.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -544,8 +545,8 @@ namespace bgapiViewer
 						mCamera.BackImagesColl.Add(mImageData[1].bgapiImage);
 					mImageData[1].bgapiImage = null;
 				}
-				// The bitmaps are disposed and set to null. CurrentBitmap and SaveImage will see
-				// null until new frames are converted.
+				// The bitmaps are disposed and set to null. CurrentBitmap will see null, and SaveImage
+				// saves nothing, until new frames are converted.
 				if (mImageData[0].bmp != null)
 				{
 					(mImageData[0].bmp).Dispose();
@@ -591,6 +592,8 @@ namespace bgapiViewer
 
 		public void SaveImage()
 		{
+			if (CurrentBitmap == null)
+				return;
 			// save the currently displayed image
 			SaveFileDialog save_dlg = new SaveFileDialog();
 			save_dlg.FileName = this.Parent.Text + ".bmp";
@@ -699,6 +702,7 @@ namespace bgapiViewer
 
 			// Invalidate will be called in image grabbing loop, 
 			// at this point a new image will be available
+			bool newimage = mbNewImageReady;
 			if (mbNewImageReady)
 			{
 				mbDrawFirstBitmap = !mbDrawFirstBitmap;
@@ -727,6 +731,15 @@ namespace bgapiViewer
 				chunkbitmap = mImageData[1].chunkdistancebmp;
 			}
 
+			// A new frame is rotated once, before the layout below, so repaints of the same frame
+			// keep its orientation and the layout uses the rotated size.
+			if (newimage)
+			{
+				bitmap.RotateFlip(mRotateFlipType);
+				if (drawdistanceimage && chunkbitmap != null)
+					chunkbitmap.RotateFlip(mRotateFlipType);
+			}
+
 			if (!mShowImage && !mShowHeader && drawdistanceimage == false)
 				return;
 		
@@ -752,9 +765,10 @@ namespace bgapiViewer
 				// like the images.
 				headerbitmap = new System.Drawing.Bitmap((int)stringsize.Width, (int)stringsize.Height);
 				//create the bmp with string widthand height
-				Graphics g = Graphics.FromImage(headerbitmap);
-				//draw header String on bmp
-				g.DrawString(headerstring, this.Font,new SolidBrush( this.ForeColor), new Point(0,0));
+				using (Graphics g = Graphics.FromImage(headerbitmap))
+				using (SolidBrush brush = new SolidBrush(this.ForeColor))
+					//draw header String on bmp
+					g.DrawString(headerstring, this.Font, brush, new Point(0,0));
 
 				fullimage.Width += headerbitmap.Width;
 				fullimage.Height = Math.Max(fullimage.Height, headerbitmap.Height);
@@ -774,9 +788,11 @@ namespace bgapiViewer
 					stringsize = e.Graphics.MeasureString(chunkdistancestring, this.Font);
 					chunkbitmap = new System.Drawing.Bitmap((int)stringsize.Width, (int)stringsize.Height);
 					//create the bmp with string widthand height
-					Graphics g = Graphics.FromImage(chunkbitmap);
-					//draw distance String on bmp
-					g.DrawString(chunkdistancestring, this.Font,new SolidBrush( this.ForeColor), new Point(0,0));
+					using (Graphics g = Graphics.FromImage(chunkbitmap))
+					using (SolidBrush brush = new SolidBrush(this.ForeColor))
+						//draw distance String on bmp
+						g.DrawString(chunkdistancestring, this.Font, brush, new Point(0,0));
+					chunkbitmap.RotateFlip(mRotateFlipType);
 
 					fullimage.Width += chunkbitmap.Width;
 					fullimage.Height = Math.Max(fullimage.Height, chunkbitmap.Height);
@@ -1108,16 +1124,11 @@ namespace bgapiViewer
 
 				if (mShowImage)
 				{
-					// RotateFlip changes the stored bitmap itself on every paint, so repeated
-					// paints of the same frame rotate it again. The layout above uses the size
-					// from before the rotation.
-					bitmap.RotateFlip(mRotateFlipType);
 					e.Graphics.DrawImage(bitmap, imageDestrect, imageSrcrect.Left, imageSrcrect.Top, imageSrcrect.Width, imageSrcrect.Height, GraphicsUnit.Pixel);
 				}
 
 				if (drawdistanceimage == true)
 				{
-					chunkbitmap.RotateFlip(mRotateFlipType);
 					e.Graphics.DrawImage(chunkbitmap, chunkdistanceDestrect, chunkdistanceSrcrect.Left, chunkdistanceSrcrect.Top, chunkdistanceSrcrect.Width, chunkdistanceSrcrect.Height, GraphicsUnit.Pixel);
 				}
 
@@ -1130,6 +1141,11 @@ namespace bgapiViewer
 			{
 				MessageBox.Show("Exception while refreh image window");
 			}
+			// The header and a distance placeholder are drawn anew for each paint.
+			if (headerbitmap != null)
+				headerbitmap.Dispose();
+			if (chunkbitmap != null && chunkbitmap != mImageData[idx_draw_image].chunkdistancebmp)
+				chunkbitmap.Dispose();
 		}
 
 		/// <summary>
@@ -1399,17 +1415,17 @@ namespace bgapiViewer
 
 						// Set the desired BGAPI format and get the length of the transformation buffer length
 						err = image.setDestinationPixelFormat(PIXELFORMAT_BGR8_PACKED);
-						if (err != FNC_NO_ERROR)
-							ErrorImage(ref bitmap);
-						err = image.getTransformBufferLength(ref buflen);
-						if (err != FNC_NO_ERROR)
-							ErrorImage(ref bitmap);
+						if (err == FNC_NO_ERROR)
+							err = image.getTransformBufferLength(ref buflen);
 
 						// Convert raw image to destination pixel format
-						System.Drawing.Rectangle rec = new System.Drawing.Rectangle(0, 0, width, height);
-						System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(rec, System.Drawing.Imaging.ImageLockMode.ReadWrite, bitmap.PixelFormat);
-						err = image.doTransform(bitmapData.Scan0, buflen);
-						bitmap.UnlockBits(bitmapData);
+						if (err == FNC_NO_ERROR)
+						{
+							System.Drawing.Rectangle rec = new System.Drawing.Rectangle(0, 0, width, height);
+							System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(rec, System.Drawing.Imaging.ImageLockMode.ReadWrite, bitmap.PixelFormat);
+							err = image.doTransform(bitmapData.Scan0, buflen);
+							bitmap.UnlockBits(bitmapData);
+						}
 						image.resetTransformSettings();
 						if (err != FNC_NO_ERROR)
 							ErrorImage(ref bitmap);
@@ -1423,6 +1439,7 @@ namespace bgapiViewer
 						// This bitmap wraps the BGAPI buffer directly without copying. It stays
 						// valid only while the image has not been handed back to the camera, and
 						// the stride equals the width in bytes.
+						if (bitmap != null) bitmap.Dispose();
 						bitmap = new Bitmap(width, height, length, DestPixelFormat, bufferAddress);
 
 						palette = bitmap.Palette;
@@ -1446,6 +1463,7 @@ namespace bgapiViewer
 					mbUseBGAPIBuffer = true;
 					// The three colour planes are stacked vertically as three grey images of the
 					// given width and height each.
+					if (bitmap != null) bitmap.Dispose();
 					bitmap = new Bitmap(width, height * 3, length, DestPixelFormat, bufferAddress);
 
 					palette = bitmap.Palette;
@@ -1495,6 +1513,7 @@ namespace bgapiViewer
 						mbUseBGAPIBuffer = true;
 						// Each pixel holds 3 samples of 2 bytes, so every row is shown as width*6
 						// grey bytes.
+						if (bitmap != null) bitmap.Dispose();
 						bitmap = new Bitmap(width * 3 * 2, height, length * 3 * 2, DestPixelFormat, bufferAddress);
 
 						palette = bitmap.Palette;
@@ -1527,6 +1546,7 @@ namespace bgapiViewer
 							// bitmap.
 							err = image.doTransform(bufferAddress, buflen);
 							image.resetTransformSettings();
+							if (bitmap != null) bitmap.Dispose();
 							bitmap = new Bitmap(width, height, length, DestPixelFormat, bufferAddress);
 						}
 						if (err != FNC_NO_ERROR)
@@ -1537,6 +1557,7 @@ namespace bgapiViewer
 						mbUseBGAPIBuffer = true;
 						// Raw 16-bit samples are shown as two grey bytes each, so the picture
 						// appears twice as wide.
+						if (bitmap != null) bitmap.Dispose();
 						bitmap = new Bitmap(width * 2, height, length * 2, DestPixelFormat, bufferAddress);
 						err = FNC_NO_ERROR;
 					}
@@ -1593,6 +1614,7 @@ namespace bgapiViewer
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 
 						mbUseBGAPIBuffer = true;
+						if (bitmap != null) bitmap.Dispose();
 						bitmap = new Bitmap(width * 2, height, length * 2, DestPixelFormat, bufferAddress);
 
 						palette = bitmap.Palette;
@@ -1626,8 +1648,8 @@ namespace bgapiViewer
 						image.setDestinationPixelFormat(PIXELFORMAT_RGB8_PLANAR);
 						image.getTransformBufferLength(ref buflen);
 
-						// Convert raw image to destination pixel format
-						System.Drawing.Rectangle rec = new System.Drawing.Rectangle(0, 0, width, height);
+						// Convert raw image to destination pixel format, all three planes
+						System.Drawing.Rectangle rec = new System.Drawing.Rectangle(0, 0, width, height * 3);
 						System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(rec, System.Drawing.Imaging.ImageLockMode.ReadWrite, bitmap.PixelFormat);
 						err = image.doTransform(bitmapData.Scan0, buflen);
 						bitmap.UnlockBits(bitmapData);
@@ -1639,6 +1661,7 @@ namespace bgapiViewer
 					{
 						length = width;
 						mbUseBGAPIBuffer = true;
+						if (bitmap != null) bitmap.Dispose();
 						bitmap = new Bitmap(width * 2, height * 3, length * 2, DestPixelFormat, bufferAddress);
 						err = FNC_NO_ERROR;
 					}
@@ -1711,10 +1734,9 @@ namespace bgapiViewer
 									srcPtr[target] = srcPtr[origin];
 								}
 
-								// This zeroes the two padding bytes at the end of the widened row.
-								// Only two bytes are cleared even when add is 1 or 3.
-								srcPtr[(width + add) * desiredheight - 1] = 0;
-								srcPtr[(width + add) * desiredheight - 2] = 0;
+								// This zeroes the add padding bytes at the end of the widened row.
+								for (int pad = 1; pad <= add; pad++)
+									srcPtr[(width + add) * desiredheight - pad] = 0;
 							}
 
 							width += add;
@@ -1724,6 +1746,7 @@ namespace bgapiViewer
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 
 						mbUseBGAPIBuffer = true;
+						if (bitmap != null) bitmap.Dispose();
 						bitmap = new Bitmap(width, height, length, DestPixelFormat, bufferAddress);
 
 						palette = bitmap.Palette;
@@ -1751,6 +1774,7 @@ namespace bgapiViewer
 							if (err == FNC_NO_ERROR)
 								err = image.doTransform(bufferAddress, buflen);
 						}
+						if (bitmap != null) bitmap.Dispose();
 						bitmap = new Bitmap(width, height, length, DestPixelFormat, bufferAddress);
 						image.resetTransformSettings();
 						if (err != FNC_NO_ERROR)
@@ -1782,8 +1806,8 @@ namespace bgapiViewer
 									srcPtr[target] = srcPtr[origin];
 								}
 
-								srcPtr[(width + add) * desiredheight - 1] = 0;
-								srcPtr[(width + add) * desiredheight - 2] = 0;
+								for (int pad = 1; pad <= add; pad++)
+									srcPtr[(width + add) * desiredheight - pad] = 0;
 							}
 
 							width += add;
@@ -1793,6 +1817,7 @@ namespace bgapiViewer
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 
 						mbUseBGAPIBuffer = true;
+						if (bitmap != null) bitmap.Dispose();
 						bitmap = new Bitmap(width, height, length, DestPixelFormat, bufferAddress);
 						err = FNC_NO_ERROR;
 					}

@@ -38,6 +38,7 @@ namespace bgapiViewer
                 if (mb1 != null)
                 {
                     mMax = new Size(mb1.Width, mb1.Height);
+                    bInitDrawPoints = true;
                     // A left or top edge that falls outside the new image resets to 0. A right or
                     // bottom edge is clamped to the image size, because these edges are exclusive
                     // and may equal the width or height.
@@ -69,7 +70,7 @@ namespace bgapiViewer
         {
             get
             {
-                return new Rectangle(mX1.X, mX1.Y, mX2.X, mX2.Y);
+                return new Rectangle(mX1.X, mX1.Y, mX2.X - mX1.X, mX2.Y - mX1.Y);
             }
         }
 
@@ -179,8 +180,8 @@ namespace bgapiViewer
         /// </summary>
         public void Init(Size imgsize)
         {
-            if (ImageSize.Height != 0 &&
-                ImageSize.Width != 0)
+            if (imgsize.Height != 0 &&
+                imgsize.Width != 0)
             {
                 mMax = imgsize;
                 mX1 = new Point(0, 0);
@@ -251,13 +252,13 @@ namespace bgapiViewer
                             layout_rect.Height = Math.Max((int)(mb1.Height / rw + 0.5), 2 * ADD_SIZE + 1);
                             layout_rect.Width = outerpanel.Width;
                             layout_rect.X = 0;
-                            layout_rect.Y = outerpanel.Height / 2 - panel1.Height / 2;
+                            layout_rect.Y = outerpanel.Height / 2 - layout_rect.Height / 2;
                         }
                         else
                         {
                             layout_rect.Width = Math.Max((int)(mb1.Width / rh + 0.5), 2 * ADD_SIZE + 1);
                             layout_rect.Height = outerpanel.Height;
-                            layout_rect.X = outerpanel.Width / 2 - panel1.Width / 2;
+                            layout_rect.X = outerpanel.Width / 2 - layout_rect.Width / 2;
                             layout_rect.Y = 0;
                         }
                         dr = new Rectangle(ADD_SIZE, ADD_SIZE, panel1.ClientRectangle.Width - (ADD_SIZE * 2), panel1.ClientRectangle.Height - (ADD_SIZE * 2));
@@ -268,8 +269,8 @@ namespace bgapiViewer
                         // every side.
                         layout_rect.Width = mb1.Width + (2 * ADD_SIZE);
                         layout_rect.Height = mb1.Height + (2 * ADD_SIZE);
-                        layout_rect.X = outerpanel.Width / 2 - panel1.Width / 2;
-                        layout_rect.Y = outerpanel.Height / 2 - panel1.Height / 2;
+                        layout_rect.X = outerpanel.Width / 2 - layout_rect.Width / 2;
+                        layout_rect.Y = outerpanel.Height / 2 - layout_rect.Height / 2;
                         dr = new Rectangle(ADD_SIZE, ADD_SIZE, mb1.Width, mb1.Height);
                     }
 
@@ -277,9 +278,12 @@ namespace bgapiViewer
                     panel1.Height = layout_rect.Height;
                     panel1.Location = new Point(layout_rect.Left, layout_rect.Top);
 
+                    if (mOffScreenBmp != null)
+                        mOffScreenBmp.Dispose();
                     mOffScreenBmp = new System.Drawing.Bitmap(panel1.ClientRectangle.Width, panel1.ClientRectangle.Height);
                     mOffScreenDC = Graphics.FromImage(mOffScreenBmp);
-                    mOffScreenDC.FillRectangle(new SolidBrush(Color.FromArgb(100, this.BackColor)), new Rectangle(0, 0, panel1.ClientRectangle.Width, panel1.ClientRectangle.Height));
+                    using (SolidBrush backBrush = new SolidBrush(Color.FromArgb(100, this.BackColor)))
+                        mOffScreenDC.FillRectangle(backBrush, new Rectangle(0, 0, panel1.ClientRectangle.Width, panel1.ClientRectangle.Height));
                     // A failed image draw is ignored, so the frame still shows the background and
                     // the selection.
                     try
@@ -336,6 +340,8 @@ namespace bgapiViewer
                         mOffScreenDC.DrawLine(pen1, r2, new Point(r3.X, r3.Y - i));
                         mOffScreenDC.DrawLine(pen1, new Point(r3.X - i, r3.Y), r4);
                         mOffScreenDC.DrawLine(pen1, r4, new Point(r1.X, r1.Y + i));
+                        pen1.Dispose();
+                        br1.Dispose();
                     }
 
                     // Draw selector 1...
@@ -350,12 +356,17 @@ namespace bgapiViewer
                     Rectangle r = new Rectangle(mdX1, new Size(i * 2, i * 2));
                     mOffScreenDC.DrawEllipse(selectPen2, r);
                     mOffScreenDC.FillEllipse(fillBrush, r);
+                    fillBrush.Dispose();
 
                     // Draw selector 2...
                     fillBrush = new SolidBrush(Color.FromArgb(alpha, Color.Red));
                     r = new Rectangle(new Point(mdX2.X - 1, mdX2.Y - 1), new Size(i * 2, i * 2));
                     mOffScreenDC.DrawEllipse(selectPen1, r);
                     mOffScreenDC.FillEllipse(fillBrush, r);
+                    fillBrush.Dispose();
+                    guildPen.Dispose();
+                    selectPen1.Dispose();
+                    selectPen2.Dispose();
 
                     mOffScreenDC.Dispose();
 
@@ -363,6 +374,7 @@ namespace bgapiViewer
                     g2.DrawImage(mOffScreenBmp, 0, 0);
                     g2.Dispose();
                 }
+                pen.Dispose();
             }
         }
 
@@ -395,7 +407,7 @@ namespace bgapiViewer
         {
             Rectangle rd1 = new Rectangle(mdX1, new Size(10, 10));
             Rectangle rd2 = new Rectangle(mdX2, new Size(10, 10));
-            Rectangle rda = new Rectangle(mdX1.X, mdX1.Y, mdX2.X, mdX2.Y);
+            Rectangle rda = new Rectangle(mdX1.X, mdX1.Y, mdX2.X - mdX1.X, mdX2.Y - mdX1.Y);
 
             if (rd2.Contains(e.Location))
             {
@@ -462,7 +474,7 @@ namespace bgapiViewer
 
             Rectangle rd1 = new Rectangle(mdX1, new Size(10, 10));
             Rectangle rd2 = new Rectangle(mdX2, new Size(10, 10));
-            Rectangle rda = new Rectangle(mdX1.X, mdX1.Y, mdX2.X, mdX2.Y);
+            Rectangle rda = new Rectangle(mdX1.X, mdX1.Y, mdX2.X - mdX1.X, mdX2.Y - mdX1.Y);
 
             if (rd2.Contains(e.Location) || bMouseDown2) Cursor.Current = System.Windows.Forms.Cursors.Hand; 
             else if (rd1.Contains(e.Location) || bMouseDown1) Cursor.Current = System.Windows.Forms.Cursors.Hand; 
@@ -843,6 +855,13 @@ namespace bgapiViewer
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                if (mb1 != null)
+                    mb1.Dispose();
+                if (mOffScreenBmp != null)
+                    mOffScreenBmp.Dispose();
             }
             base.Dispose(disposing);
         }
