@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -64,6 +65,18 @@ namespace CLConfigTool.Tests
             return value;
         }
 
+        /// <summary>Runs the action with the user's own regional setting of a comma as the currency
+        /// decimal separator, while numbers keep the point.</summary>
+        static void WithCurrencyComma(Action action)
+        {
+            CultureInfo before = Thread.CurrentThread.CurrentCulture;
+            CultureInfo culture = (CultureInfo)CultureInfo.GetCultureInfo("en-US").Clone();
+            culture.NumberFormat.CurrencyDecimalSeparator = ",";
+            Thread.CurrentThread.CurrentCulture = culture;
+            try { action(); }
+            finally { Thread.CurrentThread.CurrentCulture = before; }
+        }
+
         [Fact]
         public void DefectPixelCorrection_SwitchesTheCorrectionOff()
         {
@@ -90,6 +103,27 @@ namespace CLConfigTool.Tests
                 modes.SelectedIndex = 2;
                 Assert.Equal((int)BGAPI_AutomaticMode.BGAPI_AUTOMATICMODE_CONTINUOUS, Chosen(p.Node(0).myCamera.getGainAutoBalance));
                 Assert.Equal("CONTINUOUS", modes.SelectedItem.ToString());
+            }
+        }
+
+        [Fact]
+        public void HDR_ShowsTheNumberOfImagesTheCameraTook_AndTakesAParameterWithTheNumberSeparator()
+        {
+            using (Program p = new Program())
+            {
+                HDRControl editor = CameraWindowTests.OpenEditor<HDRControl>(p.Open(0), "HDR");
+                NumericUpDown images = Ui.Get<NumericUpDown>(editor, "numericUpDown_numberofimages");
+                Assert.Equal(2, images.Value);
+
+                images.Value = 3;
+                Assert.Equal(3, Current(p.Node(0).myCamera.getHDRNumberOfImages));
+                Assert.Equal(3, images.Value);
+
+                DataGridView grid = Ui.Get<DataGridView>(editor, "dataGridView_parameter");
+                grid.Rows[1].Cells[1].Value = "1500.5";   // exposure of image 0
+                WithCurrencyComma(() => Assert.Empty(Ui.Answering(() =>
+                    Ui.Call(editor, "dataGridView_parameter_CellEndEdit", grid, new DataGridViewCellEventArgs(1, 1)))));
+                Assert.Equal(1500.5, Program.Feature(0, SimulatedCamera.Key(SimulatedCamera.Key("HDRParameter", 0), BGAPI_HDRParameter.BGAPI_HDRPARAMETER_EXPOSURE)).Value, 3);
             }
         }
 
@@ -151,6 +185,86 @@ namespace CLConfigTool.Tests
         }
 
         [Fact]
+        public void Lab_ShowsGainsAtAMaximumWithAThirdDecimal_AndTakesAGainWithTheNumberSeparator()
+        {
+            using (Program p = new Program())
+            {
+                CameraForm form = p.Open(0);
+                foreach (string c in new[] { "L", "a", "b" })
+                {
+                    Program.Feature(0, "Gain" + c).Max = 3.999;
+                    Program.Feature(0, "Gain" + c).Value = 3.999;
+                }
+                LabControl editor = CameraWindowTests.OpenEditor<LabControl>(form, "Lab Control");
+                Ui.Get<ToolTipCombo>(editor, "comboBox1").SelectedItem = "Gain";
+                foreach (string c in new[] { "L", "a", "b" })
+                    Assert.Equal(399, Ui.Get<TrackBar>(editor, "trackBar_" + c).Value);
+
+                WithCurrencyComma(() =>
+                {
+                    TextBox box = Ui.Get<TextBox>(editor, "textBox_L");
+                    box.Clear();
+                    box.AppendText("1.5");   // typed, so the caret follows the text
+                    Ui.Click(editor, "button_L_Click");
+                });
+                Assert.Equal(1.5, Program.Feature(0, "GainL").Value, 3);
+            }
+        }
+
+        [Fact]
+        public void LookUpTable_ShowsEachTablesOwnIndex_AndRefusesAnEmptyValue()
+        {
+            using (Program p = new Program())
+            {
+                CameraForm form = p.Open(0);
+                Program.Feature(0, SimulatedCamera.Key("LookUpTableState", BGAPI_LookUpTable.BGAPI_LOOKUPTABLE_GREEN)).Value = 200;
+                LookUpTableControl editor = CameraWindowTests.OpenEditor<LookUpTableControl>(form, "LookUpTable Hardware");
+                ComboBox tables = Ui.Get<ToolTipCombo>(editor, "comboBox_lut");
+                ComboBox index = Ui.Get<ComboBox>(editor, "comboBox_index");
+                tables.SelectedIndex = 0;
+                tables.SelectedIndex = 1;
+                Assert.Equal(200, index.SelectedIndex);
+                tables.SelectedIndex = 0;
+                Assert.Equal(0, index.SelectedIndex);
+
+                Ui.Get<ComboBox>(editor, "comboBox_value").Text = "";
+                Assert.Equal(new[] { "Invalid input" }, Ui.Answering(() => Ui.Click(editor, "button_set_Click")));
+            }
+        }
+
+        [Fact]
+        public void LookUpTableGamma_KeepsEachChannelsGamma_WhenAnotherChannelIsChosen()
+        {
+            using (Program p = new Program())
+            {
+                LookUpTableGammaControl editor = CameraWindowTests.OpenEditor<LookUpTableGammaControl>(p.Open(0), "LookUpTableGamma");
+                TextBox gamma = Ui.Get<TextBox>(editor, "textBoxGamma");
+                gamma.Text = "1.50";   // red
+
+                Ui.Get<RadioButton>(editor, "radioButtonGreen").Checked = true;
+                Assert.Equal("1", gamma.Text);
+                // The middle of the 4096 entries: 2048 for gamma 1.0, 4096 * 0.5^1.5 for 1.5.
+                Assert.Equal(2048, Program.Feature(0, "LookupTableGammaG").Values[2048]);
+                Assert.Equal(1448, Program.Feature(0, "LookupTableGammaR").Values[2048]);
+            }
+        }
+
+        [Fact]
+        public void LookUpTableGamma_ReportsATableTheCameraRejects()
+        {
+            using (Program p = new Program())
+            {
+                CameraForm form = p.Open(0);
+                Program.Feature(0, "LookupTableGamma").Lock = true;
+                LookUpTableGammaControl editor = null;
+                string[] refused = { "Camera.setLookupTableGamma returns with error code " + (int)BGAPI_RetCode.LOCKED };
+                Assert.Equal(refused, Ui.Answering(() => editor = CameraWindowTests.OpenEditor<LookUpTableGammaControl>(form, "LookUpTableGamma")));
+
+                Assert.Equal(refused, Ui.Answering(() => Ui.Get<CheckBox>(editor, "checkBoxEnable").Checked = true));
+            }
+        }
+
+        [Fact]
         public void PacketDelay_WritesTheTypedDelayOnEnter()
         {
             using (Program p = new Program())
@@ -197,6 +311,33 @@ namespace CLConfigTool.Tests
                 formats.SelectedIndex = 2;
                 MyCamera camera = p.Node(0).myCamera;
                 Assert.Equal(0x01100005, Chosen((ref BGAPI_FeatureState s, ref BGAPIX_TypeListINT l) => camera.getPixelFormat(0, ref s, ref l)));
+            }
+        }
+
+        [Fact]
+        public void Scaling_ShowsFactorsAtAMaximumNotExactInFloat_AndTakesAFactorWithTheNumberSeparator()
+        {
+            using (Program p = new Program())
+            {
+                CameraForm form = p.Open(0);
+                foreach (string axis in new[] { "X", "Y" })
+                {
+                    Program.Feature(0, "ScalingFactor" + axis).Max = 1.17;
+                    Program.Feature(0, "ScalingFactor" + axis).Value = 1.17;
+                }
+                ScalingControl editor = null;
+                Assert.Empty(Ui.Answering(() => editor = CameraWindowTests.OpenEditor<ScalingControl>(form, "Scaling")));
+                Assert.Equal(116, Ui.Get<TrackBar>(editor, "trackBar_x").Value);
+                Assert.Equal(116, Ui.Get<TrackBar>(editor, "trackBar_y").Value);
+
+                WithCurrencyComma(() =>
+                {
+                    TextBox box = Ui.Get<TextBox>(editor, "textBox_x");
+                    box.Clear();
+                    box.AppendText("0.5");   // typed, so the caret follows the text
+                    Ui.Click(editor, "button_x_Click");
+                });
+                Assert.Equal(0.5, Program.Feature(0, "ScalingFactorX").Value, 3);
             }
         }
 
@@ -263,6 +404,20 @@ namespace CLConfigTool.Tests
                 Thread.Sleep(20);
                 Ui.Click(editor, "button_read_Click");
                 Assert.True(ShownTime(shown.Text) > first);
+            }
+        }
+
+        [Fact]
+        public void WhiteBalance_SwitchesOn_WhileAFactorBoxIsEmpty()
+        {
+            using (Program p = new Program())
+            {
+                WhiteBalanceControl editor = CameraWindowTests.OpenEditor<WhiteBalanceControl>(p.Open(0), "WhiteBalance");
+                Ui.Get<TextBox>(editor, "textBoxR").Text = "";
+
+                Ui.Get<CheckBox>(editor, "checkBox1").Checked = true;
+                Assert.True(Program.Feature(0, "WhiteBalance").Enabled);
+                Assert.Equal(1, Program.Feature(0, "WhiteBalanceRed").Value);
             }
         }
     }

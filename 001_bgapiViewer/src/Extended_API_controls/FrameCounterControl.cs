@@ -44,9 +44,12 @@ namespace bgapiViewer.Extended_API_controls
 
 		/// <summary>
 		/// The timer is static, so every instance shares it, and each constructor adds another Tick
-		/// handler to it.
+		/// handler to it. mTimerUsers counts the instances whose handler is on it; mTick is this
+		/// instance's handler, null until added and after it is removed.
 		/// </summary>
 		private static System.Windows.Forms.Timer mTimer = new System.Windows.Forms.Timer();
+		private static int mTimerUsers = 0;
+		private EventHandler mTick = null;
 		private void TimerEventProcessor(Object myObject,EventArgs myEventArgs ) 
 		{
 			// Refreshes are skipped while the control is hidden, but the camera stays polled by
@@ -85,7 +88,8 @@ namespace bgapiViewer.Extended_API_controls
 				return;
 			}
 
-			mTimer.Tick += new EventHandler(TimerEventProcessor);
+			mTimer.Tick += mTick = new EventHandler(TimerEventProcessor);
+			mTimerUsers++;
 			// A 20 ms interval asks for about 50 refreshes per second. The actual rate depends on
 			// the UI thread being free.
 			mTimer.Interval = 20;
@@ -103,8 +107,14 @@ namespace bgapiViewer.Extended_API_controls
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
-			// This stops the shared timer, which halts the refreshes of every instance.
-			StopTimer();
+			// Removes this instance's handler. The shared timer stops with the last instance, so
+			// the others keep their refreshes.
+			if (mTick != null)
+			{
+				mTimer.Tick -= mTick;
+				mTick = null;
+				if (--mTimerUsers == 0) StopTimer();
+			}
 
 			if (disposing)
 			{

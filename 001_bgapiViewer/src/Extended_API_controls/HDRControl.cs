@@ -452,9 +452,9 @@ namespace bgapiViewer.Extended_API_controls
 
             for(int i = 0; i < input.Length; i++)
             {
-                // Accepts only digits and the culture's currency decimal separator. No sign and no
+                // Accepts only digits and the culture's number decimal separator. No sign and no
                 // exponent are allowed.
-                if((input[i] >= '0' && input[i] <= '9') || input[i].ToString() == System.Globalization.NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator)
+                if((input[i] >= '0' && input[i] <= '9') || input[i].ToString() == System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator)
                     continue;
 
                 success = false;
@@ -467,7 +467,7 @@ namespace bgapiViewer.Extended_API_controls
                 // "1,5,2" and "-1" fail.
                 for (int i = 0; i < input.Length; i++)
                 {
-                    if (input[i].ToString() != System.Globalization.NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator)
+                    if (input[i].ToString() != System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator)
                         continue;
 
                     if (!decsep)
@@ -512,9 +512,10 @@ namespace bgapiViewer.Extended_API_controls
                 MessageBox.Show("Camera.setHDRNumberOfImages returns with error code " + errCode.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
-            // Uses the cached range and value instead of re-reading after the set. While the flag
-            // is set, this does not raise another ValueChanged call to the camera.
-            this.RefreshHDRControls(false);
+            // Re-reads the range and value after the set, so the control shows the count the
+            // camera now uses. While the flag is set, this does not raise another ValueChanged call
+            // to the camera.
+            this.RefreshHDRControls(true);
             this.RefreshHDRDataGrid();
         }
 

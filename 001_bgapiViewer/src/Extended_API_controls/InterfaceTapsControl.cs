@@ -157,6 +157,15 @@ namespace bgapiViewer.Extended_API_controls
                         RefreshInterfaceTapsControls();
                     }
                     else MessageBox.Show("Camera.setFeature returns with error code " + r.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                    // After a failure the camera's value is read again and selected, without
+                    // writing it back.
+                    if (r != (int)BGAPI.BGAPI_RetCode.SUCCESS && RefreshInterfaceTapsControls())
+                    {
+                        bUpdateFlag = true;
+                        comboBox1.SelectedIndex = comboBox1.Items.IndexOf(taps_cur);
+                        bUpdateFlag = false;
+                    }
                 }
 
             }

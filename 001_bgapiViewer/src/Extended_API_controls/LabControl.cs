@@ -438,10 +438,12 @@ namespace bgapiViewer.Extended_API_controls
                     trackBar_L.Enabled = true;
                     textBox_L.Text = mtGL.current.ToString();
                     // Bounds are truncated, while the current value is rounded to the nearest
-                    // hundredth. For example, 1.237 * 100 + 0.5 = 124.2, which becomes 124.
+                    // hundredth. For example, 1.237 * 100 + 0.5 = 124.2, which becomes 124. A
+                    // current value at a maximum that truncates down (3.999 gives 400 against 399)
+                    // is held at Maximum.
                     trackBar_L.Maximum = (int)(mtGL.maximum * mTrackBarFactor);
                     trackBar_L.Minimum = (int)(mtGL.minimum * mTrackBarFactor);
-                    trackBar_L.Value = (int)(mtGL.current * mTrackBarFactor + 0.5);
+                    trackBar_L.Value = Math.Min((int)(mtGL.current * mTrackBarFactor + 0.5), trackBar_L.Maximum);
                     // One page step moves the gain by 1.0.
                     trackBar_L.LargeChange = 100;
                 }
@@ -462,7 +464,7 @@ namespace bgapiViewer.Extended_API_controls
                     textBox_a.Text = mtGa.current.ToString();
                     trackBar_a.Maximum = (int)(mtGa.maximum * mTrackBarFactor);
                     trackBar_a.Minimum = (int)(mtGa.minimum * mTrackBarFactor);
-                    trackBar_a.Value = (int)(mtGa.current * mTrackBarFactor + 0.5);
+                    trackBar_a.Value = Math.Min((int)(mtGa.current * mTrackBarFactor + 0.5), trackBar_a.Maximum);
                     trackBar_a.LargeChange = 100;
                 }
                 else
@@ -482,7 +484,7 @@ namespace bgapiViewer.Extended_API_controls
                     textBox_b.Text = mtGb.current.ToString();
                     trackBar_b.Maximum = (int)(mtGb.maximum * mTrackBarFactor);
                     trackBar_b.Minimum = (int)(mtGb.minimum * mTrackBarFactor);
-                    trackBar_b.Value = (int)(mtGb.current * mTrackBarFactor + 0.5);
+                    trackBar_b.Value = Math.Min((int)(mtGb.current * mTrackBarFactor + 0.5), trackBar_b.Maximum);
                     trackBar_b.LargeChange = 100;
                 }
                 else
@@ -524,7 +526,7 @@ namespace bgapiViewer.Extended_API_controls
                                 ((textBox_L.Text[pos] == '-') && (pos == 0)));
                     else if (comboBox1.SelectedItem.ToString() == "Gain")
                         err = !((textBox_L.Text[pos] >= '0' && textBox_L.Text[pos] <= '9') ||
-                                (textBox_L.Text[pos].ToString() == NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator));
+                                (textBox_L.Text[pos].ToString() == NumberFormatInfo.CurrentInfo.NumberDecimalSeparator));
 
                     if (err)
                     {
@@ -650,7 +652,7 @@ namespace bgapiViewer.Extended_API_controls
                                 ((textBox_a.Text[pos] == '-') && (pos == 0)));
                     else if (comboBox1.SelectedItem.ToString() == "Gain")
                         err = !((textBox_a.Text[pos] >= '0' && textBox_a.Text[pos] <= '9') ||
-                                (textBox_a.Text[pos].ToString() == NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator));
+                                (textBox_a.Text[pos].ToString() == NumberFormatInfo.CurrentInfo.NumberDecimalSeparator));
 
                     if (err)
                     {
@@ -759,7 +761,7 @@ namespace bgapiViewer.Extended_API_controls
                                 ((textBox_b.Text[pos] == '-') && (pos == 0)));
                     else if (comboBox1.SelectedItem.ToString() == "Gain")
                         err = !((textBox_b.Text[pos] >= '0' && textBox_b.Text[pos] <= '9') ||
-                                (textBox_b.Text[pos].ToString() == NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator));
+                                (textBox_b.Text[pos].ToString() == NumberFormatInfo.CurrentInfo.NumberDecimalSeparator));
 
                     if (err)
                     {

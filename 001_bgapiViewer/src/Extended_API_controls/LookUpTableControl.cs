@@ -97,8 +97,8 @@ namespace bgapiViewer.Extended_API_controls
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
-        /// Shows the chosen table's enabled state and its values, reading from the camera only on
-        /// first use.
+        /// Shows the chosen table's enabled state and its values, read from the camera each time,
+        /// because the index and value range kept in the fields belong to the table read last.
         /// </summary>
         private void comboBox_lut_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -139,7 +139,7 @@ namespace bgapiViewer.Extended_API_controls
                 }
                 else
                 {
-                    RefreshLUTValues();
+                    ReloadLUTValuesFromCamera();
                 }
             }
         }
@@ -206,9 +206,9 @@ namespace bgapiViewer.Extended_API_controls
                 }
 
                 mbCheckState = true;
-                // The stored value is used as a position in comboBox_value, so it matches the
-                // value only while tLUTMin.current is 0.
-                comboBox_value.SelectedIndex = ((ViewerLookUpTable)comboBox_lut.SelectedItem).tLUTValues.array[tCurrentIndex.current];
+                // The items start at tLUTMin.current, so the stored value less the minimum is its
+                // position in comboBox_value.
+                comboBox_value.SelectedIndex = ((ViewerLookUpTable)comboBox_lut.SelectedItem).tLUTValues.array[tCurrentIndex.current] - tLUTMin.current;
                 comboBox_index.SelectedIndex = tCurrentIndex.current;
                 mbCheckState = false;
             }
@@ -230,9 +230,15 @@ namespace bgapiViewer.Extended_API_controls
 
         private void button_set_Click(object sender, EventArgs e)
         {
-            // The value text is parsed in base 10, and Convert.ToInt32 throws on text that isn't a
-            // number.
-            int retval = mCamera.setLookUpTableValue(((ViewerLookUpTable)comboBox_lut.SelectedItem).LookUpTable, comboBox_index.SelectedIndex, Convert.ToInt32(comboBox_value.Text, 10));
+            // The value text is parsed in base 10. Text that isn't a number is reported and nothing
+            // is sent.
+            int value;
+            if (!int.TryParse(comboBox_value.Text, out value))
+            {
+                MessageBox.Show("Invalid input", "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            int retval = mCamera.setLookUpTableValue(((ViewerLookUpTable)comboBox_lut.SelectedItem).LookUpTable, comboBox_index.SelectedIndex, value);
             if (retval == 1)
             {
                 // Only the list row is updated. tLUTValues keeps its old entry until the next read

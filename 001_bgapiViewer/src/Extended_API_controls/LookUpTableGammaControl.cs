@@ -72,6 +72,13 @@ namespace bgapiViewer.Extended_API_controls
 		private BGAPI.BGAPIX_TypeLargeArrayINT		LookupTableGammaG = new BGAPI.BGAPIX_TypeLargeArrayINT();
 		private BGAPI.BGAPIX_TypeLargeArrayINT		LookupTableGammaB = new BGAPI.BGAPIX_TypeLargeArrayINT();
 
+		/// <summary>
+		/// True while the constructor fills the controls. SetLookUpTable sends nothing then, so
+		/// the handlers those settings raise send no half-built tables; the constructor sends the
+		/// finished one once.
+		/// </summary>
+		private bool mUpdateFlag = false;
+
 		/// <summary> 
 		/// Required designer variable.
 		/// </summary>
@@ -84,6 +91,7 @@ namespace bgapiViewer.Extended_API_controls
 			mCamera = camera;
 
 			// Get values of the LookUpTable
+			mUpdateFlag = true;
 			bool status = RefreshLookUpTableGammaControls();
 			// getLookupTableGamma failed or the camera lacks the feature, so the whole panel is
 			// disabled and no table is sent.
@@ -99,8 +107,8 @@ namespace bgapiViewer.Extended_API_controls
 			}
 
 			// Checking these buttons raises their CheckedChanged handlers. The 12 bit handler sets
-			// mSize to 4096 and already builds and sends a table, using the curves as they stand
-			// before the lines below.
+			// mSize to 4096 and already builds a table, using the curves as they stand before the
+			// lines below; mUpdateFlag keeps it from being sent.
 			radioButtonRed.Checked = true;
 			radioButton12bit.Checked = true;
 			radioButtonGamma.Checked = true;
@@ -109,8 +117,9 @@ namespace bgapiViewer.Extended_API_controls
 			mRedCurve   = GammaCurve.Gamma;
 			mGreenCurve = GammaCurve.Gamma;
 			mBlueCurve  = GammaCurve.Gamma;
+			mUpdateFlag = false;
 
-			// Builds and sends again, now with all three channels on the gamma curve at 4096
+			// Builds and sends the table, now with all three channels on the gamma curve at 4096
 			// entries.
 			CreateLookUpTable();
 			SetLookUpTable();
@@ -379,7 +388,7 @@ namespace bgapiViewer.Extended_API_controls
 		private bool RefreshLookUpTableGammaControls()
 		{
 			// A return value of 1 is taken as success. Setting checkBoxEnable below raises
-			// checkBoxEnable_CheckedChanged, which sends the tables while mSize is still 0.
+			// checkBoxEnable_CheckedChanged, which sends nothing while mUpdateFlag is set.
 			if( mCamera.getLookupTableGamma(
 					ref LookupTableGammaState,
 					ref LookupTableGammaR,
@@ -463,12 +472,20 @@ namespace bgapiViewer.Extended_API_controls
 		{
 			// The enable flag and all three channel tables are sent together, even when only one
 			// channel changed.
-			if( mCamera.setLookupTableGamma(checkBoxEnable.Checked, GammaR, GammaG, GammaB, mSize) == 0)
+			if (mUpdateFlag)
 				return;
+			int ret = 0;
+			if( (ret = mCamera.setLookupTableGamma(checkBoxEnable.Checked, GammaR, GammaG, GammaB, mSize)) != 1)
+				MessageBox.Show("Camera.setLookupTableGamma returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		private void radioButtonRed_CheckedChanged(object sender, System.EventArgs e)
 		{
+			// Also raised when the button is unchecked, with the new channel already checked;
+			// the controls below would then store this channel's settings into that one.
+			if (radioButtonRed.Checked == false)
+				return;
+
 			// set curvebuttons
 			if (mRedCurve == GammaCurve.Positiv)
 				radioButtonPositiv.Checked = true;
@@ -492,7 +509,10 @@ namespace bgapiViewer.Extended_API_controls
 		}
 
 		private void radioButtonGreen_CheckedChanged(object sender, System.EventArgs e)
-		{	
+		{
+			if (radioButtonGreen.Checked == false)
+				return;
+
 			// set curvebuttons
 			if (mGreenCurve == GammaCurve.Positiv)
 				radioButtonPositiv.Checked = true;
@@ -513,6 +533,9 @@ namespace bgapiViewer.Extended_API_controls
 
 		private void radioButtonBlue_CheckedChanged(object sender, System.EventArgs e)
 		{
+			if (radioButtonBlue.Checked == false)
+				return;
+
 			// set curvebuttons
 			if (mBlueCurve == GammaCurve.Positiv)
 				radioButtonPositiv.Checked = true;
@@ -615,7 +638,7 @@ namespace bgapiViewer.Extended_API_controls
 			{
 				try
 				{
-					mGammaR =(int)(Convert.ToDouble(textBoxGamma.Text)*1000);
+					mGammaR =(int)Math.Round(Convert.ToDouble(textBoxGamma.Text)*1000);
 				}
 				catch
 				{
@@ -634,7 +657,7 @@ namespace bgapiViewer.Extended_API_controls
 			{
 				try
 				{
-					mGammaG = (int)(Convert.ToDouble(textBoxGamma.Text)*1000);
+					mGammaG = (int)Math.Round(Convert.ToDouble(textBoxGamma.Text)*1000);
 				}
 				catch
 				{
@@ -649,7 +672,7 @@ namespace bgapiViewer.Extended_API_controls
 			{
 				try
 				{
-					mGammaB = (int)(Convert.ToDouble(textBoxGamma.Text)*1000);
+					mGammaB = (int)Math.Round(Convert.ToDouble(textBoxGamma.Text)*1000);
 				}
 				catch
 				{

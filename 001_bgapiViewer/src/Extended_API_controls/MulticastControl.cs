@@ -82,8 +82,9 @@ namespace bgapiViewer.Extended_API_controls
 			if (!bSuccess) { this.Enabled = false; }
 			else
 			{
-				// This combined check decides whether the control stays enabled at all.
-				bSuccess = MulticastState.bIsAvail && (!MulticastState.bIsLock || MulticastMessageState.bIsAvail) && !MulticastMessageState.bIsLock;
+				// This combined check decides whether the control stays enabled at all: one usable
+				// group keeps it enabled.
+				bSuccess = (MulticastState.bIsAvail && !MulticastState.bIsLock) || (MulticastMessageState.bIsAvail && !MulticastMessageState.bIsLock);
 				if (!bSuccess) { this.Enabled = false; }
 				else
 				{

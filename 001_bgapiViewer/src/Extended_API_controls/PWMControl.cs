@@ -658,7 +658,7 @@ namespace bgapiViewer.Extended_API_controls
                     "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else
-                this.RefreshOverPowerThresholdControls();
+                this.RefreshEnable();
         }
 
         // Entry of the PWM selection list, shown without the "BGAPI_" prefix

@@ -230,10 +230,12 @@ namespace bgapiViewer.Extended_API_controls
 
 				textBox_x.Text = mtX.current.ToString();
 				// Range limits are truncated and the current value is rounded. For a range of 0.5
-				// to 2.0 with current 1.236, this gives 50 to 200 and position 124.
+				// to 2.0 with current 1.236, this gives 50 to 200 and position 124. A current value
+				// at a maximum that truncates down (1.17 in float gives 117 against 116) is held at
+				// Maximum.
 				trackBar_x.Maximum = (int)( mtX.maximum * mTrackBarFactor );
                 trackBar_x.Minimum = (int)( mtX.minimum * mTrackBarFactor );
-				trackBar_x.Value = (int)( mtX.current * mTrackBarFactor + 0.5 );
+				trackBar_x.Value = Math.Min( (int)( mtX.current * mTrackBarFactor + 0.5 ), trackBar_x.Maximum );
 				// One large step is a tenth of the span, for example (200 - 50) / 10 = 15.
 				trackBar_x.LargeChange = (trackBar_x.Maximum - trackBar_x.Minimum)/10;
 			}
@@ -256,7 +258,7 @@ namespace bgapiViewer.Extended_API_controls
 				textBox_y.Text = mtY.current.ToString();
 				trackBar_y.Maximum = (int)( mtY.maximum * mTrackBarFactor );
                 trackBar_y.Minimum = (int)( mtY.minimum * mTrackBarFactor );
-				trackBar_y.Value = (int)( mtY.current * mTrackBarFactor + 0.5 );
+				trackBar_y.Value = Math.Min( (int)( mtY.current * mTrackBarFactor + 0.5 ), trackBar_y.Maximum );
 				trackBar_y.LargeChange = (trackBar_y.Maximum - trackBar_y.Minimum)/10;
 			}
 			else
@@ -285,11 +287,11 @@ namespace bgapiViewer.Extended_API_controls
 				int lIndex = 0;
 				while ( lIndex < textBox_x.Text.Length )
 				{
-					// Only digits and the current culture's currency decimal separator are
+					// Only digits and the current culture's number decimal separator are
 					// accepted. Any other character restores the previous text.
 					if ( ( ( ( textBox_x.Text[ lIndex ] >= (char)('0') ) &&
 						( textBox_x.Text[ lIndex ] <= (char)('9') ) ) ||
-						( textBox_x.Text[ lIndex ].ToString() == System.Globalization.NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator ) ) == false )
+						( textBox_x.Text[ lIndex ].ToString() == System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator ) ) == false )
 					{
 						textBox_x.Text = mOldx;
 						textBox_x.SelectionStart = lStart - 1;
@@ -373,7 +375,7 @@ namespace bgapiViewer.Extended_API_controls
 				{
 					if ( ( ( ( textBox_y.Text[ lIndex ] >= (char)('0') ) &&
 						( textBox_y.Text[ lIndex ] <= (char)('9') ) ) ||
-						( textBox_y.Text[ lIndex ].ToString() == System.Globalization.NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator ) ) == false )
+						( textBox_y.Text[ lIndex ].ToString() == System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator ) ) == false )
 					{
 						textBox_y.Text = mOldy;
 						textBox_y.SelectionStart = lStart - 1;

@@ -562,9 +562,9 @@ namespace bgapiViewer.Extended_API_controls
         {
             if (!this.mUpdateFlag)
             {
-                // The factors are parsed from the text boxes, so all three must hold numbers at
-                // this point.
-                if (this.mCamera.setWhiteBalance(this.checkBox1.Checked, (float) Convert.ToDouble(this.textBoxR.Text), (float) Convert.ToDouble(this.textBoxG.Text), (float) Convert.ToDouble(this.textBoxB.Text)) == 1)
+                // The factors are resent from the last values read, as the factor handlers do, so
+                // an empty box or text not yet sent with Return does not matter here.
+                if (this.mCamera.setWhiteBalance(this.checkBox1.Checked, this.WhiteBalanceWbred.current, this.WhiteBalanceWbgreen.current, this.WhiteBalanceWbblue.current) == 1)
                 {
                     this.RefreshWhiteBalanceControls();
                 }
