@@ -70,11 +70,6 @@ namespace CLConfigTool.Tests
             }
         }
 
-        static int Count(Program p, string line)
-        {
-            return p.Main.StatusBox.Text.Split('\n').Count(l => l == line);
-        }
-
         [Fact]
         public void DoubleClick_LeavesTheNodeClosed_WhenTheCameraCanNotBeCreatedOrOpened()
         {
@@ -101,7 +96,7 @@ namespace CLConfigTool.Tests
                 system.release();
                 Ui.Answering(() => p.DoubleClick(0));
                 Ui.Answering(() => p.DoubleClick(0));
-                Assert.Equal(2, Count(p, "create camera 0 failed with -6."));
+                Assert.Equal(2, p.StatusLineCount("create camera 0 failed with -6."));
                 Assert.Equal(0, p.Node(0).ImageIndex);
             }
         }
@@ -120,7 +115,7 @@ namespace CLConfigTool.Tests
                 Assert.Equal(1, p.Node(0).ImageIndex);
                 Assert.NotNull(p.Node(0).myCamera);
                 Ui.Answering(() => p.DoubleClick(0));
-                Assert.Equal(2, Count(p, "release camera 0 failed with -5."));
+                Assert.Equal(2, p.StatusLineCount("release camera 0 failed with -5."));
             }
         }
 

@@ -27,7 +27,7 @@ namespace CLConfigTool.Tests
                 Ui.Click(p.Main, "menuItemSystemRescan_Click");
 
                 Assert.Equal(cameras, TreeTexts(p.Main));
-                Assert.Equal(2, p.Main.StatusBox.Text.Split('\n').Count(l => l == "2 camera(s) found."));
+                Assert.Equal(2, p.StatusLineCount("2 camera(s) found."));
             }
         }
 

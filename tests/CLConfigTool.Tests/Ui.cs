@@ -78,6 +78,12 @@ namespace CLConfigTool.Tests
             return (CameraTreeNode)Main.treeView1.Nodes[index];
         }
 
+        /// <summary>How often the line stands in the main window's status box.</summary>
+        internal int StatusLineCount(string line)
+        {
+            return Main.StatusBox.Text.Split('\n').Count(l => l == line);
+        }
+
         /// <summary>Double-clicks the camera's tree node: opens the camera and its window, or closes them.</summary>
         internal void DoubleClick(int index)
         {
