@@ -321,7 +321,7 @@ namespace bgapiViewer
       private bool RefreshFramesPerSecondsControls()
       {
         // get Frame rate - discrete
-        if (this.mCamera.getFramesPerSeconds((int)(((MyCamera)mCamera).CurrentImageFormatList.current), ref this.FPSState, ref this.tFrameRate) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
+        if (this.mCamera.getFramesPerSeconds(((MyCamera)mCamera).CurrentImageFormatList.current, ref this.FPSState, ref this.tFrameRate) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
         // SelectedItem is null before the constructor fills the list. Reselecting here raises
         // SelectedIndexChanged, which sets the rate again and refreshes once more.
         if (this.comboBox1.SelectedItem != null)

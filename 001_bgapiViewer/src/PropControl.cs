@@ -88,15 +88,15 @@ namespace bgapiViewer {
             Graphics gn= this.button1.CreateGraphics();
             // The measured title width decides whether the button must grow. The Graphics is
             // disposed right after measuring.
-            Size fontsize = gn.MeasureString(title, this.button1.Font).ToSize();
+            Size titleSize = gn.MeasureString(title, this.button1.Font).ToSize();
             gn.Dispose();
             // The button has to fit two icon widths plus the title. Example with 16-pixel icons
             // and a 100-pixel title: the button becomes 132 wide and the control 15 + 132 + 20 =
             // 167. In the else branch the designer width 165 plus 20 gives 185, which equals 15 +
             // 150 + 20. Both branches therefore leave Size.Width equal to baseWidth.
-            if (this.button1.Size.Width < this.imageList2.ImageSize.Width * 2 + fontsize.Width ) {
-                this.Size = new Size( xpadding + this.imageList2.ImageSize.Width * 2 + fontsize.Width + xscrollbarwidth, this.Size.Height);
-                this.button1.Size = new Size(this.imageList2.ImageSize.Width * 2 + fontsize.Width, this.button1.Size.Height);
+            if (this.button1.Size.Width < this.imageList2.ImageSize.Width * 2 + titleSize.Width ) {
+                this.Size = new Size( xpadding + this.imageList2.ImageSize.Width * 2 + titleSize.Width + xscrollbarwidth, this.Size.Height);
+                this.button1.Size = new Size(this.imageList2.ImageSize.Width * 2 + titleSize.Width, this.button1.Size.Height);
             } else {
                 this.Size = new Size(this.Size.Width + xscrollbarwidth, this.Size.Height);
             }
@@ -277,9 +277,9 @@ namespace bgapiViewer {
             } else if (TypeOfControl == typeof(Extended_API_controls.FlashControl)) {                /***** FlashControl *****/
                 if (bgapiCamera.getFlash(ref state) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.FrameCounterControl)) {         /***** FrameCounterControl *****/
-                BGAPIX_TypeRangeINT frameCount = new BGAPIX_TypeRangeINT();
-                BGAPIX_TypeRangeINT frameIndex = new BGAPIX_TypeRangeINT();
-                if (bgapiCamera.getFrameCounter(ref state, ref frameCount, ref frameIndex) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                BGAPIX_TypeRangeINT softwareCounter = new BGAPIX_TypeRangeINT();
+                BGAPIX_TypeRangeINT hardwareCounter = new BGAPIX_TypeRangeINT();
+                if (bgapiCamera.getFrameCounter(ref state, ref softwareCounter, ref hardwareCounter) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.FramesPerSecondControl)) {       /***** FramesPerSecondControl *****/
                 BGAPIX_TypeListFLOAT framesPerSeconds = new BGAPIX_TypeListFLOAT();
                 BGAPIX_TypeRangeFLOAT framesPerSecondsContinuous = new BGAPIX_TypeRangeFLOAT();
@@ -359,10 +359,10 @@ namespace bgapiViewer {
                 BGAPI_FeatureState state1 = new BGAPI_FeatureState();
                 BGAPI_FeatureState state2 = new BGAPI_FeatureState();
                 
-                Feature featH = new Feature();
+                Feature imageFormatFeature = new Feature();
 
-                if (bgapiCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATURE_IMAGE_FORMAT_CONTROL, ref featH) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
-                featH.getState(ref state1);
+                if (bgapiCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATURE_IMAGE_FORMAT_CONTROL, ref imageFormatFeature) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                imageFormatFeature.getState(ref state1);
                 
                 // The format list is passed by ref, so this call can overwrite the list that the
                 // frames-per-second and pixel format branches read from MyCamera.
@@ -381,48 +381,48 @@ namespace bgapiViewer {
                 BGAPIX_TypeINT lSel = new BGAPIX_TypeINT();
                 if (bgapiCamera.getLines(ref state, ref val, ref lSel) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.IPConfiguration)) {             /***** IPConfiguration *****/
-                BGAPIX_TypeBOOL b = new BGAPIX_TypeBOOL();
-                BGAPIX_TypeArrayBYTE p = new BGAPIX_TypeArrayBYTE();
-                BGAPIX_TypeArrayBYTE g = new BGAPIX_TypeArrayBYTE();
-                BGAPIX_TypeArrayBYTE s = new BGAPIX_TypeArrayBYTE();
-                if (bgapiCamera.getGVSPersistentIP(ref state, ref b, ref p, ref g, ref s) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                BGAPIX_TypeBOOL enable = new BGAPIX_TypeBOOL();
+                BGAPIX_TypeArrayBYTE ip = new BGAPIX_TypeArrayBYTE();
+                BGAPIX_TypeArrayBYTE subnet = new BGAPIX_TypeArrayBYTE();
+                BGAPIX_TypeArrayBYTE gateway = new BGAPIX_TypeArrayBYTE();
+                if (bgapiCamera.getGVSPersistentIP(ref state, ref enable, ref ip, ref subnet, ref gateway) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.LabControl)) {                  /***** LabControl *****/
-                BGAPIX_TypeRangeINT oL = new BGAPIX_TypeRangeINT();
-                BGAPIX_TypeRangeINT aL = new BGAPIX_TypeRangeINT();
-                BGAPIX_TypeRangeINT bL = new BGAPIX_TypeRangeINT();
+                BGAPIX_TypeRangeINT offsetL = new BGAPIX_TypeRangeINT();
+                BGAPIX_TypeRangeINT offsetA = new BGAPIX_TypeRangeINT();
+                BGAPIX_TypeRangeINT offsetB = new BGAPIX_TypeRangeINT();
 
-                BGAPIX_TypeRangeFLOAT gL = new BGAPIX_TypeRangeFLOAT();
-                BGAPIX_TypeRangeFLOAT ga = new BGAPIX_TypeRangeFLOAT();
-                BGAPIX_TypeRangeFLOAT gb = new BGAPIX_TypeRangeFLOAT();
+                BGAPIX_TypeRangeFLOAT gainL = new BGAPIX_TypeRangeFLOAT();
+                BGAPIX_TypeRangeFLOAT gainA = new BGAPIX_TypeRangeFLOAT();
+                BGAPIX_TypeRangeFLOAT gainB = new BGAPIX_TypeRangeFLOAT();
 
-                BGAPI_FeatureState stateoL = new BGAPI_FeatureState();
-                BGAPI_FeatureState statea = new BGAPI_FeatureState();
-                BGAPI_FeatureState stateb = new BGAPI_FeatureState();
+                BGAPI_FeatureState stateOffsetL = new BGAPI_FeatureState();
+                BGAPI_FeatureState stateOffsetA = new BGAPI_FeatureState();
+                BGAPI_FeatureState stateOffsetB = new BGAPI_FeatureState();
 
-                BGAPI_FeatureState stateg1 = new BGAPI_FeatureState();
-                BGAPI_FeatureState stateg2 = new BGAPI_FeatureState();
-                BGAPI_FeatureState stateg3 = new BGAPI_FeatureState();
+                BGAPI_FeatureState stateGainL = new BGAPI_FeatureState();
+                BGAPI_FeatureState stateGainA = new BGAPI_FeatureState();
+                BGAPI_FeatureState stateGainB = new BGAPI_FeatureState();
 
-                if (bgapiCamera.getOffsetL(ref stateoL, ref oL) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
-                if (bgapiCamera.getOffseta(ref statea, ref aL) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
-                if (bgapiCamera.getOffsetb(ref stateb, ref bL) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (bgapiCamera.getOffsetL(ref stateOffsetL, ref offsetL) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (bgapiCamera.getOffseta(ref stateOffsetA, ref offsetA) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (bgapiCamera.getOffsetb(ref stateOffsetB, ref offsetB) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
 
-                if (bgapiCamera.getGainL(ref stateg1, ref gL) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
-                if (bgapiCamera.getGaina(ref stateg2, ref ga) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
-                if (bgapiCamera.getGainb(ref stateg3, ref gb) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (bgapiCamera.getGainL(ref stateGainL, ref gainL) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (bgapiCamera.getGaina(ref stateGainA, ref gainA) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (bgapiCamera.getGainb(ref stateGainB, ref gainB) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
 
-                state.bIsImpl = stateoL.bIsImpl || statea.bIsImpl || stateb.bIsImpl || stateg1.bIsImpl || stateg2.bIsImpl || stateg3.bIsImpl;
-                state.bIsAvail = stateoL.bIsAvail || statea.bIsAvail || stateb.bIsAvail || stateg1.bIsAvail || stateg2.bIsAvail || stateg3.bIsAvail;
-                state.bIsLock = stateoL.bIsLock && statea.bIsLock && stateb.bIsLock && stateg1.bIsLock && stateg2.bIsLock && stateg3.bIsLock;
-                state.bIsEnabled = stateoL.bIsEnabled || statea.bIsEnabled || stateb.bIsEnabled || stateg1.bIsEnabled || stateg2.bIsEnabled || stateg3.bIsEnabled;
+                state.bIsImpl = stateOffsetL.bIsImpl || stateOffsetA.bIsImpl || stateOffsetB.bIsImpl || stateGainL.bIsImpl || stateGainA.bIsImpl || stateGainB.bIsImpl;
+                state.bIsAvail = stateOffsetL.bIsAvail || stateOffsetA.bIsAvail || stateOffsetB.bIsAvail || stateGainL.bIsAvail || stateGainA.bIsAvail || stateGainB.bIsAvail;
+                state.bIsLock = stateOffsetL.bIsLock && stateOffsetA.bIsLock && stateOffsetB.bIsLock && stateGainL.bIsLock && stateGainA.bIsLock && stateGainB.bIsLock;
+                state.bIsEnabled = stateOffsetL.bIsEnabled || stateOffsetA.bIsEnabled || stateOffsetB.bIsEnabled || stateGainL.bIsEnabled || stateGainA.bIsEnabled || stateGainB.bIsEnabled;
             } else if (TypeOfControl == typeof(Extended_API_controls.LookUpTableControl)) {           /***** LookUpTableControl *****/
                 BGAPIX_TypeListINT Value = new BGAPIX_TypeListINT();
                 if (bgapiCamera.getLookUpTable(ref state, ref Value) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.LookUpTableGammaControl)) {     /***** LookUpTableGammaControl *****/
-                BGAPIX_TypeLargeArrayINT actualIndex = new BGAPIX_TypeLargeArrayINT();
-                BGAPIX_TypeLargeArrayINT accActualIndex = new BGAPIX_TypeLargeArrayINT();
-                BGAPIX_TypeLargeArrayINT val = new BGAPIX_TypeLargeArrayINT();
-                if (bgapiCamera.getLookupTableGamma(ref state, ref actualIndex, ref accActualIndex, ref val) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                BGAPIX_TypeLargeArrayINT red = new BGAPIX_TypeLargeArrayINT();
+                BGAPIX_TypeLargeArrayINT green = new BGAPIX_TypeLargeArrayINT();
+                BGAPIX_TypeLargeArrayINT blue = new BGAPIX_TypeLargeArrayINT();
+                if (bgapiCamera.getLookupTableGamma(ref state, ref red, ref green, ref blue) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.MessageControl)) {              /***** MessageControl *****/
                 BGAPIX_TypeListINT val = new BGAPIX_TypeListINT();
                 if (bgapiCamera.getMessage(ref state, ref val) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
@@ -509,9 +509,9 @@ namespace bgapiViewer {
                 BGAPIX_TypeArrayINT value = new BGAPIX_TypeArrayINT();
                 if (bgapiCamera.getTimers(ref state, ref value) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.TimestampControl)) {            /***** TimestampControl *****/
-                BGAPIX_TypeINT maxts = new BGAPIX_TypeINT(), mints = new BGAPIX_TypeINT(), ts = new BGAPIX_TypeINT();
-                BGAPIX_TypeINT timestamp = new BGAPIX_TypeINT();
-                if (bgapiCamera.getTimeStamp(ref state, ref maxts, ref mints, ref ts, ref timestamp) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                BGAPIX_TypeINT tsHigh = new BGAPIX_TypeINT(), tsLow = new BGAPIX_TypeINT(), frequencyHigh = new BGAPIX_TypeINT();
+                BGAPIX_TypeINT frequencyLow = new BGAPIX_TypeINT();
+                if (bgapiCamera.getTimeStamp(ref state, ref tsHigh, ref tsLow, ref frequencyHigh, ref frequencyLow) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.TransmissionControl)) {         /***** TransmissionControl *****/
                 BGAPIX_TypeRangeINT val = new BGAPIX_TypeRangeINT();
                 if (bgapiCamera.getTransmissionDelay(ref state, ref val) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
@@ -547,23 +547,23 @@ namespace bgapiViewer {
                 state.bIsEnabled = state.bIsEnabled && state2.bIsEnabled;
             } else if (TypeOfControl == typeof(Extended_API_controls.WhiteBalanceControl)) {         /***** WhiteBalanceControl *****/
                 BGAPIX_TypeRangeFLOAT balanceWhiteRatio_red = new BGAPIX_TypeRangeFLOAT();
-                BGAPIX_TypeRangeFLOAT balanceWhiteRatio_blue = new BGAPIX_TypeRangeFLOAT();
                 BGAPIX_TypeRangeFLOAT balanceWhiteRatio_green = new BGAPIX_TypeRangeFLOAT();
+                BGAPIX_TypeRangeFLOAT balanceWhiteRatio_blue = new BGAPIX_TypeRangeFLOAT();
 
                 BGAPIX_TypeROI regionOfInterest = new BGAPIX_TypeROI();
 
-                if (bgapiCamera.getWhiteBalance(ref state, ref balanceWhiteRatio_red, ref balanceWhiteRatio_blue, ref balanceWhiteRatio_green, ref regionOfInterest) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (bgapiCamera.getWhiteBalance(ref state, ref balanceWhiteRatio_red, ref balanceWhiteRatio_green, ref balanceWhiteRatio_blue, ref regionOfInterest) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.FlipControl)) {                 /***** FlipControl *****/
                 BGAPIX_TypeListINT flipType = new BGAPIX_TypeListINT();
 
                 if (bgapiCamera.getFlipType(ref state, ref flipType) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else if (TypeOfControl == typeof(Extended_API_controls.InterfaceTapsControl)) {        /***** InterfaceTapsControl *****/
-                // filter starts as null. getFeature has to assign it through ref before getState
+                // interfaceTapsFeature starts as null. getFeature has to assign it through ref before getState
                 // is called on it.
-                Feature filter = null;
+                Feature interfaceTapsFeature = null;
 
-                if (bgapiCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATURE_INTERFACETAPSCURRENT, ref filter) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
-                if (filter.getState(ref state) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (bgapiCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATURE_INTERFACETAPSCURRENT, ref interfaceTapsFeature) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
+                if (interfaceTapsFeature.getState(ref state) != (int)BGAPI_RetCode.SUCCESS) return BPropState.ERROR;
             } else return BPropState.ERROR;
             #endregion
             

@@ -93,7 +93,7 @@ namespace bgapiViewer
             int y = 0;
             // Sum of the heights of children whose type is not exactly PropControl, which includes
             // subclasses of PropControl.
-            int totalPanelHeight = 0;
+            int otherControlsHeight = 0;
 
             //get offset of the new control
             if (this.Controls.Count > 0)
@@ -115,7 +115,7 @@ namespace bgapiViewer
                     else
                         //in some cases a PanelControl is placed on a other panel which has extendend the size of the panel
                         //we consider this calulating the panelsize
-                        totalPanelHeight += this.Controls[i].Size.Height;
+                        otherControlsHeight += this.Controls[i].Size.Height;
                 }
             }
 
@@ -148,7 +148,7 @@ namespace bgapiViewer
                 //temporary panels may have an height not corrensponding to the sum of its control heights 
                 //but we dont want to "shrink" them, so check this situation
 
-                if (newPanelHeight - totalPanelHeight != this.Size.Height)
+                if (newPanelHeight - otherControlsHeight != this.Size.Height)
                     this.Size = new Size(this.Size.Width, y + pc.Size.Height);
 
                 if (maxControlWidth != this.Size.Width)

@@ -775,7 +775,7 @@ namespace bgapiViewer
 
 			if((options & TracePanel.mC_LEVEL) != 0)
 			{
-				bgapi_retval = m_bgapi_trace.setLevel((int)m_bgapi_tracelevel);
+				bgapi_retval = m_bgapi_trace.setLevel(m_bgapi_tracelevel);
 				if(bgapi_retval != BGAPI_SUCCESS)
 				{
 					System.Windows.Forms.MessageBox.Show("BGAPI.TraceObject.setLevel failed with " + bgapi_retval.ToString(),

@@ -133,7 +133,7 @@ namespace bgapiViewer
                     int ret = n.tracepanel.BgapiTraceObject.setTraceSupport(ts);
                     // A return code of 1 counts as success; any other code is shown to the user
                     // and reported as false.
-                    if (ret != 1)
+                    if (ret != (int)BGAPI.BGAPI_RetCode.SUCCESS)
                     {
                         MessageBox.Show("setTraceSupport failed with " + ret.ToString(), 
                            "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error); 
@@ -187,12 +187,12 @@ namespace bgapiViewer
 							ts_oldval = BGAPI.BGAPI_TraceSupport.BGAPI_TRACE_SUPPORT_PER_OBJECT;
 					}
 				}
-                TracePanel tpPerObject = null;
+                TracePanel tpPrevious = null;
 				if(tabControl1.TabPages.Count > 0)
 				{
                     // The first old tab supplies the settings for the single global panel before
                     // all tabs are removed.
-                    tpPerObject = (TracePanel)tabControl1.TabPages[0];
+                    tpPrevious = (TracePanel)tabControl1.TabPages[0];
 					tabControl1.TabPages.Clear();
 				}
                 if (((BGAPIOptionen)this.Parent.Parent).SystemTreeNodeList.Count > 0)
@@ -204,13 +204,13 @@ namespace bgapiViewer
                         {
 							globalTabSettings = true;
 							sysTreeNode.tracepanel.Text = "Global trace settings";
-                            if (tpPerObject != null)
-                                sysTreeNode.tracepanel.CopyTraceData(ref tpPerObject);
+                            if (tpPrevious != null)
+                                sysTreeNode.tracepanel.CopyTraceData(ref tpPrevious);
 							// The default file name is forced whenever the old mode was not OFF;
 							// otherwise a file name the user entered is kept unless it is empty.
 							if( ts_oldval != BGAPI.BGAPI_TraceSupport.BGAPI_TRACE_SUPPORT_OFF || sysTreeNode.tracepanel.TraceFileName == "")
 								sysTreeNode.tracepanel.TraceFileName = "bgapi_trace.log";
-                            sysTreeNode.tracepanel.SetTraceOptions( 0x3Fu );
+                            sysTreeNode.tracepanel.SetTraceOptions(TracePanel.mC_ALL);
                             tabControl1.TabPages.Add(sysTreeNode.tracepanel);
 							tabControl1.Invalidate();
 							tabControl1.Update();
@@ -225,11 +225,11 @@ namespace bgapiViewer
 					{
                         SystemTreeNode sth = ((BGAPIOptionen)this.Parent.Parent).SystemTreeNodeList[0];
 						sth.tracepanel.Text = "Global trace settings";
-                        if (tpPerObject != null)
-                            sth.tracepanel.CopyTraceData(ref tpPerObject);
+                        if (tpPrevious != null)
+                            sth.tracepanel.CopyTraceData(ref tpPrevious);
 						if( ts_oldval != BGAPI.BGAPI_TraceSupport.BGAPI_TRACE_SUPPORT_OFF || sth.tracepanel.TraceFileName == "")
 							sth.tracepanel.TraceFileName = "bgapi_trace.log";
-					    sth.tracepanel.SetTraceOptions( 0x3Fu );
+					    sth.tracepanel.SetTraceOptions(TracePanel.mC_ALL);
 					    tabControl1.TabPages.Add(sth.tracepanel);
 						tabControl1.Invalidate();
 						tabControl1.Update();
@@ -308,7 +308,7 @@ namespace bgapiViewer
                                 // staying in GLOBAL keeps it unless it is empty.
                                 if (ts_oldval != BGAPI.BGAPI_TraceSupport.BGAPI_TRACE_SUPPORT_GLOBAL || sth.tracepanel.TraceFileName == "")
 									sth.tracepanel.TraceFileName = "bgapi_trace_system.log";
-                                sth.tracepanel.SetTraceOptions( 0x3Fu );
+                                sth.tracepanel.SetTraceOptions(TracePanel.mC_ALL);
                                 tabControl1.TabPages.Add(sth.tracepanel);
 								if( bSetSelected )
 									tabControl1.SelectedTab = sth.tracepanel;
@@ -342,7 +342,7 @@ namespace bgapiViewer
 										}
                                         if (ts_oldval != BGAPI.BGAPI_TraceSupport.BGAPI_TRACE_SUPPORT_GLOBAL || ctn.tracepanel.TraceFileName == "")
 											ctn.tracepanel.TraceFileName = "bgapi_trace_camera.log";
-                                        ctn.tracepanel.SetTraceOptions( 0x3Fu );
+                                        ctn.tracepanel.SetTraceOptions(TracePanel.mC_ALL);
                                         tabControl1.TabPages.Add(ctn.tracepanel);
 										if( bSetSelected )
 											tabControl1.SelectedTab = ctn.tracepanel;
@@ -466,7 +466,7 @@ namespace bgapiViewer
 							// other nodes get a tab but keep their options.
 							if(sth.bgapiSystem != null)
 							{
-                                sth.tracepanel.SetTraceOptions( 0x3Fu );
+                                sth.tracepanel.SetTraceOptions(TracePanel.mC_ALL);
 							}
                             tabControl1.TabPages.Add(sth.tracepanel);
 
@@ -489,7 +489,7 @@ namespace bgapiViewer
                                 // Trace options are applied only to nodes with an open camera.
                                 if (ctn.myCamera != null)
                                 {
-                                    ctn.tracepanel.SetTraceOptions( 0x3Fu );
+                                    ctn.tracepanel.SetTraceOptions(TracePanel.mC_ALL);
                                 }
                                 tabControl1.TabPages.Add(ctn.tracepanel);
                             }
