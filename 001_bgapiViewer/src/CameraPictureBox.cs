@@ -101,7 +101,7 @@ namespace bgapiViewer
 		private int mZoomStepMax = 30;
 		private bool mZoomMinReached = false;
 		private bool mZoomMaxReached = false;
-		double ZOOMFACTOR = 1.0;
+		double mZoomFactor = 1.0;
 
 		public System.Windows.Forms.Panel OuterPanel
 		{
@@ -636,13 +636,13 @@ namespace bgapiViewer
 			mZoomMinReached = false;
 			mZoomMaxReached = false;		
 			// ZOOM
-			mZoomStep = Math.Min(mZoomStep = mZoomStep + 1, mZoomStepMax);
+			mZoomStep = Math.Min(mZoomStep + 1, mZoomStepMax);
 		
 
 			if (mZoomStep ==  mZoomStepMax)
 				mZoomMaxReached = true;
 
-			ZOOMFACTOR = Math.Pow(10, (double)mZoomStep / 10)/100;
+			mZoomFactor = Math.Pow(10, (double)mZoomStep / 10)/100;
 			Trace.WriteLine("aktueller ZoomStep " + mZoomStep.ToString());
 		}
 		public void ZoomOut()
@@ -650,12 +650,12 @@ namespace bgapiViewer
 			mZoomMinReached = false;
 			mZoomMaxReached = false;		
 			// ZOOM
-			mZoomStep = Math.Max(mZoomStep = mZoomStep - 1, 1);
+			mZoomStep = Math.Max(mZoomStep - 1, 1);
 
 			if (mZoomStep == 1)
 				mZoomMinReached = true;
 
-			ZOOMFACTOR = Math.Pow(10, (double)mZoomStep / 10)/100;
+			mZoomFactor = Math.Pow(10, (double)mZoomStep / 10)/100;
 			Trace.WriteLine("aktueller ZoomStep " + mZoomStep.ToString());
 		}
 		//------------------------------------------------------------------
@@ -880,8 +880,8 @@ namespace bgapiViewer
 				}
 				else
 				{
-					mPictureBox.Width = Convert.ToInt32(fullimage.Width * ZOOMFACTOR);
-					mPictureBox.Height = Convert.ToInt32(fullimage.Height * ZOOMFACTOR);
+					mPictureBox.Width = Convert.ToInt32(fullimage.Width * mZoomFactor);
+					mPictureBox.Height = Convert.ToInt32(fullimage.Height * mZoomFactor);
 
 					mOuterPanel.AutoScroll = true;
 				}
@@ -1074,20 +1074,20 @@ namespace bgapiViewer
 						destrect.Width = mPictureBox.Width;
 						destrect.Height = mPictureBox.Height;
 
-						imageDestrect.X = (int)(imageCutout.X * ZOOMFACTOR);
-						imageDestrect.Y = (int)(imageCutout.Y * ZOOMFACTOR);
-						imageDestrect.Width = (int)(imageCutout.Width * ZOOMFACTOR);
-						imageDestrect.Height = (int)(imageCutout.Height * ZOOMFACTOR);
+						imageDestrect.X = (int)(imageCutout.X * mZoomFactor);
+						imageDestrect.Y = (int)(imageCutout.Y * mZoomFactor);
+						imageDestrect.Width = (int)(imageCutout.Width * mZoomFactor);
+						imageDestrect.Height = (int)(imageCutout.Height * mZoomFactor);
 
-						chunkdistanceDestrect.X = (int)(chunkdistanceCutout.X * ZOOMFACTOR);
-						chunkdistanceDestrect.Y = (int)(chunkdistanceCutout.Y * ZOOMFACTOR);
-						chunkdistanceDestrect.Width = (int)(chunkdistanceCutout.Width * ZOOMFACTOR);
-						chunkdistanceDestrect.Height = (int)(chunkdistanceCutout.Height * ZOOMFACTOR);
+						chunkdistanceDestrect.X = (int)(chunkdistanceCutout.X * mZoomFactor);
+						chunkdistanceDestrect.Y = (int)(chunkdistanceCutout.Y * mZoomFactor);
+						chunkdistanceDestrect.Width = (int)(chunkdistanceCutout.Width * mZoomFactor);
+						chunkdistanceDestrect.Height = (int)(chunkdistanceCutout.Height * mZoomFactor);
 
-						headerDestrect.X = (int)(headerCutout.X * ZOOMFACTOR);
-						headerDestrect.Y = (int)(headerCutout.Y * ZOOMFACTOR);
-						headerDestrect.Width = (int)(headerCutout.Width * ZOOMFACTOR);
-						headerDestrect.Height = (int)(headerCutout.Height * ZOOMFACTOR);
+						headerDestrect.X = (int)(headerCutout.X * mZoomFactor);
+						headerDestrect.Y = (int)(headerCutout.Y * mZoomFactor);
+						headerDestrect.Width = (int)(headerCutout.Width * mZoomFactor);
+						headerDestrect.Height = (int)(headerCutout.Height * mZoomFactor);
 					}
 				}
 				else
@@ -1186,17 +1186,17 @@ namespace bgapiViewer
 			int err = 0;
 			System.Drawing.Imaging.ColorPalette palette;
 			System.Drawing.Imaging.PixelFormat DestPixelFormat = System.Drawing.Imaging.PixelFormat.Undefined;
-			TransformationType ConvertImage = mConvertImage;
+			TransformationType convertMode = mConvertImage;
 			BGAPI_ImageStatus status = BGAPI_ImageStatus.BGAPI_IMAGESTATUS_NOERROR;
 			int width = 0;
 			int height = 0;
 			int buflen = 0;
 			IntPtr bufferAddress = new IntPtr(0);
 
-			int targetFormat = 0;
-			int length = 0;
+			int sourcePixelFormat = 0;
+			int stride = 0;
 
-			image.getPixelFormat(ref targetFormat);
+			image.getPixelFormat(ref sourcePixelFormat);
 			image.getSize(ref width, ref height);
 			image.getImageLength(ref buflen);
 			image.getState(ref status);
@@ -1212,7 +1212,7 @@ namespace bgapiViewer
 				// When conversion happens before capture, a damaged image with a status other than
 				// NOERROR gets err = 0. Because 0 is not FNC_NO_ERROR, the error image is drawn
 				// instead.
-				if (ConvertImage == TransformationType.BEFORECAPTURE)
+				if (convertMode == TransformationType.BEFORECAPTURE)
 					if (status != BGAPI_ImageStatus.BGAPI_IMAGESTATUS_NOERROR)
 						err = 0;
 			}
@@ -1243,7 +1243,7 @@ namespace bgapiViewer
 				// For a chunk, the chunk count stands in for the buffer length. Conversion is
 				// switched off because chunk data is copied as it is.
 				buflen = chunkcount;
-				ConvertImage = TransformationType.NONE;
+				convertMode = TransformationType.NONE;
 			}
 			else
 				err = FNC_NOT_SUPPORTED;
@@ -1254,9 +1254,9 @@ namespace bgapiViewer
 			}
 			else
 			{
-				if (targetFormat == PIXELFORMAT_BGR8_PACKED)
+				if (sourcePixelFormat == PIXELFORMAT_BGR8_PACKED)
 				{
-					if ((TransformationType.NONE == ConvertImage) || (TransformationType.AFTERCAPTURE == ConvertImage))
+					if ((TransformationType.NONE == convertMode) || (TransformationType.AFTERCAPTURE == convertMode))
 					{
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format24bppRgb;//RGB;
 						//Reallocate bitmap if needed
@@ -1298,7 +1298,7 @@ namespace bgapiViewer
 						System.Drawing.Rectangle rec = new System.Drawing.Rectangle(0, 0, width, height);
 						System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(rec, System.Drawing.Imaging.ImageLockMode.ReadWrite, bitmap.PixelFormat);
 
-						byte *dstPtr = (byte *)(IntPtr)bitmapData.Scan0;
+						byte *dstPtr = (byte *)bitmapData.Scan0;
 						byte *srcPtr = (byte *)bufferAddress.ToPointer();
 	
 						// use unsafe function memcpy
@@ -1310,9 +1310,9 @@ namespace bgapiViewer
 						bitmap.UnlockBits(bitmapData);
 					}
 				}
-				else if (targetFormat == PIXELFORMAT_RGB8_PACKED)
+				else if (sourcePixelFormat == PIXELFORMAT_RGB8_PACKED)
 				{
-					if (TransformationType.AFTERCAPTURE == ConvertImage)
+					if (TransformationType.AFTERCAPTURE == convertMode)
 					{
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format24bppRgb;//RGB;
 						//Reallocate bitmap if needed
@@ -1348,7 +1348,7 @@ namespace bgapiViewer
 						System.Drawing.Rectangle rec = new System.Drawing.Rectangle(0, 0, width, height);
 						System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(rec, System.Drawing.Imaging.ImageLockMode.ReadWrite, bitmap.PixelFormat);
 
-						byte *dstPtr = (byte *)(IntPtr)bitmapData.Scan0;
+						byte *dstPtr = (byte *)bitmapData.Scan0;
 						byte *srcPtr = (byte *)bufferAddress.ToPointer();
 	
 						// use unsafe function memcpy
@@ -1360,10 +1360,10 @@ namespace bgapiViewer
 						bitmap.UnlockBits(bitmapData);
 					}
 				}
-				else if (targetFormat == PIXELFORMAT_MONO8)
+				else if (sourcePixelFormat == PIXELFORMAT_MONO8)
 				{
 					// no destination format selectable
-					length = width;
+					stride = width;
 					DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 					//Reallocate bitmap if needed
 					if (NeedToReallocBitmap(ref bitmap, width, height, DestPixelFormat))
@@ -1374,7 +1374,7 @@ namespace bgapiViewer
 					System.Drawing.Rectangle rec = new System.Drawing.Rectangle(0, 0, width, height);
 					System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(rec, System.Drawing.Imaging.ImageLockMode.ReadWrite, bitmap.PixelFormat);
 
-					byte *dstPtr = (byte *)(IntPtr)bitmapData.Scan0;
+					byte *dstPtr = (byte *)bitmapData.Scan0;
 					byte *srcPtr = (byte *)bufferAddress.ToPointer();
 	
 					// use unsafe function memcpy
@@ -1390,20 +1390,19 @@ namespace bgapiViewer
 					// * Standard code: Build the mono ramp
 					for (uint c = 0; c < mono_depth; c ++)
 					{
-						uint m = 255;
 						// This builds a linear grey ramp: index c maps to an opaque grey of value
 						// c, so 0 is black and 255 is white.
 						uint y = (uint)((255 * c) / (mono_depth - 1));
-						palette.Entries[c] = System.Drawing.Color.FromArgb((Int32)(m), (Int32)(y), (Int32)(y), (Int32)(y));
+						palette.Entries[c] = System.Drawing.Color.FromArgb(255, (Int32)(y), (Int32)(y), (Int32)(y));
 					}
 					bitmap.Palette = palette;
 				}
-				else if ((targetFormat == PIXELFORMAT_BAYER_GR8) ||
-					(targetFormat == PIXELFORMAT_BAYER_RG8) ||
-					(targetFormat == PIXELFORMAT_BAYER_GB8) ||
-					(targetFormat == PIXELFORMAT_BAYER_BG8))
+				else if ((sourcePixelFormat == PIXELFORMAT_BAYER_GR8) ||
+					(sourcePixelFormat == PIXELFORMAT_BAYER_RG8) ||
+					(sourcePixelFormat == PIXELFORMAT_BAYER_GB8) ||
+					(sourcePixelFormat == PIXELFORMAT_BAYER_BG8))
 				{
-					if (TransformationType.AFTERCAPTURE == ConvertImage)
+					if (TransformationType.AFTERCAPTURE == convertMode)
 					{
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format24bppRgb;//RGB;
 						//Reallocate bitmap if needed
@@ -1432,7 +1431,7 @@ namespace bgapiViewer
 					}
 					else
 					{
-						length = width;
+						stride = width;
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 
 						mbUseBGAPIBuffer = true;
@@ -1440,49 +1439,47 @@ namespace bgapiViewer
 						// valid only while the image has not been handed back to the camera, and
 						// the stride equals the width in bytes.
 						if (bitmap != null) bitmap.Dispose();
-						bitmap = new Bitmap(width, height, length, DestPixelFormat, bufferAddress);
+						bitmap = new Bitmap(width, height, stride, DestPixelFormat, bufferAddress);
 
 						palette = bitmap.Palette;
 						int mono_depth = 256;
 						// * Standard code: Build the mono ramp
 						for (uint c = 0; c < mono_depth; c ++)
 						{
-							uint m = 255;
 							uint y = (uint)((255 * c) / (mono_depth - 1));
-							palette.Entries[c] = System.Drawing.Color.FromArgb((Int32)(m), (Int32)(y), (Int32)(y), (Int32)(y));
+							palette.Entries[c] = System.Drawing.Color.FromArgb(255, (Int32)(y), (Int32)(y), (Int32)(y));
 						}
 						bitmap.Palette = palette;
 					}
 				}
-				else if (targetFormat == PIXELFORMAT_RGB8_PLANAR)
+				else if (sourcePixelFormat == PIXELFORMAT_RGB8_PLANAR)
 				{
 					// no destination format selectable
-					length = width;
+					stride = width;
 					DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 
 					mbUseBGAPIBuffer = true;
 					// The three colour planes are stacked vertically as three grey images of the
 					// given width and height each.
 					if (bitmap != null) bitmap.Dispose();
-					bitmap = new Bitmap(width, height * 3, length, DestPixelFormat, bufferAddress);
+					bitmap = new Bitmap(width, height * 3, stride, DestPixelFormat, bufferAddress);
 
 					palette = bitmap.Palette;
 					int mono_depth = 256;
 					// * Standard code: Build the mono ramp
 					for (uint c = 0; c < mono_depth; c ++)
 					{
-						uint m = 255;
 						uint y = (uint)((255 * c) / (mono_depth - 1));
-						palette.Entries[c] = System.Drawing.Color.FromArgb((Int32)(m), (Int32)(y), (Int32)(y), (Int32)(y));
+						palette.Entries[c] = System.Drawing.Color.FromArgb(255, (Int32)(y), (Int32)(y), (Int32)(y));
 					}
 					bitmap.Palette = palette;
 				}
-				else if ((targetFormat == PIXELFORMAT_RGB10_PACKED) ||
-					(targetFormat == PIXELFORMAT_BGR10_PACKED) ||
-					(targetFormat == PIXELFORMAT_RGB12_PACKED) ||
-					(targetFormat == PIXELFORMAT_BGR12_PACKED))
+				else if ((sourcePixelFormat == PIXELFORMAT_RGB10_PACKED) ||
+					(sourcePixelFormat == PIXELFORMAT_BGR10_PACKED) ||
+					(sourcePixelFormat == PIXELFORMAT_RGB12_PACKED) ||
+					(sourcePixelFormat == PIXELFORMAT_BGR12_PACKED))
 				{
-					if (TransformationType.AFTERCAPTURE == ConvertImage)
+					if (TransformationType.AFTERCAPTURE == convertMode)
 					{
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format24bppRgb;//RGB;
 						//Reallocate bitmap if needed
@@ -1507,35 +1504,34 @@ namespace bgapiViewer
 					}
 					else
 					{
-						length = width;
+						stride = width;
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 
 						mbUseBGAPIBuffer = true;
 						// Each pixel holds 3 samples of 2 bytes, so every row is shown as width*6
 						// grey bytes.
 						if (bitmap != null) bitmap.Dispose();
-						bitmap = new Bitmap(width * 3 * 2, height, length * 3 * 2, DestPixelFormat, bufferAddress);
+						bitmap = new Bitmap(width * 3 * 2, height, stride * 3 * 2, DestPixelFormat, bufferAddress);
 
 						palette = bitmap.Palette;
 						int mono_depth = 256;
 						// * Standard code: Build the mono ramp
 						for (uint c = 0; c < mono_depth; c ++)
 						{
-							uint m = 255;
 							uint y = (uint)((255 * c) / (mono_depth - 1));
-							palette.Entries[c] = System.Drawing.Color.FromArgb((Int32)(m), (Int32)(y), (Int32)(y), (Int32)(y));
+							palette.Entries[c] = System.Drawing.Color.FromArgb(255, (Int32)(y), (Int32)(y), (Int32)(y));
 						}
 						bitmap.Palette = palette;
 					}
 				}
-				else if ((targetFormat == PIXELFORMAT_MONO10) ||
-					(targetFormat == PIXELFORMAT_MONO12) ||
-					(targetFormat == PIXELFORMAT_MONO14) ||
-					(targetFormat == PIXELFORMAT_MONO16))
+				else if ((sourcePixelFormat == PIXELFORMAT_MONO10) ||
+					(sourcePixelFormat == PIXELFORMAT_MONO12) ||
+					(sourcePixelFormat == PIXELFORMAT_MONO14) ||
+					(sourcePixelFormat == PIXELFORMAT_MONO16))
 				{
-					length = width;
+					stride = width;
 					DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
-					if (TransformationType.AFTERCAPTURE == ConvertImage)
+					if (TransformationType.AFTERCAPTURE == convertMode)
 					{
 						err = image.setDestinationPixelFormat(PIXELFORMAT_MONO8);
 						if (err == FNC_NO_ERROR)
@@ -1547,7 +1543,7 @@ namespace bgapiViewer
 							err = image.doTransform(bufferAddress, buflen);
 							image.resetTransformSettings();
 							if (bitmap != null) bitmap.Dispose();
-							bitmap = new Bitmap(width, height, length, DestPixelFormat, bufferAddress);
+							bitmap = new Bitmap(width, height, stride, DestPixelFormat, bufferAddress);
 						}
 						if (err != FNC_NO_ERROR)
 							ErrorImage(ref bitmap);
@@ -1558,7 +1554,7 @@ namespace bgapiViewer
 						// Raw 16-bit samples are shown as two grey bytes each, so the picture
 						// appears twice as wide.
 						if (bitmap != null) bitmap.Dispose();
-						bitmap = new Bitmap(width * 2, height, length * 2, DestPixelFormat, bufferAddress);
+						bitmap = new Bitmap(width * 2, height, stride * 2, DestPixelFormat, bufferAddress);
 						err = FNC_NO_ERROR;
 					}
 
@@ -1569,23 +1565,22 @@ namespace bgapiViewer
 						// * Standard code: Build the mono ramp
 						for (uint c = 0; c < mono_depth; c ++)
 						{
-							uint m = 255; 
 							uint y = (uint)((255 * c) / (mono_depth - 1));
-							palette.Entries[c] = System.Drawing.Color.FromArgb((Int32)(m), (Int32)(y), (Int32)(y), (Int32)(y));
+							palette.Entries[c] = System.Drawing.Color.FromArgb(255, (Int32)(y), (Int32)(y), (Int32)(y));
 						}
 						bitmap.Palette = palette;
 					}
 				}
-				else if ((targetFormat == PIXELFORMAT_BAYER_GR10) ||
-					(targetFormat == PIXELFORMAT_BAYER_RG10) ||
-					(targetFormat == PIXELFORMAT_BAYER_GB10) ||
-					(targetFormat == PIXELFORMAT_BAYER_BG10) ||
-					(targetFormat == PIXELFORMAT_BAYER_GR12) ||
-					(targetFormat == PIXELFORMAT_BAYER_RG12) ||
-					(targetFormat == PIXELFORMAT_BAYER_GB12) ||
-					(targetFormat == PIXELFORMAT_BAYER_BG12))
+				else if ((sourcePixelFormat == PIXELFORMAT_BAYER_GR10) ||
+					(sourcePixelFormat == PIXELFORMAT_BAYER_RG10) ||
+					(sourcePixelFormat == PIXELFORMAT_BAYER_GB10) ||
+					(sourcePixelFormat == PIXELFORMAT_BAYER_BG10) ||
+					(sourcePixelFormat == PIXELFORMAT_BAYER_GR12) ||
+					(sourcePixelFormat == PIXELFORMAT_BAYER_RG12) ||
+					(sourcePixelFormat == PIXELFORMAT_BAYER_GB12) ||
+					(sourcePixelFormat == PIXELFORMAT_BAYER_BG12))
 				{
-					if (TransformationType.AFTERCAPTURE == ConvertImage)
+					if (TransformationType.AFTERCAPTURE == convertMode)
 					{
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format24bppRgb;//RGB;
 						//Reallocate bitmap if needed
@@ -1610,32 +1605,31 @@ namespace bgapiViewer
 					}
 					else
 					{
-						length = width;
+						stride = width;
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 
 						mbUseBGAPIBuffer = true;
 						if (bitmap != null) bitmap.Dispose();
-						bitmap = new Bitmap(width * 2, height, length * 2, DestPixelFormat, bufferAddress);
+						bitmap = new Bitmap(width * 2, height, stride * 2, DestPixelFormat, bufferAddress);
 
 						palette = bitmap.Palette;
 						int mono_depth = 256;
 						// * Standard code: Build the mono ramp
 						for (uint c = 0; c < mono_depth; c ++)
 						{
-							uint m = 255;
 							uint y = (uint)((255 * c) / (mono_depth - 1));
-							palette.Entries[c] = System.Drawing.Color.FromArgb((Int32)(m), (Int32)(y), (Int32)(y), (Int32)(y));
+							palette.Entries[c] = System.Drawing.Color.FromArgb(255, (Int32)(y), (Int32)(y), (Int32)(y));
 						}
 						bitmap.Palette = palette;
 					}
 				}
-				else if ((targetFormat == PIXELFORMAT_RGB10_PLANAR) ||
-					(targetFormat == PIXELFORMAT_RGB12_PLANAR) ||
-					(targetFormat == PIXELFORMAT_RGB16_PLANAR))
+				else if ((sourcePixelFormat == PIXELFORMAT_RGB10_PLANAR) ||
+					(sourcePixelFormat == PIXELFORMAT_RGB12_PLANAR) ||
+					(sourcePixelFormat == PIXELFORMAT_RGB16_PLANAR))
 				{
 					DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 
-					if (TransformationType.AFTERCAPTURE == ConvertImage)
+					if (TransformationType.AFTERCAPTURE == convertMode)
 					{
 						//Reallocate bitmap if needed
 						if (NeedToReallocBitmap(ref bitmap, width, height * 3, DestPixelFormat))
@@ -1659,10 +1653,10 @@ namespace bgapiViewer
 					}
 					else
 					{
-						length = width;
+						stride = width;
 						mbUseBGAPIBuffer = true;
 						if (bitmap != null) bitmap.Dispose();
-						bitmap = new Bitmap(width * 2, height * 3, length * 2, DestPixelFormat, bufferAddress);
+						bitmap = new Bitmap(width * 2, height * 3, stride * 2, DestPixelFormat, bufferAddress);
 						err = FNC_NO_ERROR;
 					}
 
@@ -1673,18 +1667,17 @@ namespace bgapiViewer
 						// * Standard code: Build the mono ramp
 						for (uint c = 0; c < mono_depth; c ++)
 						{
-							uint m = 255;
 							uint y = (uint)((255 * c) / (mono_depth - 1));
-							palette.Entries[c] = System.Drawing.Color.FromArgb((Int32)(m), (Int32)(y), (Int32)(y), (Int32)(y));
+							palette.Entries[c] = System.Drawing.Color.FromArgb(255, (Int32)(y), (Int32)(y), (Int32)(y));
 						}
 						bitmap.Palette = palette;
 					}
 				}
-				else if ((targetFormat == PIXELFORMAT_YUV411_PACKED) ||
-					(targetFormat == PIXELFORMAT_YUV422_PACKED) ||
-					(targetFormat == PIXELFORMAT_YUV444_PACKED))
+				else if ((sourcePixelFormat == PIXELFORMAT_YUV411_PACKED) ||
+					(sourcePixelFormat == PIXELFORMAT_YUV422_PACKED) ||
+					(sourcePixelFormat == PIXELFORMAT_YUV444_PACKED))
 				{
-					if (TransformationType.AFTERCAPTURE == ConvertImage)
+					if (TransformationType.AFTERCAPTURE == convertMode)
 					{
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format24bppRgb;//RGB;
 						//Reallocate bitmap if needed
@@ -1713,60 +1706,59 @@ namespace bgapiViewer
 						// pixel, so this yields bytes per pixel. For example, YUV422_PACKED
 						// 0x0210001F gives 0x10 = 16 bits, which is 2.0 bytes per pixel, and
 						// MONO12_PACKED 0x010C0006 gives 12 bits, which is 1.5 bytes per pixel.
-						double byteperpixel = ((targetFormat & 0x00FF0000) >> 16) / 8.0;
+						double byteperpixel = ((sourcePixelFormat & 0x00FF0000) >> 16) / 8.0;
 
 						width = (int)(width * byteperpixel);
 
 						// if image is not dividable by 4 in horizontal direction, add padding
 						if (width % 4 != 0)
 						{
-							int add = 4 - width % 4;
+							int padBytes = 4 - width % 4;
 							byte* srcPtr = (byte *)bufferAddress.ToPointer();
 
-							for (int desiredheight = height; desiredheight > 0; desiredheight--)
+							for (int row = height; row > 0; row--)
 							{
-								int connvert_target = add*(desiredheight - 1);
+								int rowShift = padBytes*(row - 1);
 
-								for (int desiredwidth = 0; desiredwidth < width; desiredwidth++)
+								for (int col = 0; col < width; col++)
 								{
-									int origin = desiredheight*width-desiredwidth - 1;
-									int target = origin + connvert_target;
+									int origin = row*width-col - 1;
+									int target = origin + rowShift;
 									srcPtr[target] = srcPtr[origin];
 								}
 
-								// This zeroes the add padding bytes at the end of the widened row.
-								for (int pad = 1; pad <= add; pad++)
-									srcPtr[(width + add) * desiredheight - pad] = 0;
+								// This zeroes the padBytes padding bytes at the end of the widened row.
+								for (int pad = 1; pad <= padBytes; pad++)
+									srcPtr[(width + padBytes) * row - pad] = 0;
 							}
 
-							width += add;
+							width += padBytes;
 						}
 
-						length = width;
+						stride = width;
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 
 						mbUseBGAPIBuffer = true;
 						if (bitmap != null) bitmap.Dispose();
-						bitmap = new Bitmap(width, height, length, DestPixelFormat, bufferAddress);
+						bitmap = new Bitmap(width, height, stride, DestPixelFormat, bufferAddress);
 
 						palette = bitmap.Palette;
 						int mono_depth = 256;
 						// * Standard code: Build the mono ramp
 						for (uint c = 0; c < mono_depth; c ++)
 						{
-							uint m = 255;
 							uint y = (uint)((255 * c) / (mono_depth - 1));
-							palette.Entries[c] = System.Drawing.Color.FromArgb((Int32)(m), (Int32)(y), (Int32)(y), (Int32)(y));
+							palette.Entries[c] = System.Drawing.Color.FromArgb(255, (Int32)(y), (Int32)(y), (Int32)(y));
 						}
 						bitmap.Palette = palette;
 					}
 				}
-				else if ((targetFormat == PIXELFORMAT_MONO12_PACKED) || (targetFormat == PIXELFORMAT_MONO10_PACKED))
+				else if ((sourcePixelFormat == PIXELFORMAT_MONO12_PACKED) || (sourcePixelFormat == PIXELFORMAT_MONO10_PACKED))
 				{
-					if (TransformationType.AFTERCAPTURE == ConvertImage)
+					if (TransformationType.AFTERCAPTURE == convertMode)
 					{
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
-						length = width;
+						stride = width;
 						err = image.setDestinationPixelFormat(PIXELFORMAT_MONO8);
 						if (err == FNC_NO_ERROR)
 						{
@@ -1775,7 +1767,7 @@ namespace bgapiViewer
 								err = image.doTransform(bufferAddress, buflen);
 						}
 						if (bitmap != null) bitmap.Dispose();
-						bitmap = new Bitmap(width, height, length, DestPixelFormat, bufferAddress);
+						bitmap = new Bitmap(width, height, stride, DestPixelFormat, bufferAddress);
 						image.resetTransformSettings();
 						if (err != FNC_NO_ERROR)
 							ErrorImage(ref bitmap);
@@ -1785,40 +1777,40 @@ namespace bgapiViewer
 						// This uses the same bytes-per-pixel rule as the YUV branch. MONO10_PACKED
 						// and MONO12_PACKED both carry 0x0C = 12 bits, so a 1000-pixel row becomes
 						// 1500 bytes.
-						double byteperpixel = ((targetFormat & 0x00FF0000) >> 16) / 8.0;
+						double byteperpixel = ((sourcePixelFormat & 0x00FF0000) >> 16) / 8.0;
 
 						width = (int)(width * byteperpixel);
 
 						// if image is not dividable by 4 in horizontal direction, add padding
 						if (width % 4 != 0)
 						{
-							int add = 4 - width % 4;
+							int padBytes = 4 - width % 4;
 							byte* srcPtr = (byte *)bufferAddress.ToPointer();
 
-							for (int desiredheight = height; desiredheight > 0; desiredheight--)
+							for (int row = height; row > 0; row--)
 							{
-								int connvert_target = add*(desiredheight - 1);
+								int rowShift = padBytes*(row - 1);
 
-								for (int desiredwidth = 0; desiredwidth < width; desiredwidth++)
+								for (int col = 0; col < width; col++)
 								{
-									int origin = desiredheight*width-desiredwidth - 1;
-									int target = origin + connvert_target;
+									int origin = row*width-col - 1;
+									int target = origin + rowShift;
 									srcPtr[target] = srcPtr[origin];
 								}
 
-								for (int pad = 1; pad <= add; pad++)
-									srcPtr[(width + add) * desiredheight - pad] = 0;
+								for (int pad = 1; pad <= padBytes; pad++)
+									srcPtr[(width + padBytes) * row - pad] = 0;
 							}
 
-							width += add;
+							width += padBytes;
 						}
 
-						length = width;
+						stride = width;
 						DestPixelFormat = System.Drawing.Imaging.PixelFormat.Format8bppIndexed;//Grey;
 
 						mbUseBGAPIBuffer = true;
 						if (bitmap != null) bitmap.Dispose();
-						bitmap = new Bitmap(width, height, length, DestPixelFormat, bufferAddress);
+						bitmap = new Bitmap(width, height, stride, DestPixelFormat, bufferAddress);
 						err = FNC_NO_ERROR;
 					}
 
@@ -1829,9 +1821,8 @@ namespace bgapiViewer
 						// * Standard code: Build the mono ramp
 						for (uint c = 0; c < mono_depth; c ++)
 						{
-							uint m = 255;
 							uint y = (uint)((255 * c) / (mono_depth - 1));
-							palette.Entries[c] = System.Drawing.Color.FromArgb((Int32)(m), (Int32)(y), (Int32)(y), (Int32)(y));
+							palette.Entries[c] = System.Drawing.Color.FromArgb(255, (Int32)(y), (Int32)(y), (Int32)(y));
 						}
 						bitmap.Palette = palette;
 					}
@@ -1857,7 +1848,7 @@ namespace bgapiViewer
 
 			mCamera.CurrentImageSize = new Size(width, height);
 
-			byte[] erroimage = new byte[height * line_len];
+			byte[] errorPixels = new byte[height * line_len];
 
 			if (bitmap != null)
 			{
@@ -1880,19 +1871,19 @@ namespace bgapiViewer
 				// with the red byte of the pixel just before each of them.
 				if (i == 0)
 				{
-					erroimage[2] = 255;
-					erroimage[(width - 1) * 3 + 2] = 255;
+					errorPixels[2] = 255;
+					errorPixels[(width - 1) * 3 + 2] = 255;
 					continue;
 				}
-				erroimage[i * width * 3 + i * 3 + 2] = 255;
-				erroimage[i * width * 3 + i * 3 - 1] = 255;
-				erroimage[i * width * 3 + width * 3 - i * 3 + 2] = 255;
-				erroimage[i * width * 3 + width * 3 - i * 3 - 1] = 255;
+				errorPixels[i * width * 3 + i * 3 + 2] = 255;
+				errorPixels[i * width * 3 + i * 3 - 1] = 255;
+				errorPixels[i * width * 3 + width * 3 - i * 3 + 2] = 255;
+				errorPixels[i * width * 3 + width * 3 - i * 3 - 1] = 255;
 			}
 					
 			// This copies the whole buffer row by row with a stride of 300 bytes. That is exact
 			// for a 24bpp bitmap, because 300 is a multiple of 4.
-			System.Runtime.InteropServices.Marshal.Copy(erroimage, 0, bitmapData.Scan0, height * line_len);
+			System.Runtime.InteropServices.Marshal.Copy(errorPixels, 0, bitmapData.Scan0, height * line_len);
 			bitmap.UnlockBits(bitmapData);
 		}
 

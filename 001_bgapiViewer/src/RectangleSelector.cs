@@ -32,34 +32,34 @@ namespace bgapiViewer
         {
             set
             {
-                if (mb1 != null)
-                    mb1.Dispose();
-                mb1 = value;
-                if (mb1 != null)
+                if (mBackgroundBitmap != null)
+                    mBackgroundBitmap.Dispose();
+                mBackgroundBitmap = value;
+                if (mBackgroundBitmap != null)
                 {
-                    mMax = new Size(mb1.Width, mb1.Height);
+                    mMax = new Size(mBackgroundBitmap.Width, mBackgroundBitmap.Height);
                     bInitDrawPoints = true;
                     // A left or top edge that falls outside the new image resets to 0. A right or
                     // bottom edge is clamped to the image size, because these edges are exclusive
                     // and may equal the width or height.
-                    if (mX1.X >= mb1.Width)
+                    if (mX1.X >= mBackgroundBitmap.Width)
                     {
                         mX1.X = 0;
                         textBox_left.Text = mX1.X.ToString();
                     }
-                    if (mX1.Y >= mb1.Height)
+                    if (mX1.Y >= mBackgroundBitmap.Height)
                     {
                         mX1.Y = 0;
                         textBox_top.Text = mX1.Y.ToString();
                     }
-                    if (mX2.X > mb1.Width)
+                    if (mX2.X > mBackgroundBitmap.Width)
                     {
-                        mX2.X = mb1.Width;
+                        mX2.X = mBackgroundBitmap.Width;
                         textBox_right.Text = mX2.X.ToString();
                     }
-                    if (mX2.Y > mb1.Height)
+                    if (mX2.Y > mBackgroundBitmap.Height)
                     {
-                        mX2.Y = mb1.Height;
+                        mX2.Y = mBackgroundBitmap.Height;
                         textBox_bottom.Text = mX2.Y.ToString();
                     }
                 }
@@ -116,9 +116,9 @@ namespace bgapiViewer
         public Size ImageSize { get { return mMax; } }
         #region Fields
 
-        bool bMouseDown1 = false;
-        bool bMouseDown2 = false;
-        bool bMouseDown3 = false;
+        bool bDragTopLeft = false;
+        bool bDragBottomRight = false;
+        bool bDragBox = false;
 
         /// <summary>
         /// When set, the next redraw recomputes the display corners from the image corners. It must
@@ -142,7 +142,7 @@ namespace bgapiViewer
         int mLeft = 0, mTop = 0, mRight = 0, mBottom = 0;
         Size mClientMax = new Size(0, 0);
 
-        Point RectPoint = new Point();
+        Point mLastDragPoint = new Point();
 
         string mOldLeft, mOldTop, mOldRight, mOldBottom;
         private System.Windows.Forms.Panel panel1;
@@ -234,29 +234,29 @@ namespace bgapiViewer
                 Rectangle dr = new Rectangle(4, 4, panel1.ClientRectangle.Width - 9, panel1.ClientRectangle.Height - 9);
                 Rectangle layout_rect = new Rectangle();
 
-                if (mb1 != null)
+                if (mBackgroundBitmap != null)
                 {
                     // When the bitmap plus margins does not fit, the axis with the larger
                     // image-to-panel ratio fills outerpanel and the other axis keeps the aspect.
                     // For example, 1024x768 in 150x147 gives rw 6.83 and rh 5.22, so the width is
                     // 150 and the height is (int)(768 / 6.83 + 0.5) = 113.
-                    if (mb1.Width + (ADD_SIZE * 2) > outerpanel.Width ||
-                        mb1.Height + (ADD_SIZE * 2) > outerpanel.Height)
+                    if (mBackgroundBitmap.Width + (ADD_SIZE * 2) > outerpanel.Width ||
+                        mBackgroundBitmap.Height + (ADD_SIZE * 2) > outerpanel.Height)
                     {
                         double rw, rh;
-                        rw = ((double)mb1.Width) / outerpanel.Width;
-                        rh = ((double)mb1.Height) / outerpanel.Height;
+                        rw = ((double)mBackgroundBitmap.Width) / outerpanel.Width;
+                        rh = ((double)mBackgroundBitmap.Height) / outerpanel.Height;
                         if (rw > rh)
                         {
                             // The minimum of 11 keeps room for both margins plus one pixel.
-                            layout_rect.Height = Math.Max((int)(mb1.Height / rw + 0.5), 2 * ADD_SIZE + 1);
+                            layout_rect.Height = Math.Max((int)(mBackgroundBitmap.Height / rw + 0.5), 2 * ADD_SIZE + 1);
                             layout_rect.Width = outerpanel.Width;
                             layout_rect.X = 0;
                             layout_rect.Y = outerpanel.Height / 2 - layout_rect.Height / 2;
                         }
                         else
                         {
-                            layout_rect.Width = Math.Max((int)(mb1.Width / rh + 0.5), 2 * ADD_SIZE + 1);
+                            layout_rect.Width = Math.Max((int)(mBackgroundBitmap.Width / rh + 0.5), 2 * ADD_SIZE + 1);
                             layout_rect.Height = outerpanel.Height;
                             layout_rect.X = outerpanel.Width / 2 - layout_rect.Width / 2;
                             layout_rect.Y = 0;
@@ -267,11 +267,11 @@ namespace bgapiViewer
                     {
                         // An image that fits is shown 1:1, centred, with the 5-pixel margin on
                         // every side.
-                        layout_rect.Width = mb1.Width + (2 * ADD_SIZE);
-                        layout_rect.Height = mb1.Height + (2 * ADD_SIZE);
+                        layout_rect.Width = mBackgroundBitmap.Width + (2 * ADD_SIZE);
+                        layout_rect.Height = mBackgroundBitmap.Height + (2 * ADD_SIZE);
                         layout_rect.X = outerpanel.Width / 2 - layout_rect.Width / 2;
                         layout_rect.Y = outerpanel.Height / 2 - layout_rect.Height / 2;
-                        dr = new Rectangle(ADD_SIZE, ADD_SIZE, mb1.Width, mb1.Height);
+                        dr = new Rectangle(ADD_SIZE, ADD_SIZE, mBackgroundBitmap.Width, mBackgroundBitmap.Height);
                     }
 
                     panel1.Width = layout_rect.Width;
@@ -288,22 +288,22 @@ namespace bgapiViewer
                     // the selection.
                     try
                     {
-                        mOffScreenDC.DrawImage(mb1, dr, 0, 0, mb1.Width, mb1.Height, GraphicsUnit.Pixel);
+                        mOffScreenDC.DrawImage(mBackgroundBitmap, dr, 0, 0, mBackgroundBitmap.Width, mBackgroundBitmap.Height, GraphicsUnit.Pixel);
                     }
                     catch
                     {
                     }
 
-                    Size CSize;
-                    CSize = new Size(panel1.Width - 2 * ADD_SIZE, panel1.Height - 2 * ADD_SIZE);
+                    Size drawableSize;
+                    drawableSize = new Size(panel1.Width - 2 * ADD_SIZE, panel1.Height - 2 * ADD_SIZE);
                     // A change in the drawable size forces the display corners to be rescaled from
                     // the image corners.
-                    if (CSize != mClientMax)
+                    if (drawableSize != mClientMax)
                         bInitDrawPoints = true;
 
                     if (bInitDrawPoints)
                     {
-                        mClientMax = CSize;
+                        mClientMax = drawableSize;
                         // Image to display, rounded to nearest. For example, with a 1024-wide
                         // image shown 512 wide, left 101 becomes (int)(512 * 101 / 1024 + 0.5) =
                         // 51.
@@ -314,7 +314,7 @@ namespace bgapiViewer
                         bInitDrawPoints = false;
                     }
 
-                    int i = 5;
+                    int handleRadius = 5;
                     int alpha = 128;
 
                     // Draw rect...
@@ -334,37 +334,36 @@ namespace bgapiViewer
 
                         mOffScreenDC.DrawRectangle(pen, new Rectangle(ADD_SIZE - 1, ADD_SIZE - 1, panel1.Width - 2 * ADD_SIZE + 1, panel1.Height - 2 * ADD_SIZE + 1));
 
-                        // Each edge stops i pixels short of the corner that carries a handle, so
+                        // Each edge stops handleRadius pixels short of the corner that carries a handle, so
                         // lines do not cross the handle circles.
-                        mOffScreenDC.DrawLine(pen1, new Point(r1.X + i, r1.Y), r2);
-                        mOffScreenDC.DrawLine(pen1, r2, new Point(r3.X, r3.Y - i));
-                        mOffScreenDC.DrawLine(pen1, new Point(r3.X - i, r3.Y), r4);
-                        mOffScreenDC.DrawLine(pen1, r4, new Point(r1.X, r1.Y + i));
+                        mOffScreenDC.DrawLine(pen1, new Point(r1.X + handleRadius, r1.Y), r2);
+                        mOffScreenDC.DrawLine(pen1, r2, new Point(r3.X, r3.Y - handleRadius));
+                        mOffScreenDC.DrawLine(pen1, new Point(r3.X - handleRadius, r3.Y), r4);
+                        mOffScreenDC.DrawLine(pen1, r4, new Point(r1.X, r1.Y + handleRadius));
                         pen1.Dispose();
                         br1.Dispose();
                     }
 
                     // Draw selector 1...
-                    Pen guildPen = new Pen(Color.FromArgb(alpha, Color.Black), 1);
+                    Pen guidePen = new Pen(Color.FromArgb(alpha, Color.Black), 1);
                     Pen selectPen1 = new Pen(Color.FromArgb(220, Color.Red), 1);
                     Pen selectPen2 = new Pen(Color.FromArgb(220, Color.Blue), 1);
 
-                    SolidBrush fillBrush = null;
-                    fillBrush = new SolidBrush(Color.FromArgb(alpha, Color.Blue));
+                    SolidBrush fillBrush = new SolidBrush(Color.FromArgb(alpha, Color.Blue));
                     // Handle 1 is a 10x10 circle spanning mdX1 to mdX1+10, which centres it on r1,
                     // the top-left corner. Handle 2 is offset by -1 so that it centres on r3.
-                    Rectangle r = new Rectangle(mdX1, new Size(i * 2, i * 2));
+                    Rectangle r = new Rectangle(mdX1, new Size(handleRadius * 2, handleRadius * 2));
                     mOffScreenDC.DrawEllipse(selectPen2, r);
                     mOffScreenDC.FillEllipse(fillBrush, r);
                     fillBrush.Dispose();
 
                     // Draw selector 2...
                     fillBrush = new SolidBrush(Color.FromArgb(alpha, Color.Red));
-                    r = new Rectangle(new Point(mdX2.X - 1, mdX2.Y - 1), new Size(i * 2, i * 2));
+                    r = new Rectangle(new Point(mdX2.X - 1, mdX2.Y - 1), new Size(handleRadius * 2, handleRadius * 2));
                     mOffScreenDC.DrawEllipse(selectPen1, r);
                     mOffScreenDC.FillEllipse(fillBrush, r);
                     fillBrush.Dispose();
-                    guildPen.Dispose();
+                    guidePen.Dispose();
                     selectPen1.Dispose();
                     selectPen2.Dispose();
 
@@ -411,7 +410,7 @@ namespace bgapiViewer
 
             if (rd2.Contains(e.Location))
             {
-                bMouseDown2 = true;
+                bDragBottomRight = true;
 
                 // Remembers where inside the handle it was grabbed, so the handle does not jump to
                 // the cursor.
@@ -420,7 +419,7 @@ namespace bgapiViewer
             }
             else if (rd1.Contains(e.Location))
             {
-                bMouseDown1 = true;
+                bDragTopLeft = true;
 
                 mdX1Off.X = e.Location.X - rd1.Location.X;
                 mdX1Off.Y = e.Location.Y - rd1.Location.Y;
@@ -428,16 +427,16 @@ namespace bgapiViewer
             else if (rda.Contains(e.Location))
             {
                 // The start point for incremental whole-box moves.
-                RectPoint = e.Location;
-                bMouseDown3 = true;
+                mLastDragPoint = e.Location;
+                bDragBox = true;
             }
         }
 
         private void panel1_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            if (bMouseDown1)
+            if (bDragTopLeft)
             {
-                bMouseDown1 = false;
+                bDragTopLeft = false;
                 // Display to image by integer division. For example, display 51 at 512/1024 gives
                 // 102, so a round trip can move a value by up to one scale step.
                 mX1.X = mdX1.X * mMax.Width / mClientMax.Width;
@@ -446,18 +445,18 @@ namespace bgapiViewer
                 if (RectangleChanged != null)
                     RectangleChanged(this, new System.EventArgs());
             }
-            if (bMouseDown2)
+            if (bDragBottomRight)
             {
-                bMouseDown2 = false;
+                bDragBottomRight = false;
                 mX2.X = mdX2.X * mMax.Width / mClientMax.Width;
                 mX2.Y = mdX2.Y * mMax.Height / mClientMax.Height;
 
                 if (RectangleChanged != null)
                     RectangleChanged(this, new System.EventArgs());
             }
-            if (bMouseDown3)
+            if (bDragBox)
             {
-                bMouseDown3 = false;
+                bDragBox = false;
                 mX1.X = mdX1.X * mMax.Width / mClientMax.Width;
                 mX1.Y = mdX1.Y * mMax.Height / mClientMax.Height;
                 mX2.X = mdX2.X * mMax.Width / mClientMax.Width;
@@ -476,14 +475,14 @@ namespace bgapiViewer
             Rectangle rd2 = new Rectangle(mdX2, new Size(10, 10));
             Rectangle rda = new Rectangle(mdX1.X, mdX1.Y, mdX2.X - mdX1.X, mdX2.Y - mdX1.Y);
 
-            if (rd2.Contains(e.Location) || bMouseDown2) Cursor.Current = System.Windows.Forms.Cursors.Hand; 
-            else if (rd1.Contains(e.Location) || bMouseDown1) Cursor.Current = System.Windows.Forms.Cursors.Hand; 
-            else if (rda.Contains(e.Location) || bMouseDown3) Cursor.Current = System.Windows.Forms.Cursors.SizeAll; 
+            if (rd2.Contains(e.Location) || bDragBottomRight) Cursor.Current = System.Windows.Forms.Cursors.Hand; 
+            else if (rd1.Contains(e.Location) || bDragTopLeft) Cursor.Current = System.Windows.Forms.Cursors.Hand; 
+            else if (rda.Contains(e.Location) || bDragBox) Cursor.Current = System.Windows.Forms.Cursors.SizeAll; 
             else Cursor.Current = this.mOldCursor;
 
             // The top-left handle is kept in [0, right - 1] on each axis, so it can never cross
             // the other corner.
-            if (bMouseDown1)
+            if (bDragTopLeft)
             {
                 x = e.Location.X - mdX1Off.X;
                 if (x < 0)
@@ -516,7 +515,7 @@ namespace bgapiViewer
                     RectangleChanged(this, new System.EventArgs());
             }
             // The bottom-right handle is kept in [left + 1, drawable size] on each axis.
-            if (bMouseDown2)
+            if (bDragBottomRight)
             {
                 x = e.Location.X - mdX2Off.X;
                 if (x < mdX1.X + 1)
@@ -550,11 +549,11 @@ namespace bgapiViewer
             // Moving the whole box keeps its display width and height (dx, dy). Hitting an edge
             // pins that side and shifts the opposite side by the same amount, so the box never
             // shrinks.
-            if (bMouseDown3)
+            if (bDragBox)
             {
                 int left, right, dx;
-                left = mdX1.X + e.Location.X - RectPoint.X;
-                right = mdX2.X + e.Location.X - RectPoint.X;
+                left = mdX1.X + e.Location.X - mLastDragPoint.X;
+                right = mdX2.X + e.Location.X - mLastDragPoint.X;
                 dx = mdX2.X - mdX1.X;
                 if (left < 0)
                 {
@@ -574,8 +573,8 @@ namespace bgapiViewer
 
 
                 int top, bottom, dy;
-                top = mdX1.Y + e.Location.Y - RectPoint.Y;
-                bottom = mdX2.Y + e.Location.Y - RectPoint.Y;
+                top = mdX1.Y + e.Location.Y - mLastDragPoint.Y;
+                bottom = mdX2.Y + e.Location.Y - mLastDragPoint.Y;
                 dy = mdX2.Y - mdX1.Y;
                 if (top < 0)
                 {
@@ -595,7 +594,7 @@ namespace bgapiViewer
                 }
 
                 // Reset after each move, so the next delta is measured from here.
-                RectPoint = e.Location;
+                mLastDragPoint = e.Location;
                 mX1.X = mdX1.X * mMax.Width / mClientMax.Width;
                 mX1.Y = mdX1.Y * mMax.Height / mClientMax.Height;
                 mX2.X = mdX2.X * mMax.Width / mClientMax.Width;
@@ -618,8 +617,8 @@ namespace bgapiViewer
         /// </summary>
         private void textBox_left_TextChanged(object sender, System.EventArgs e)
         {
-            int tmp = this.textBox_left.SelectionStart;
-            int tmp1 = this.textBox_left.SelectionLength;
+            int selStart = this.textBox_left.SelectionStart;
+            int selLength = this.textBox_left.SelectionLength;
             if (this.textBox_left.Text.Length > 0)
             {
                 for (int i = 0; i < this.textBox_left.Text.Length; i++)
@@ -627,8 +626,8 @@ namespace bgapiViewer
                     if (!(this.textBox_left.Text[i] >= '0' && this.textBox_left.Text[i] <= '9'))
                     {
                         this.textBox_left.Text = mOldLeft;
-                        this.textBox_left.SelectionStart = tmp - 1;
-                        this.textBox_left.SelectionLength = tmp1;
+                        this.textBox_left.SelectionStart = selStart - 1;
+                        this.textBox_left.SelectionLength = selLength;
                         break;
                     }
                 }
@@ -677,8 +676,8 @@ namespace bgapiViewer
 
         private void textBox_top_TextChanged(object sender, System.EventArgs e)
         {
-            int tmp = this.textBox_top.SelectionStart;
-            int tmp1 = this.textBox_top.SelectionLength;
+            int selStart = this.textBox_top.SelectionStart;
+            int selLength = this.textBox_top.SelectionLength;
             if (this.textBox_top.Text.Length > 0)
             {
                 for (int i = 0; i < this.textBox_top.Text.Length; i++)
@@ -686,8 +685,8 @@ namespace bgapiViewer
                     if (!(this.textBox_top.Text[i] >= '0' && this.textBox_top.Text[i] <= '9'))
                     {
                         this.textBox_top.Text = mOldTop;
-                        this.textBox_top.SelectionStart = tmp - 1;
-                        this.textBox_top.SelectionLength = tmp1;
+                        this.textBox_top.SelectionStart = selStart - 1;
+                        this.textBox_top.SelectionLength = selLength;
                         break;
                     }
                 }
@@ -731,8 +730,8 @@ namespace bgapiViewer
 
         private void textBox_right_TextChanged(object sender, System.EventArgs e)
         {
-            int tmp = this.textBox_right.SelectionStart;
-            int tmp1 = this.textBox_right.SelectionLength;
+            int selStart = this.textBox_right.SelectionStart;
+            int selLength = this.textBox_right.SelectionLength;
             if (this.textBox_right.Text.Length > 0)
             {
                 for (int i = 0; i < this.textBox_right.Text.Length; i++)
@@ -740,8 +739,8 @@ namespace bgapiViewer
                     if (!(this.textBox_right.Text[i] >= '0' && this.textBox_right.Text[i] <= '9'))
                     {
                         this.textBox_right.Text = mOldRight;
-                        this.textBox_right.SelectionStart = tmp - 1;
-                        this.textBox_right.SelectionLength = tmp1;
+                        this.textBox_right.SelectionStart = selStart - 1;
+                        this.textBox_right.SelectionLength = selLength;
                         break;
                     }
                 }
@@ -790,8 +789,8 @@ namespace bgapiViewer
 
         private void textBox_bottom_TextChanged(object sender, System.EventArgs e)
         {
-            int tmp = this.textBox_bottom.SelectionStart;
-            int tmp1 = this.textBox_bottom.SelectionLength;
+            int selStart = this.textBox_bottom.SelectionStart;
+            int selLength = this.textBox_bottom.SelectionLength;
             if (this.textBox_bottom.Text.Length > 0)
             {
                 for (int i = 0; i < this.textBox_bottom.Text.Length; i++)
@@ -799,8 +798,8 @@ namespace bgapiViewer
                     if (!(this.textBox_bottom.Text[i] >= '0' && this.textBox_bottom.Text[i] <= '9'))
                     {
                         this.textBox_bottom.Text = mOldBottom;
-                        this.textBox_bottom.SelectionStart = tmp - 1;
-                        this.textBox_bottom.SelectionLength = tmp1;
+                        this.textBox_bottom.SelectionStart = selStart - 1;
+                        this.textBox_bottom.SelectionLength = selLength;
                         break;
                     }
                 }
@@ -858,8 +857,8 @@ namespace bgapiViewer
             }
             if (disposing)
             {
-                if (mb1 != null)
-                    mb1.Dispose();
+                if (mBackgroundBitmap != null)
+                    mBackgroundBitmap.Dispose();
                 if (mOffScreenBmp != null)
                     mOffScreenBmp.Dispose();
             }
@@ -867,7 +866,7 @@ namespace bgapiViewer
         }
         #endregion
 
-        Bitmap mb1 = null;
+        Bitmap mBackgroundBitmap = null;
         private void InitializeComponent()
         {
             this.panel1 = new System.Windows.Forms.Panel();
