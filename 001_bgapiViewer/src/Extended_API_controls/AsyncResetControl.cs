@@ -29,8 +29,7 @@ namespace bgapiViewer.Extended_API_controls
       InitializeComponent();
 
 	  mCamera = camera;
-	  bool result = RefreshAsyncResetControls();
-	  if (result == false) 
+	  if (!RefreshAsyncResetControls()) 
 	    this.Enabled = false;
 	  else 
 	  { if (AsyncState.bIsAvail == false) 
@@ -106,9 +105,7 @@ namespace bgapiViewer.Extended_API_controls
 	/// Returns true only when getAsyncReset returns 1.
 	/// </summary>
 	public bool RefreshAsyncResetControls() 
-	{	int retValue;
-		retValue = mCamera.getAsyncReset( ref AsyncState);
-		if (retValue != 1)
+	{	if (mCamera.getAsyncReset( ref AsyncState) != (int)BGAPI_RetCode.SUCCESS)
 			return false;
 		return true;
 	}
@@ -124,7 +121,7 @@ namespace bgapiViewer.Extended_API_controls
     {
 		if (mUpdateFlag == false)
 		{ int retValue = mCamera.doAsyncReset( checkBox1.Checked);
-		  if (retValue == 1)
+		  if (retValue == (int)BGAPI_RetCode.SUCCESS)
 		    RefreshAsyncResetControls();
 		}
 	}
@@ -134,8 +131,8 @@ namespace bgapiViewer.Extended_API_controls
     /// silently.
     /// </summary>
     private void button1_Click(object sender, System.EventArgs e)
-    { int retValue = mCamera.doAsyncReset((bool)checkBox1.Checked);
-      if (retValue == 1)
+    { int retValue = mCamera.doAsyncReset(checkBox1.Checked);
+      if (retValue == (int)BGAPI_RetCode.SUCCESS)
 	    RefreshAsyncResetControls();
 	}
     #endregion Interactions

@@ -31,7 +31,7 @@ namespace bgapiViewer.Extended_API_controls
 
 			// A call that returns anything other than 1 leaves the control enabled but with an
 			// empty mode list.
-			if (mCamera.getGainAutoMode(ref this.AGCState, ref this.tAutomaticMode) != 1) return;
+			if (mCamera.getGainAutoMode(ref this.AGCState, ref this.tAutomaticMode) != (int)BGAPI_RetCode.SUCCESS) return;
 			if (AGCState.bIsAvail == false)
 			{
 				this.Enabled = false;
@@ -195,7 +195,7 @@ namespace bgapiViewer.Extended_API_controls
 			BGAPI.BGAPI_FeatureState fs = new BGAPI.BGAPI_FeatureState();
 
 			// tMaxGain is refreshed here; the set handlers clamp against its minimum and maximum.
-			if (mCamera.getGainAutoMaximum(ref fs, ref tMaxGain) != 1) return false;
+			if (mCamera.getGainAutoMaximum(ref fs, ref tMaxGain) != (int)BGAPI_RetCode.SUCCESS) return false;
 			// A locked or missing feature disables the inputs but still counts as success.
 			if ((fs.bIsAvail == false) || (fs.bIsLock == true))
 			{
@@ -218,7 +218,7 @@ namespace bgapiViewer.Extended_API_controls
 
 		private void comboBox_automaticmode_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (mCamera.setGainAutoMode(((ViewerAutomaticMode)comboBox_automaticmode.SelectedItem).AutomaticMode) == 1)
+			if (mCamera.setGainAutoMode(((ViewerAutomaticMode)comboBox_automaticmode.SelectedItem).AutomaticMode) == (int)BGAPI_RetCode.SUCCESS)
 			{
 				RefreshAutoGainControls();
 			}
@@ -285,7 +285,7 @@ namespace bgapiViewer.Extended_API_controls
 				if ( mMaxGain > tMaxGain.maximum ) mMaxGain = tMaxGain.maximum;
 
 				ret = mCamera.setGainAutoMaximum(mMaxGain);
-				if (ret != 1)
+				if (ret != (int)BGAPI_RetCode.SUCCESS)
 				{
 					MessageBox.Show("Camera.setGainAutoMaximum returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
@@ -301,7 +301,7 @@ namespace bgapiViewer.Extended_API_controls
 			if (mMaxGain > tMaxGain.maximum) mMaxGain = tMaxGain.maximum;
 
 			ret = mCamera.setGainAutoMaximum(mMaxGain);
-			if (ret != 1)
+			if (ret != (int)BGAPI_RetCode.SUCCESS)
 			{
 				MessageBox.Show("Camera.setGainAutoMaximum returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}

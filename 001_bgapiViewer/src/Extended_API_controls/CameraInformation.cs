@@ -83,7 +83,7 @@ namespace bgapiViewer.Extended_API_controls
 		/// </summary>
 		bool RefreshCameraInformationControls()
 		{
-			if( mCamera.getDeviceInformation( ref InfoState, ref tCameraInfo ) != 1 ) return false;
+			if( mCamera.getDeviceInformation( ref InfoState, ref tCameraInfo ) != (int)BGAPI.BGAPI_RetCode.SUCCESS ) return false;
 			
 			label_info.Text = "General:\r\n";
 			label_info.Text += "------------------------------------------------\r\n";

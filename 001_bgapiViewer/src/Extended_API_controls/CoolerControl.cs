@@ -29,8 +29,7 @@ namespace bgapiViewer.Extended_API_controls
 
 	  mCamera = camera;
 	  // If the state cannot be read, the whole control is disabled and the combo box stays empty.
-	  bool result = RefreshCoolerControls();
-	  if (result == false) 
+	  if (!RefreshCoolerControls()) 
 	    this.Enabled = false;
 	  else 
 	  { if (CoolerState.bIsAvail == false) 
@@ -97,9 +96,7 @@ namespace bgapiViewer.Extended_API_controls
 	/// construction.
 	/// </summary>
 	public bool RefreshCoolerControls() 
-	{	int retValue;
-		retValue = mCamera.getCooler( ref CoolerState);
-		if (retValue != 1)
+	{	if (mCamera.getCooler( ref CoolerState) != (int)BGAPI_RetCode.SUCCESS)
 			return false;
 		return true;
 	}
@@ -115,7 +112,7 @@ namespace bgapiViewer.Extended_API_controls
     {
 		if (m_SelectedIndexFlag == false)
 		{ int retValue = mCamera.setCooler( comboBox1.SelectedIndex==0 ? false : true);
-		  if (retValue == 1)
+		  if (retValue == (int)BGAPI_RetCode.SUCCESS)
 		    RefreshCoolerControls(); // only for state of the control itself. Not for the other GUI part in the viewer!!
 		  else
 		  { MessageBox.Show("Camera.setCooler returns with error code " + retValue.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);

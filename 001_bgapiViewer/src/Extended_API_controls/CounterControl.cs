@@ -138,10 +138,10 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         private bool UpdateCounterControls()
         {
-            ViewerCounter vd = (ViewerCounter)comboBox_selector.SelectedItem;
-            if (mCamera.getCounter(vd.Counter, ref StateValue, ref tValue) != 1) return false;
-            if (mCamera.getCounterEventSource(vd.Counter, ref StateSource, ref tSource) != 1) return false;
-            if (mCamera.getCounterEventActivation(vd.Counter, ref StateActivation, ref tActivation) != 1) return false;
+            ViewerCounter vCounter = (ViewerCounter)comboBox_selector.SelectedItem;
+            if (mCamera.getCounter(vCounter.Counter, ref StateValue, ref tValue) != (int)BGAPI_RetCode.SUCCESS) return false;
+            if (mCamera.getCounterEventSource(vCounter.Counter, ref StateSource, ref tSource) != (int)BGAPI_RetCode.SUCCESS) return false;
+            if (mCamera.getCounterEventActivation(vCounter.Counter, ref StateActivation, ref tActivation) != (int)BGAPI_RetCode.SUCCESS) return false;
             return true;
         }
 
@@ -153,8 +153,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             if (bUpdate == true)
             {
-                bool check = UpdateCounterControls();
-                if (check == false) return check;
+                if (!UpdateCounterControls()) return false;
             }
 
             // Setting SelectedIndex on the source and activation combos below raises their
@@ -204,7 +203,7 @@ namespace bgapiViewer.Extended_API_controls
                     comboBox_source.AdjustDropDownWidth();
                     // tSource.current is used as a position in the list, so the items must stay in
                     // the order of tSource.array.
-                    comboBox_source.SelectedIndex = (int)tSource.current;
+                    comboBox_source.SelectedIndex = tSource.current;
                 }
             }
             else
@@ -231,7 +230,7 @@ namespace bgapiViewer.Extended_API_controls
                     comboBox_activation.AdjustDropDownWidth();
                     // tActivation.current is likewise used as a position in the list, so the items
                     // must keep the order of tActivation.array.
-                    comboBox_activation.SelectedIndex = (int)tActivation.current;
+                    comboBox_activation.SelectedIndex = tActivation.current;
                 }
             }
             else
@@ -306,12 +305,12 @@ namespace bgapiViewer.Extended_API_controls
         {
             int iReturn = 0;
 
-            if (mValue < tValue.minimum) mValue = (int)tValue.minimum;
-            if (mValue > tValue.maximum) mValue = (int)tValue.maximum;
+            if (mValue < tValue.minimum) mValue = tValue.minimum;
+            if (mValue > tValue.maximum) mValue = tValue.maximum;
 
             ViewerCounter vCounter;
             vCounter = (ViewerCounter)comboBox_selector.SelectedItem;
-            if ((iReturn = mCamera.setCounter(vCounter.Counter, (int)mValue)) == 1)
+            if ((iReturn = mCamera.setCounter(vCounter.Counter, mValue)) == (int)BGAPI_RetCode.SUCCESS)
                 RefreshCounterControls(true);
             else
                 MessageBox.Show("Camera.setCounter returns with error code " + iReturn.ToString(),
@@ -348,7 +347,7 @@ namespace bgapiViewer.Extended_API_controls
             if (mUpdateFlag == true) return;
 
             int iReturn = 0;
-            if ((iReturn = UpdateCounterValue()) == 1)
+            if ((iReturn = UpdateCounterValue()) == (int)BGAPI_RetCode.SUCCESS)
                 RefreshCounterControls(false);
             else
                 MessageBox.Show("Camera.UpdateCounterValue returns with error code " + iReturn.ToString(),
@@ -362,7 +361,7 @@ namespace bgapiViewer.Extended_API_controls
         private void timer1_Tick(object sender, EventArgs e)
         {
             int iReturn = 0;
-            if ((iReturn = UpdateCounterValue()) != 1)
+            if ((iReturn = UpdateCounterValue()) != (int)BGAPI_RetCode.SUCCESS)
             {
                 timer1.Enabled = false;
                 button_update.Enabled = true;
@@ -382,7 +381,7 @@ namespace bgapiViewer.Extended_API_controls
             int iReturn = 0;
             // On success, everything is reread so the combos show what the camera actually
             // accepted.
-            if ((iReturn = mCamera.setCounterEventSource(vCounter.Counter, ((ViewerTriggerSource)comboBox_source.SelectedItem).TriggerSource)) == 1)
+            if ((iReturn = mCamera.setCounterEventSource(vCounter.Counter, ((ViewerTriggerSource)comboBox_source.SelectedItem).TriggerSource)) == (int)BGAPI_RetCode.SUCCESS)
                 RefreshCounterControls(true);
             else
                 MessageBox.Show("Camera.setCounterTriggerSource returns with error code " + iReturn.ToString(),
@@ -396,7 +395,7 @@ namespace bgapiViewer.Extended_API_controls
             ViewerCounter vCounter;
             vCounter = (ViewerCounter)comboBox_selector.SelectedItem;
             int iReturn = 0;
-            if ((iReturn = mCamera.setCounterEventActivation(vCounter.Counter, ((ViewerTriggerActivation)comboBox_activation.SelectedItem).TriggerActivation)) == 1)
+            if ((iReturn = mCamera.setCounterEventActivation(vCounter.Counter, ((ViewerTriggerActivation)comboBox_activation.SelectedItem).TriggerActivation)) == (int)BGAPI_RetCode.SUCCESS)
                 RefreshCounterControls(true);
             else
                 MessageBox.Show("Camera.setCounterTriggerActivation returns with error code " + iReturn.ToString(),

@@ -95,7 +95,7 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         public bool RefreshDefectPixelControls()
         {
-            if (mCamera.getDefectPixelCorrection(ref DefectPixelState) != 1)
+            if (mCamera.getDefectPixelCorrection(ref DefectPixelState) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
             // The flag keeps this programmatic change from being sent back to the camera.
@@ -116,7 +116,7 @@ namespace bgapiViewer.Extended_API_controls
             if (mUpdateFlag == true) return;
 
             int ret = mCamera.setDefectPixelCorrection(checkBox1.Checked);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setDefectPixelCorrection returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -223,7 +223,7 @@ namespace bgapiViewer.Extended_API_controls
             // A return of 1 is success. On success the controls are re-read so they show the value
             // the camera actually accepted.
             err = mCamera.setDeviceClockFrequency(currentDeviceClock.DeviceClock, mFrequency);
-            if (err != 1)
+            if (err != (int)BGAPI_RetCode.SUCCESS)
             {
                 System.Windows.Forms.MessageBox.Show("Camera.setDeviceClockFrequency returns with error code " + err.ToString(),
                     "Error BGAPI Viewer Extended API", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -239,7 +239,7 @@ namespace bgapiViewer.Extended_API_controls
             // The slider value is in MHz, so 25 is sent as 25,000,000 Hz. A value is sent on every
             // scroll step.
             err = mCamera.setDeviceClockFrequency(currentDeviceClock.DeviceClock, trackBar_frequency.Value * 1000000f);
-            if (err != 1)
+            if (err != (int)BGAPI_RetCode.SUCCESS)
             {
                 System.Windows.Forms.MessageBox.Show("Camera.setDeviceClockFrequency returns with error code " + err.ToString(),
                     "Error BGAPI Viewer Extended API", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -261,12 +261,12 @@ namespace bgapiViewer.Extended_API_controls
                     // The list shows MHz and the feature takes Hz, so 48 becomes 48,000,000. The
                     // change is written in two steps: setFloat updates the held Value, then
                     // setFeature sends the whole feature to the camera.
-                    if ((err = CameraLinkClockFrequencyValue.setFloat((float)comboBox_frequency.SelectedItem * 1000000)) != 1)
+                    if ((err = CameraLinkClockFrequencyValue.setFloat((float)comboBox_frequency.SelectedItem * 1000000)) != (int)BGAPI_RetCode.SUCCESS)
                         System.Windows.Forms.MessageBox.Show("CameraLinkClockFrequencyValue.setFloat returns with error code " + err.ToString(),
                             "Error BGAPI Viewer Extended API", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     else
                     {
-                        if ((err = mCamera.setFeature(ref CameraLinkClockFrequencyFeature)) == 1)
+                        if ((err = mCamera.setFeature(ref CameraLinkClockFrequencyFeature)) == (int)BGAPI_RetCode.SUCCESS)
                         {
                             RefreshDeviceCameraLinkClockFrequencyControls();
                         }
@@ -277,12 +277,12 @@ namespace bgapiViewer.Extended_API_controls
                 }
                 else
                 {
-                    if ((err = SensorClockFrequencyValue.setFloat((float)comboBox_frequency.SelectedItem * 1000000)) != 1)
+                    if ((err = SensorClockFrequencyValue.setFloat((float)comboBox_frequency.SelectedItem * 1000000)) != (int)BGAPI_RetCode.SUCCESS)
                         System.Windows.Forms.MessageBox.Show("SensorClockFrequencyValue.setFloat returns with error code " + err.ToString(),
                             "Error BGAPI Viewer Extended API", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     else
                     {
-                        if ((err = mCamera.setFeature(ref SensorClockFrequencyFeature)) == 1)
+                        if ((err = mCamera.setFeature(ref SensorClockFrequencyFeature)) == (int)BGAPI_RetCode.SUCCESS)
                         {
                             RefreshDeviceSensorClockFrequencyControls();
                         }
@@ -304,7 +304,7 @@ namespace bgapiViewer.Extended_API_controls
             BGAPI_FeatureState tempState = new BGAPI_FeatureState();
 
             err = mCamera.getDeviceClockFrequency(currentDeviceClock.DeviceClock, ref tempState, ref tFrequency);
-            if(err != 1)
+            if(err != (int)BGAPI_RetCode.SUCCESS)
             {
                 System.Windows.Forms.MessageBox.Show("Camera.getDeviceClockFrequency returns with error code " + err.ToString(),
                     "Error BGAPI Viewer Extended API", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -354,26 +354,26 @@ namespace bgapiViewer.Extended_API_controls
             // The feature, its state, value, current value and list of supported values are read
             // in this order. Any call not returning 1 stops the chain with false, so true means
             // all the fields were filled.
-            if(mCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATUREID_CAMERALINKCLOCKFREQUENCY, ref CameraLinkClockFrequencyFeature) != 1)
+            if(mCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATUREID_CAMERALINKCLOCKFREQUENCY, ref CameraLinkClockFrequencyFeature) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
-            if(CameraLinkClockFrequencyFeature.getState(ref CameraLinkClockFrequencyState) != 1)
+            if(CameraLinkClockFrequencyFeature.getState(ref CameraLinkClockFrequencyState) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
             if(CameraLinkClockFrequencyState.bIsAvail == false)
                 return false;
-            if(CameraLinkClockFrequencyFeature.getValue(ref CameraLinkClockFrequencyValue) != 1)
+            if(CameraLinkClockFrequencyFeature.getValue(ref CameraLinkClockFrequencyValue) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
-            if(CameraLinkClockFrequencyValue.getFloat(ref curcameralinkfrequency) != 1)
+            if(CameraLinkClockFrequencyValue.getFloat(ref curcameralinkfrequency) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
             
             valueList = new BGAPI.Value();
-            if(CameraLinkClockFrequencyValue.getParameterList(ref valueList) != 1)
+            if(CameraLinkClockFrequencyValue.getParameterList(ref valueList) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
             
             valueArray = new BGAPI.Value();
-            if(valueList.getListValue(ref valueArray) != 1)
+            if(valueList.getListValue(ref valueArray) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
-            if(valueArray.getArrayFloat(cameralinkfrequencyarray, ref cameralinkfrequencyarraylen) != 1)
+            if(valueArray.getArrayFloat(cameralinkfrequencyarray, ref cameralinkfrequencyarraylen) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
             return true;
         }
@@ -405,24 +405,24 @@ namespace bgapiViewer.Extended_API_controls
             BGAPI.Value valueList = null;
             BGAPI.Value valueArray = null;
 
-            if(mCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATUREID_SENSORCLOCKFREQUENCY, ref SensorClockFrequencyFeature) != 1)
+            if(mCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATUREID_SENSORCLOCKFREQUENCY, ref SensorClockFrequencyFeature) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
-            if(SensorClockFrequencyFeature.getState(ref SensorClockFrequencyState) != 1)
+            if(SensorClockFrequencyFeature.getState(ref SensorClockFrequencyState) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
             if(SensorClockFrequencyState.bIsAvail == false)
                 return false;
-            if(SensorClockFrequencyFeature.getValue(ref SensorClockFrequencyValue) != 1)
+            if(SensorClockFrequencyFeature.getValue(ref SensorClockFrequencyValue) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
-            if(SensorClockFrequencyValue.getFloat(ref cursensorfrequency) != 1)
+            if(SensorClockFrequencyValue.getFloat(ref cursensorfrequency) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
-            if(SensorClockFrequencyValue.getParameterList(ref valueList) != 1)
+            if(SensorClockFrequencyValue.getParameterList(ref valueList) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
             
-            if(valueList.getListValue(ref valueArray) != 1)
+            if(valueList.getListValue(ref valueArray) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
-            if(valueArray.getArrayFloat(sensorfrequencyarray, ref sensorfrequencyarraylen) != 1)
+            if(valueArray.getArrayFloat(sensorfrequencyarray, ref sensorfrequencyarraylen) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
             return true;
         }

@@ -388,15 +388,15 @@ namespace bgapiViewer.Extended_API_controls
                 {
                 // A non-numeric entry throws inside the try and shows the message instead of
                 // calling setExposure.
-                int ctr = 0;
+                int exposureTime = 0;
                 try
                 {
-                    ctr = System.Convert.ToInt32(textBox1.Text);
+                    exposureTime = System.Convert.ToInt32(textBox1.Text);
                     int r = 0;
-                    if ((r = mCamera.setExposure(ctr)) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
+                    if ((r = mCamera.setExposure(exposureTime)) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
                     MessageBox.Show("Function setExposure retunred with error " + r.ToString(), "Error - Extended API Exposure", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     else
-                        mExposureTime = ctr;
+                        mExposureTime = exposureTime;
                     // Runs after failure too, so the box shows the last good time again.
                     RefreshExposureControls();
                     textBox1.Text = mExposureTime.ToString();

@@ -19,8 +19,7 @@ namespace bgapiViewer.Extended_API_controls
             InitializeComponent();
 
 			mCamera = camera;
-			bool result = RefreshFactorySettingsControls();
-			if (!result)
+			if (!RefreshFactorySettingsControls())
 			{
 				this.Enabled = false;
 			}
@@ -79,8 +78,7 @@ namespace bgapiViewer.Extended_API_controls
         
 		public bool RefreshFactorySettingsControls()
 		{
-			int result;
-			if ((result = mCamera.getFactorySettings(ref FactorySettingsState)) != 1) 
+			if (mCamera.getFactorySettings(ref FactorySettingsState) != (int)BGAPI.BGAPI_RetCode.SUCCESS) 
 				return false;
 			return true;
 		}
@@ -88,7 +86,7 @@ namespace bgapiViewer.Extended_API_controls
 		private void button1_Click(object sender, System.EventArgs e)
 		{
 			int result = 0;
-			if ((result = mCamera.doFactorySettings()) == 1)
+			if ((result = mCamera.doFactorySettings()) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 			{
 				RefreshFactorySettingsControls();
 			}

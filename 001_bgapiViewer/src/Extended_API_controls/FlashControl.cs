@@ -41,7 +41,7 @@ namespace bgapiViewer.Extended_API_controls
             mCamera = camera;
             mCameraForm = camForm;
 
-            int hr;
+            int i;
             bool bBoolReturn;
             ViewerFlashActivation ViewerFA;
 
@@ -74,9 +74,9 @@ namespace bgapiViewer.Extended_API_controls
                 // The items are added in the same order as tFlashActivation.array, so a combo
                 // index equals an array index. This is what lets tFlashActivation.current be used
                 // as SelectedIndex.
-                for (hr = 0; hr < tFlashActivation.length; hr++)
+                for (i = 0; i < tFlashActivation.length; i++)
 				{
-					ViewerFA = new ViewerFlashActivation((BGAPI.BGAPI_Activation)tFlashActivation.array[hr]);
+					ViewerFA = new ViewerFlashActivation((BGAPI.BGAPI_Activation)tFlashActivation.array[i]);
 					comboBox_activation.Items.Add(ViewerFA);
 				}
 
@@ -140,7 +140,7 @@ namespace bgapiViewer.Extended_API_controls
             this.checkBox_enabled.Size = new System.Drawing.Size(72, 24);
             this.checkBox_enabled.TabIndex = 1;
             this.checkBox_enabled.Text = "Enabled";
-            this.checkBox_enabled.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkBox_enabled.CheckedChanged += new System.EventHandler(this.checkBox_enabled_CheckedChanged);
             // 
             // comboBox_activation
             // 
@@ -149,7 +149,7 @@ namespace bgapiViewer.Extended_API_controls
             this.comboBox_activation.Name = "comboBox_activation";
             this.comboBox_activation.Size = new System.Drawing.Size(150, 21);
             this.comboBox_activation.TabIndex = 4;
-            this.comboBox_activation.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.comboBox_activation.SelectedIndexChanged += new System.EventHandler(this.comboBox_activation_SelectedIndexChanged);
             // 
             // label_source
             // 
@@ -215,15 +215,15 @@ namespace bgapiViewer.Extended_API_controls
             bool bBoolReturn;
 
             //get Flash state
-            bBoolReturn = mCamera.getFlash(ref FlashState) == 1;
+            bBoolReturn = mCamera.getFlash(ref FlashState) == (int)BGAPI_RetCode.SUCCESS;
             if (!bBoolReturn) return false;
 
             //get Flash Activation
-            bBoolReturn = mCamera.getFlashActivation(ref FlashActivationState, ref tFlashActivation) == 1;
+            bBoolReturn = mCamera.getFlashActivation(ref FlashActivationState, ref tFlashActivation) == (int)BGAPI_RetCode.SUCCESS;
             if (!bBoolReturn) return false;
 
             //get Flash Delay
-            bBoolReturn = mCamera.getFlashDelay(ref FlashDelayState, ref tFlashDelay) == 1;
+            bBoolReturn = mCamera.getFlashDelay(ref FlashDelayState, ref tFlashDelay) == (int)BGAPI_RetCode.SUCCESS;
             if (!bBoolReturn) return false;
 
             // When the delay is unavailable or locked, its controls are only disabled. The method
@@ -256,7 +256,7 @@ namespace bgapiViewer.Extended_API_controls
             return true;
         }
 
-        private void checkBox1_CheckedChanged(object sender, System.EventArgs e)
+        private void checkBox_enabled_CheckedChanged(object sender, System.EventArgs e)
         {
             int hr;
 
@@ -265,14 +265,14 @@ namespace bgapiViewer.Extended_API_controls
                 // The new state is sent first and then read back, because the camera may keep a
                 // different state than the one requested.
                 hr = mCamera.setFlash(checkBox_enabled.Checked);
-                if (1 != hr)
+                if ((int)BGAPI_RetCode.SUCCESS != hr)
                 {
                     MessageBox.Show("Camera.setFlash returns with error code " + hr.ToString(),
                         "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
                 hr = mCamera.getFlash(ref FlashState);
-                if (1 != hr)
+                if ((int)BGAPI_RetCode.SUCCESS != hr)
                 {
                     MessageBox.Show("Camera.getFlash returns with error code " + hr.ToString(),
                         "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -290,7 +290,7 @@ namespace bgapiViewer.Extended_API_controls
             }
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void comboBox_activation_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             int hr = 0;
 
@@ -299,7 +299,7 @@ namespace bgapiViewer.Extended_API_controls
                 //change Flash Activation
                 hr = mCamera.setFlashActivation(((ViewerFlashActivation)comboBox_activation.SelectedItem).FlashActivation);
 
-                if (1 != hr)
+                if ((int)BGAPI_RetCode.SUCCESS != hr)
                 {
                     MessageBox.Show("Camera.setFlashActivation returns with error code " + hr.ToString(),
                         "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -308,7 +308,7 @@ namespace bgapiViewer.Extended_API_controls
                 //re-read Flash Activation State
                 hr = mCamera.getFlashActivation(ref FlashActivationState, ref tFlashActivation);
 
-                if (1 != hr)
+                if ((int)BGAPI_RetCode.SUCCESS != hr)
                 {
                     MessageBox.Show("Camera.getFlashActivation returns with error code " + hr.ToString(),
                         "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -343,7 +343,7 @@ namespace bgapiViewer.Extended_API_controls
                 BGAPI.BGAPI_FeatureState TriggerDelayState = new BGAPI.BGAPI_FeatureState();
                 BGAPI.BGAPIX_TypeRangeINT tTriggerDelay = new BGAPI.BGAPIX_TypeRangeINT();
                 hr = mCamera.getTriggerDelay(ref TriggerDelayState, ref tTriggerDelay);
-                if (hr == 1 && TriggerDelayState.bIsAvail && !TriggerDelayState.bIsLock )
+                if (hr == (int)BGAPI_RetCode.SUCCESS && TriggerDelayState.bIsAvail && !TriggerDelayState.bIsLock )
                 {
                     mCameraForm.LastTriggerDelay = curTriggerDelay = tTriggerDelay.current;
                 }
@@ -354,7 +354,7 @@ namespace bgapiViewer.Extended_API_controls
             // The flash delay is always sent together with the trigger delay.
             hr = mCamera.setFlashDelay((int)numericUpDown_delay.Value, curTriggerDelay);
 
-            if (1 != hr)
+            if ((int)BGAPI_RetCode.SUCCESS != hr)
             {
                 MessageBox.Show("Camera.setFlashDelay returns with error code " + hr.ToString(),
                     "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -376,7 +376,7 @@ namespace bgapiViewer.Extended_API_controls
                 BGAPI.BGAPI_FeatureState TriggerDelayState = new BGAPI.BGAPI_FeatureState();
                 BGAPI.BGAPIX_TypeRangeINT tTriggerDelay = new BGAPI.BGAPIX_TypeRangeINT();
                 hr = mCamera.getTriggerDelay(ref TriggerDelayState, ref tTriggerDelay);
-                if (hr == 1 && TriggerDelayState.bIsAvail && !TriggerDelayState.bIsLock )
+                if (hr == (int)BGAPI_RetCode.SUCCESS && TriggerDelayState.bIsAvail && !TriggerDelayState.bIsLock )
                 {
                     mCameraForm.LastTriggerDelay = curTriggerDelay = tTriggerDelay.current;
                 }
@@ -386,7 +386,7 @@ namespace bgapiViewer.Extended_API_controls
 
             hr = mCamera.setFlashDelay((int)numericUpDown_delay.Value, curTriggerDelay);
 
-            if (1 != hr)
+            if ((int)BGAPI_RetCode.SUCCESS != hr)
             {
                 MessageBox.Show("Camera.setFlashDelay returns with error code " + hr.ToString(),
                     "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);

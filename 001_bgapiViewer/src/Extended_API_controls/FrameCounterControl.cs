@@ -450,7 +450,7 @@ namespace bgapiViewer.Extended_API_controls
 			int ret;
 
             ret = mCamera.getFrameCounter(ref FrameCounterState, ref tSw, ref tHw);
-			if ( 1 != ret )
+			if ( (int)BGAPI_RetCode.SUCCESS != ret )
 				return false;
 
 			// The values are shown as unsigned, so a negative int appears as a large number. For
@@ -494,7 +494,7 @@ namespace bgapiViewer.Extended_API_controls
 
             // The values are cast back to int, so an entry above 2147483647 reaches the camera as
             // a negative number. The display is re-read only when the camera returns 1.
-            if (mCamera.setFrameCounter((int)sw, (int)hw) == 1)
+            if (mCamera.setFrameCounter((int)sw, (int)hw) == (int)BGAPI_RetCode.SUCCESS)
             {
                 RefreshFrameCounterControls();
             }

@@ -245,7 +245,7 @@ namespace bgapiViewer.Extended_API_controls
 			// A failure on either query disables the whole panel and stops construction, so no
 			// entries are left half-loaded.
 			int err = mCamera.getGain(ref wFeatureState, ref rangefloat);
-            if (err != 1)
+            if (err != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.getGain returns with error code " + err.ToString(), 
 					"Error BGAPI Viewer Extended API",
@@ -266,7 +266,7 @@ namespace bgapiViewer.Extended_API_controls
 			wFeatureState = new BGAPI.BGAPI_FeatureState();
 
 			err = mCamera.getDigitalGain(ref wFeatureState, ref rangeint);
-            if (err != 1)
+            if (err != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.getGain returns with error code " + err.ToString(), 
 					"Error BGAPI Viewer Extended API",
@@ -518,7 +518,7 @@ namespace bgapiViewer.Extended_API_controls
             if (((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).IsAnalog)
             {
                 result = mCamera.setGain(((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainToSetAnalog);
-                if (result != 1)
+                if (result != (int)BGAPI_RetCode.SUCCESS)
                 {
                     MessageBox.Show("Camera.setGain returns with error code " + result.ToString(),
                         "Error BGAPI Viewer Extended API",
@@ -528,7 +528,7 @@ namespace bgapiViewer.Extended_API_controls
             else
             {
                 result = mCamera.setDigitalGain(((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainToSetDigital);
-                if (result != 1)
+                if (result != (int)BGAPI_RetCode.SUCCESS)
                 {
                     MessageBox.Show("Camera.setDigitalGain returns with error code " + result.ToString(),
                         "Error BGAPI Viewer Extended API", 
@@ -538,7 +538,7 @@ namespace bgapiViewer.Extended_API_controls
 
             // Only a successful write re-reads the camera, so after an error the shown limits stay
             // as they were.
-            if (result == 1)
+            if (result == (int)BGAPI_RetCode.SUCCESS)
 				RefreshGainControls();
 		}
 
@@ -560,7 +560,7 @@ namespace bgapiViewer.Extended_API_controls
 				if (((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).IsAnalog)
 				{
 					BGAPI.BGAPIX_TypeRangeFLOAT rangefloat = new BGAPI.BGAPIX_TypeRangeFLOAT();
-					if (mCamera.getGain(ref wFeatureState, ref rangefloat) != 1)
+					if (mCamera.getGain(ref wFeatureState, ref rangefloat) != (int)BGAPI_RetCode.SUCCESS)
 						return false;
 
 					((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainAnalog = rangefloat;
@@ -568,7 +568,7 @@ namespace bgapiViewer.Extended_API_controls
 				else
 				{
 					BGAPI.BGAPIX_TypeRangeINT rangeint = new BGAPI.BGAPIX_TypeRangeINT ();
-					if (mCamera.getDigitalGain(ref wFeatureState, ref rangeint) != 1)
+					if (mCamera.getDigitalGain(ref wFeatureState, ref rangeint) != (int)BGAPI_RetCode.SUCCESS)
 						return false;
 					
 					((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainDigital = rangeint;
@@ -605,7 +605,7 @@ namespace bgapiViewer.Extended_API_controls
 		{
 			if (((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).IsAnalog)
 			{
-				if (mCamera.setGain(((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).ValueTrackBarAnalog(trackBar1.Value)) == 1)
+				if (mCamera.setGain(((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).ValueTrackBarAnalog(trackBar1.Value)) == (int)BGAPI_RetCode.SUCCESS)
 				{
 					RefreshGainControls();
 					// The refresh already set the text to the current value through TextChanged.
@@ -615,7 +615,7 @@ namespace bgapiViewer.Extended_API_controls
 			}				
 			else
 			{
-				if (mCamera.setDigitalGain(((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).ValueTrackBarDigital(trackBar1.Value)) == 1)
+				if (mCamera.setDigitalGain(((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).ValueTrackBarDigital(trackBar1.Value)) == (int)BGAPI_RetCode.SUCCESS)
 				{
 					RefreshGainControls();
 					textBox1.Text = ((GainControl.ViewerGain)comboBox_gaintype.SelectedItem).GainToSetDigital.ToString();

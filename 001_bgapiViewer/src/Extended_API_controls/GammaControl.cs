@@ -156,19 +156,19 @@ namespace bgapiViewer.Extended_API_controls
         // (slot) read value from textbox as new float value for camera's gamma
         private void textBox_gamma_TextChanged(object sender, EventArgs e)
         {
-            float num = 0;					// internal variable to replace illegal values 
+            float gamma = 0;					// internal variable to replace illegal values 
             try							// text to number conversion
             {
-                num = (float)Convert.ToDouble(this.textBox_gamma.Text);
+                gamma = (float)Convert.ToDouble(this.textBox_gamma.Text);
             }
             catch
             {
                 // Empty or non-numeric text stores the camera's current gamma in mGamma, so the set
                 // button leaves gamma as it is and shows the camera's value again.
-                num = tGamma.current;		// conversion failed, or text empty
+                gamma = tGamma.current;		// conversion failed, or text empty
                 // e.g. character typed instead of number
             }
-            mGamma = num;							// set new float value from textbox
+            mGamma = gamma;							// set new float value from textbox
         }
 
         // (slot) set button has been clicked
@@ -177,7 +177,7 @@ namespace bgapiViewer.Extended_API_controls
             // set gamma values 
             int err = mCamera.setGamma(mGamma);
             // The camera calls here report success as 1; any other value is an error code.
-            if (err == 1)
+            if (err == (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 // Getting camera gamma status
                 RefreshGammaControls();
@@ -194,7 +194,7 @@ namespace bgapiViewer.Extended_API_controls
             // Fills both fields by reference; on failure the labels and text box keep their
             // earlier text.
             int err = mCamera.getGamma(ref GammaState, ref tGamma);
-            if (err != 1)
+            if (err != (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 return false;
             }
@@ -211,7 +211,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             if (e.KeyCode == System.Windows.Forms.Keys.Return)
             {
-                float num = 0;						// internal variable to replace illegal values 
+                float newGamma = 0;						// internal variable to replace illegal values 
                 int err;
 
                 try			    			   		// check input in try-catch block
@@ -219,10 +219,10 @@ namespace bgapiViewer.Extended_API_controls
                     err = 0;
                     // Parsing uses the current culture, so the decimal separator follows the
                     // system settings.
-                    num = (float)Convert.ToDouble(this.textBox_gamma.Text);	// convert text input to double
-                    err = mCamera.setGamma(num);
-                    if (err == 1)
-                        mGamma = num;
+                    newGamma = (float)Convert.ToDouble(this.textBox_gamma.Text);	// convert text input to double
+                    err = mCamera.setGamma(newGamma);
+                    if (err == (int)BGAPI.BGAPI_RetCode.SUCCESS)
+                        mGamma = newGamma;
                     else
                         MessageBox.Show("Function Camera.setGamma returns with error code " + err.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Runs on success and on error, so the text box always returns to the camera's
