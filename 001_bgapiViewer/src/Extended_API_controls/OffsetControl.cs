@@ -27,22 +27,19 @@ namespace bgapiViewer.Extended_API_controls
             this.mCamera = camera;
             // Unlike the delay control, the range is read and shown before the availability and
             // lock checks.
-            bool boolean = this.RefreshOffsetControls();
-            if (!boolean)
+            if (!this.RefreshOffsetControls())
             {
                 base.Enabled = false;
             }
             else
             {
-                boolean = this.OffsetState.bIsAvail;
-                if (!boolean)
+                if (!this.OffsetState.bIsAvail)
                 {
                     base.Enabled = false;
                 }
                 else
                 {
-                    boolean = !this.OffsetState.bIsLock;
-                    if (!boolean)
+                    if (this.OffsetState.bIsLock)
                     {
                         base.Enabled = false;
                     }
@@ -52,11 +49,9 @@ namespace bgapiViewer.Extended_API_controls
 
         protected override void Dispose(bool disposing)
         {
-            bool boolean = !disposing;
-            if (!boolean)
+            if (disposing)
             {
-                boolean = this.components == null;
-                if (!boolean)
+                if (this.components != null)
                 {
                     this.components.Dispose();
                 }
@@ -137,8 +132,7 @@ namespace bgapiViewer.Extended_API_controls
             this.Controls.Add(this.button1);
             this.Controls.Add(this.textBox1);
             this.Name = "OffsetControl";
-            Size size1 = new Size(150, 0x58);
-            this.Size = size1;
+            this.Size = new Size(150, 0x58);
             this.trackBar1.EndInit();
             base.ResumeLayout(false);
             base.PerformLayout();
@@ -146,7 +140,7 @@ namespace bgapiViewer.Extended_API_controls
 
         private bool RefreshOffsetControls()
         {
-            if (this.mCamera.getOffset(ref this.OffsetState, ref this.tOffset) != 1)
+            if (this.mCamera.getOffset(ref this.OffsetState, ref this.tOffset) != (int)BGAPI_RetCode.SUCCESS)
             {
                 return false;
             }
@@ -187,7 +181,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             // The typed offset is sent unclamped; on a non-1 result nothing is refreshed and no
             // message is shown.
-            if (this.mCamera.setOffset(this.mOffset) == 1)
+            if (this.mCamera.setOffset(this.mOffset) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshOffsetControls();
             }
@@ -195,7 +189,7 @@ namespace bgapiViewer.Extended_API_controls
 
         private void trackBar1_Scroll(object sender, EventArgs e)
         {
-            if (this.mCamera.setOffset(this.trackBar1.Value) == 1)
+            if (this.mCamera.setOffset(this.trackBar1.Value) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshOffsetControls();
                 // After a refresh mOffset equals the camera's current offset, so the text box

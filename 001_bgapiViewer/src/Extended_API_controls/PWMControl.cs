@@ -387,7 +387,7 @@ namespace bgapiViewer.Extended_API_controls
             retVal = mCamera.setPWMFrequency(currentPWM.Pwm, mFrequency);
             // BGAPI calls report success as 1. Any other code is shown to the operator, and the
             // controls are not re-read.
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setPWMFrequency returns with error code " + retVal, "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -401,7 +401,7 @@ namespace bgapiViewer.Extended_API_controls
             // The slider moves in whole units only, so fractional values such as 12.5 can only be
             // set through the text box.
             retVal = mCamera.setPWMFrequency(currentPWM.Pwm, (float)trackBar_frequency.Value);
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setPWMFrequency returns with error code " + retVal, "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -417,7 +417,7 @@ namespace bgapiViewer.Extended_API_controls
             // Overwrites tFrequency with the camera's range. On failure the group is disabled and
             // false is returned.
             retVal = mCamera.getPWMFrequency(currentPWM.Pwm, ref featureState, ref tFrequency);
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.getPWMFrequency returns with error code " + retVal, "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 label_frequency.Enabled = false;
@@ -478,7 +478,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             int retVal = 0;
             retVal = mCamera.setPWMDutyCycle(currentPWM.Pwm, mDutyCycle);
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setPWMDutyCycle returns with error code " + retVal, "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -490,7 +490,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             int retVal = 0;
             retVal = mCamera.setPWMDutyCycle(currentPWM.Pwm, (float)trackBar_dutycycle.Value);
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setPWMDutyCycle returns with error code " + retVal, "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -506,7 +506,7 @@ namespace bgapiViewer.Extended_API_controls
             // Same flow as the frequency refresh, including integer truncation of the slider
             // range.
             retVal = mCamera.getPWMDutyCycle(currentPWM.Pwm, ref featureState, ref tDutyCycle);
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.getPWMDutyCycle returns with error code " + retVal, "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 label_dutycycle.Enabled = false;
@@ -558,7 +558,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             int retVal = 0;
             retVal = mCamera.setPWMOverPowerThreshold(currentPWM.Pwm, mOverPowerThreshold);
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setPWMOverPowerThreshold returns with error code " + retVal, "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -570,7 +570,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             int retVal = 0;
             retVal = mCamera.setPWMOverPowerThreshold(currentPWM.Pwm, (float)trackBar_opt.Value);
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setPWMOverPowerThreshold returns with error code " + retVal, "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -586,7 +586,7 @@ namespace bgapiViewer.Extended_API_controls
             // Same flow as the frequency refresh, including integer truncation of the slider
             // range.
             retVal = mCamera.getPWMOverPowerThreshold(currentPWM.Pwm, ref featureState, ref tOverPowerThreshold);
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.getPWMOverPowerThreshold returns with error code " + retVal, "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 label_opt.Enabled = false;
@@ -626,7 +626,7 @@ namespace bgapiViewer.Extended_API_controls
 
             // Enable has no range. Its on/off state comes back in featureState.bIsEnabled.
             retVal = mCamera.getPWMEnable(currentPWM.Pwm, ref featureState);
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.getPWMEnable returns with error code " + retVal,
                     "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -652,7 +652,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             int retVal = 0;
             retVal = mCamera.setPWMEnable(currentPWM.Pwm, enabled.Checked);
-            if (retVal != 1)
+            if (retVal != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setPWMEnable returns with error code " + retVal,
                     "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -106,7 +106,7 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         public bool RefreshPacketDelayControls()
         {
-            if (mCamera.getGVSPacketDelay(ref PacketDelayState, ref tPacketDelay) != 1)
+            if (mCamera.getGVSPacketDelay(ref PacketDelayState, ref tPacketDelay) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
             mUpdateFlag = true;
@@ -127,7 +127,7 @@ namespace bgapiViewer.Extended_API_controls
             if (Int32.TryParse(textBox1.Text, out delay) == true)
             {
                 int ret = mCamera.setGVSPacketDelay(delay);
-                if (ret != 1)
+                if (ret != (int)BGAPI_RetCode.SUCCESS)
                 {
                     MessageBox.Show("Camera.setGVSPacketDelay returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }

@@ -170,7 +170,7 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         public bool RefreshPacketSizeControls()
         {
-            if (mCamera.getPacketSize(ref PacketSizeState, ref tPacketSize) != 1)
+            if (mCamera.getPacketSize(ref PacketSizeState, ref tPacketSize) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
             // The flag keeps these programmatic changes from being sent back to the camera.
@@ -198,7 +198,7 @@ namespace bgapiViewer.Extended_API_controls
         private void SetPacketSize(int size)
         {
             int ret = mCamera.setPacketSize(size);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setPacketSize returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -396,7 +396,7 @@ namespace bgapiViewer.Extended_API_controls
 			   {
 			   //refresh information
 				   result = 0;
-				   if ((result = mCamera.getPartialScan(ref PartialScanState, ref tPartialScanRoi)) != 1)
+				   if ((result = mCamera.getPartialScan(ref PartialScanState, ref tPartialScanRoi)) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				   {
 					   System.Windows.Forms.MessageBox.Show("Parial Scan failed with error " + result.ToString());
 					   return false;
@@ -491,7 +491,7 @@ namespace bgapiViewer.Extended_API_controls
 					   mCamForm.PartialScanRectValid = true;
 					   setRoi = tPartialScanRoi;
 				   }
-				   if (mCamera.setPartialScan(checkBox1.Checked, setRoi.curleft, setRoi.curtop, setRoi.curright, setRoi.curbottom) == 1)
+				   if (mCamera.setPartialScan(checkBox1.Checked, setRoi.curleft, setRoi.curtop, setRoi.curright, setRoi.curbottom) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				   {
 					   RefreshPartialScanControls();
 				   }
@@ -500,7 +500,7 @@ namespace bgapiViewer.Extended_API_controls
 
 		   private void buttonL_Click(object sender, System.EventArgs e)
 		   {
-			   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, (int)numericUpDownL.Value, tPartialScanRoi.curtop, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == 1)
+			   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, (int)numericUpDownL.Value, tPartialScanRoi.curtop, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 			   {
 				   RefreshPartialScanControls();
 			   }
@@ -510,7 +510,7 @@ namespace bgapiViewer.Extended_API_controls
 		   {
 			   if (!m_DisableRefresh)
 			   {
-				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, trackBarL.Value, tPartialScanRoi.curtop, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == 1)
+				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, trackBarL.Value, tPartialScanRoi.curtop, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				   {
 					   RefreshPartialScanControls();
 					   numericUpDownL.Value = tPartialScanRoi.curleft;
@@ -522,7 +522,7 @@ namespace bgapiViewer.Extended_API_controls
 		   {
 			   if (!m_DisableRefresh)
 			   {
-				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, (int)numericUpDownL.Value, tPartialScanRoi.curtop, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == 1)
+				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, (int)numericUpDownL.Value, tPartialScanRoi.curtop, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				   {
 					   RefreshPartialScanControls();
 
@@ -534,7 +534,7 @@ namespace bgapiViewer.Extended_API_controls
 		   {
 			   if (!m_DisableRefresh)
 			   {
-				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, (int)numericUpDownT.Value, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == 1)
+				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, (int)numericUpDownT.Value, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				   {
 					   RefreshPartialScanControls();
 				   }
@@ -543,7 +543,7 @@ namespace bgapiViewer.Extended_API_controls
 
 		   private void buttonT_Click(object sender, System.EventArgs e)
 		   {
-			   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, (int)numericUpDownT.Value, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == 1)
+			   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, (int)numericUpDownT.Value, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 			   {
 				   RefreshPartialScanControls();
 			   }
@@ -553,7 +553,7 @@ namespace bgapiViewer.Extended_API_controls
 		   {
 			   if (!m_DisableRefresh)
 			   {
-				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, trackBarT.Value, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == 1)
+				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, trackBarT.Value, tPartialScanRoi.curright, tPartialScanRoi.curbottom) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				   {
 					   RefreshPartialScanControls();
 					   numericUpDownT.Value = tPartialScanRoi.curtop;
@@ -565,7 +565,7 @@ namespace bgapiViewer.Extended_API_controls
 		   {
 			   if (!m_DisableRefresh)
 			   {
-				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, (int)numericUpDownR.Value, tPartialScanRoi.curbottom) == 1)
+				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, (int)numericUpDownR.Value, tPartialScanRoi.curbottom) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				   {
 					   RefreshPartialScanControls();
 				   }
@@ -574,7 +574,7 @@ namespace bgapiViewer.Extended_API_controls
 
 		   private void buttonR_Click(object sender, System.EventArgs e)
 		   {
-			   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, (int)numericUpDownR.Value, tPartialScanRoi.curbottom) == 1)
+			   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, (int)numericUpDownR.Value, tPartialScanRoi.curbottom) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 			   {
 				   RefreshPartialScanControls();
 			   }
@@ -584,7 +584,7 @@ namespace bgapiViewer.Extended_API_controls
 		   {
 			   if (!m_DisableRefresh)
 			   {
-				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, trackBarR.Value, tPartialScanRoi.curbottom) == 1)
+				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, trackBarR.Value, tPartialScanRoi.curbottom) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				   {
 					   RefreshPartialScanControls();
 					   numericUpDownR.Value = tPartialScanRoi.curright;
@@ -596,7 +596,7 @@ namespace bgapiViewer.Extended_API_controls
 		   {
 			   if (!m_DisableRefresh)
 			   {
-				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, tPartialScanRoi.curright, (int)numericUpDownB.Value) == 1)
+				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, tPartialScanRoi.curright, (int)numericUpDownB.Value) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				   {
 					   RefreshPartialScanControls();
 				   }
@@ -605,7 +605,7 @@ namespace bgapiViewer.Extended_API_controls
 
 		   private void buttonB_Click(object sender, System.EventArgs e)
 		   {
-			   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, tPartialScanRoi.curright, (int)numericUpDownB.Value) == 1)
+			   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, tPartialScanRoi.curright, (int)numericUpDownB.Value) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 			   {
 				   RefreshPartialScanControls();
 			   }
@@ -615,7 +615,7 @@ namespace bgapiViewer.Extended_API_controls
 		   {
 			   if (!m_DisableRefresh)
 			   {
-				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, tPartialScanRoi.curright, trackBarB.Value) == 1)
+				   if (mCamera.setPartialScan(PartialScanState.bIsEnabled, tPartialScanRoi.curleft, tPartialScanRoi.curtop, tPartialScanRoi.curright, trackBarB.Value) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				   {
 					   RefreshPartialScanControls();
 					   numericUpDownB.Value = tPartialScanRoi.curbottom;

@@ -107,7 +107,7 @@ namespace bgapiViewer.Extended_API_controls
 
 		private bool RefreshReadoutControls()
 		{
-			if (mCamera.getReadout(ref ReadoutState, ref ReadoutList) != 1)
+			if (mCamera.getReadout(ref ReadoutState, ref ReadoutList) != (int)BGAPI_RetCode.SUCCESS)
 				return false;
 	
 			return true;
@@ -119,7 +119,7 @@ namespace bgapiViewer.Extended_API_controls
 			{
 				// The combo position is sent as the readout value, so item order must match the
 				// enum's numbering; on failure nothing is refreshed.
-				if (mCamera.setReadout((BGAPI.BGAPI_Readout) comboBox1.SelectedIndex) == 1)
+				if (mCamera.setReadout((BGAPI.BGAPI_Readout) comboBox1.SelectedIndex) == (int)BGAPI_RetCode.SUCCESS)
 				{
 					RefreshReadoutControls();
 				}

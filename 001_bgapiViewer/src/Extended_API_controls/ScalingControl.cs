@@ -200,8 +200,8 @@ namespace bgapiViewer.Extended_API_controls
 
 		private bool UpdateScalingControls()
 		{
-			if( mCamera.getScalingFactorX( ref mStateX, ref mtX ) != 1 ) return false;
-			if( mCamera.getScalingFactorY( ref mStateY, ref mtY ) != 1 ) return false;
+			if( mCamera.getScalingFactorX( ref mStateX, ref mtX ) != (int)BGAPI.BGAPI_RetCode.SUCCESS ) return false;
+			if( mCamera.getScalingFactorY( ref mStateY, ref mtY ) != (int)BGAPI.BGAPI_RetCode.SUCCESS ) return false;
 			return true;
 		}
 
@@ -289,8 +289,8 @@ namespace bgapiViewer.Extended_API_controls
 				{
 					// Only digits and the current culture's number decimal separator are
 					// accepted. Any other character restores the previous text.
-					if ( ( ( ( textBox_x.Text[ lIndex ] >= (char)('0') ) &&
-						( textBox_x.Text[ lIndex ] <= (char)('9') ) ) ||
+					if ( ( ( ( textBox_x.Text[ lIndex ] >= '0' ) &&
+						( textBox_x.Text[ lIndex ] <= '9' ) ) ||
 						( textBox_x.Text[ lIndex ].ToString() == System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator ) ) == false )
 					{
 						textBox_x.Text = mOldx;
@@ -325,7 +325,7 @@ namespace bgapiViewer.Extended_API_controls
 			if( mx > (double)mtX.maximum ) mx = mtX.maximum;
 			// On success, the range and value are read again, so the text and slider show what the
 			// camera accepted.
-			if( (r = mCamera.setScalingFactorX( (float)mx )) == 1 ) RefreshScalingControls( true );
+			if( (r = mCamera.setScalingFactorX( (float)mx )) == (int)BGAPI.BGAPI_RetCode.SUCCESS ) RefreshScalingControls( true );
 			else MessageBox.Show( "Camera.setScalingFactorX returns with error code " + r.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Hand );	
 		}
 		
@@ -352,7 +352,7 @@ namespace bgapiViewer.Extended_API_controls
 
 			int r = 0;
 			// The position is divided by 100, so 150 sends 1.5.
-			if( (r = mCamera.setScalingFactorX( (float)(trackBar_x.Value / mTrackBarFactor ) )) == 1 ) RefreshScalingControls( true );
+			if( (r = mCamera.setScalingFactorX( trackBar_x.Value / mTrackBarFactor )) == (int)BGAPI.BGAPI_RetCode.SUCCESS ) RefreshScalingControls( true );
 			else MessageBox.Show( "Camera.setScalingFactorX returns with error code " + r.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Hand );			
 		}
 
@@ -373,8 +373,8 @@ namespace bgapiViewer.Extended_API_controls
 				int lIndex = 0;
 				while ( lIndex < textBox_y.Text.Length )
 				{
-					if ( ( ( ( textBox_y.Text[ lIndex ] >= (char)('0') ) &&
-						( textBox_y.Text[ lIndex ] <= (char)('9') ) ) ||
+					if ( ( ( ( textBox_y.Text[ lIndex ] >= '0' ) &&
+						( textBox_y.Text[ lIndex ] <= '9' ) ) ||
 						( textBox_y.Text[ lIndex ].ToString() == System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator ) ) == false )
 					{
 						textBox_y.Text = mOldy;
@@ -406,7 +406,7 @@ namespace bgapiViewer.Extended_API_controls
 			int r = 0;
 			if( my < (double)mtY.minimum ) my = mtY.minimum;
 			if( my > (double)mtY.maximum ) my = mtY.maximum;
-			if( (r = mCamera.setScalingFactorY( (float)my )) == 1 ) RefreshScalingControls( true );
+			if( (r = mCamera.setScalingFactorY( (float)my )) == (int)BGAPI.BGAPI_RetCode.SUCCESS ) RefreshScalingControls( true );
 			else MessageBox.Show( "Camera.setScalingFactorY returns with error code " + r.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Hand );	
 		}
 		
@@ -432,7 +432,7 @@ namespace bgapiViewer.Extended_API_controls
 
 			int r = 0;
 			// The position is divided by 100, so 75 sends 0.75.
-			if( (r = mCamera.setScalingFactorY( (float)(trackBar_y.Value / mTrackBarFactor ) )) == 1 ) RefreshScalingControls( true );
+			if( (r = mCamera.setScalingFactorY( trackBar_y.Value / mTrackBarFactor )) == (int)BGAPI.BGAPI_RetCode.SUCCESS ) RefreshScalingControls( true );
 			else MessageBox.Show( "Camera.setScalingFactorY returns with error code " + r.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Hand );			
 		}
 		

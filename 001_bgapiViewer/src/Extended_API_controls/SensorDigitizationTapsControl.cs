@@ -100,7 +100,7 @@ namespace bgapiViewer.Extended_API_controls
 		bool RefreshTapsControls()
 		{
 			// The camera call reports success with 1; any other value counts as failure.
-			if( mCamera.getSensorDigitizationTaps( ref TapsState, ref TapsList ) != 1 ) return false;
+			if( mCamera.getSensorDigitizationTaps( ref TapsState, ref TapsList ) != (int)BGAPI.BGAPI_RetCode.SUCCESS ) return false;
 			return true;
 		}
 
@@ -109,7 +109,7 @@ namespace bgapiViewer.Extended_API_controls
 			if( mSelectedIndexFlag == true ) return;
 
 			int r = 0;
-			if( (r = mCamera.setSensorDigitizationTaps( ((ViewerTaps)comboBox1.SelectedItem).Taps )) != 1 )
+			if( (r = mCamera.setSensorDigitizationTaps( ((ViewerTaps)comboBox1.SelectedItem).Taps )) != (int)BGAPI.BGAPI_RetCode.SUCCESS )
 			{
 				MessageBox.Show( "Camera.setSensorDigitizationTaps returns with error code " + r.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Hand );
 			}
@@ -120,7 +120,7 @@ namespace bgapiViewer.Extended_API_controls
 
 			// After a failed write, or when the camera settled on another value, the selection is
 			// put back to what the camera reports. The flag stops this from writing again.
-			if( (BGAPI.BGAPI_SensorDigitizationTaps)((ViewerTaps)comboBox1.SelectedItem).Taps != (BGAPI.BGAPI_SensorDigitizationTaps)TapsList.array[TapsList.current] )
+			if( ((ViewerTaps)comboBox1.SelectedItem).Taps != (BGAPI.BGAPI_SensorDigitizationTaps)TapsList.array[TapsList.current] )
 			{
 				mSelectedIndexFlag = true;
 				comboBox1.SelectedIndex = TapsList.current;
@@ -132,9 +132,9 @@ namespace bgapiViewer.Extended_API_controls
 		{
 			public BGAPI.BGAPI_SensorDigitizationTaps Taps;
 
-			public ViewerTaps( BGAPI.BGAPI_SensorDigitizationTaps ro )
+			public ViewerTaps( BGAPI.BGAPI_SensorDigitizationTaps taps )
 			{
-				Taps = ro;
+				Taps = taps;
 			}
 
 			public override string ToString()

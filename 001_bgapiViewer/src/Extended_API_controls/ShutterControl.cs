@@ -107,7 +107,7 @@ namespace bgapiViewer.Extended_API_controls
 		/// </summary>
 		public bool RefreshShutterControls()
 		{
-			if (mCamera.getShutter(ref ShutterState, ref ShutterList) != 1)
+			if (mCamera.getShutter(ref ShutterState, ref ShutterList) != (int)BGAPI_RetCode.SUCCESS)
 				return false;
 	
 			return true;
@@ -120,7 +120,7 @@ namespace bgapiViewer.Extended_API_controls
 			{
 				// The combo position is cast to the shutter value, so item order must match the
 				// enum's numbering.
-				if (mCamera.setShutter( (BGAPI.BGAPI_Shutter) comboBox1.SelectedIndex) == 1)
+				if (mCamera.setShutter( (BGAPI.BGAPI_Shutter) comboBox1.SelectedIndex) == (int)BGAPI_RetCode.SUCCESS)
 					RefreshShutterControls();
 			} 
 			

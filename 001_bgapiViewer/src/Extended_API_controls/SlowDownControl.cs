@@ -32,7 +32,7 @@ namespace bgapiViewer.Extended_API_controls
 
 			this.mCamera = camera;
 
-			int y;
+			int selectedIndex;
 
 			if (RefreshSlowDownControls()==false)
 			{
@@ -51,13 +51,13 @@ namespace bgapiViewer.Extended_API_controls
 			
 			// If no entry equals curfloat exactly, the first entry stays selected; with duplicate
 			// entries the last match wins.
-			y=0;
+			selectedIndex=0;
 			for (int x=0; x< floatarraylen; x++)
 			{
 				comboBox1.Items.Add(floatarray[x].ToString());
 
 				if (floatarray[x] == curfloat)
-					y=x;
+					selectedIndex=x;
 			}
 
 			if (floatarraylen >0)
@@ -65,7 +65,7 @@ namespace bgapiViewer.Extended_API_controls
 				// Raising the flag keeps the handler from writing this initial selection back to
 				// the camera.
 				mSelectedIndexFlag = true;
-				comboBox1.SelectedIndex = y;
+				comboBox1.SelectedIndex = selectedIndex;
 				mSelectedIndexFlag = false;
 			}
 		}
@@ -122,13 +122,13 @@ namespace bgapiViewer.Extended_API_controls
 		private bool RefreshSlowDownControls()
 		{
 			BGAPI.Value value;
-			BGAPI.Value maxvalue;
-			BGAPI.Value floatlist;
+			BGAPI.Value parameterList;
+			BGAPI.Value factorArray;
 			
-			if (mCamera.getFeature(BGAPI.BGAPI_FeatureId.BGAPI_FEATURE_SLOW_DOWN, ref feature) != 1)
+			if (mCamera.getFeature(BGAPI.BGAPI_FeatureId.BGAPI_FEATURE_SLOW_DOWN, ref feature) != (int)BGAPI_RetCode.SUCCESS)
 				return false;
 
-			if (feature.getState(ref SlowDownState) != 1) 
+			if (feature.getState(ref SlowDownState) != (int)BGAPI_RetCode.SUCCESS) 
 				return false;
 
 			if (SlowDownState.bIsAvail == false) 
@@ -136,23 +136,23 @@ namespace bgapiViewer.Extended_API_controls
 
 			value = new BGAPI.Value();
 
-			if (feature.getValue(ref value) != 1)
+			if (feature.getValue(ref value) != (int)BGAPI_RetCode.SUCCESS)
 				return false;
 
-			if (value.getFloat(ref curfloat) != 1)
+			if (value.getFloat(ref curfloat) != (int)BGAPI_RetCode.SUCCESS)
 				return false;
 
-			maxvalue = new BGAPI.Value();
+			parameterList = new BGAPI.Value();
 
-			if (value.getParameterList(ref maxvalue) != 1)
+			if (value.getParameterList(ref parameterList) != (int)BGAPI_RetCode.SUCCESS)
 				return false;
 
-			floatlist = new BGAPI.Value();
+			factorArray = new BGAPI.Value();
 
-			if(maxvalue.getListValue(ref floatlist) != 1)
+			if(parameterList.getListValue(ref factorArray) != (int)BGAPI_RetCode.SUCCESS)
 				return false;
 
-			if (floatlist.getArrayFloat(floatarray, ref floatarraylen) != 1)
+			if (factorArray.getArrayFloat(floatarray, ref floatarraylen) != (int)BGAPI_RetCode.SUCCESS)
 				return false;	
 		
 			return true;
@@ -166,7 +166,7 @@ namespace bgapiViewer.Extended_API_controls
 
 				// The value is fetched from the feature, changed, then written back with
 				// setFeature; setFloat alone does not reach the camera.
-				if (feature.getValue(ref value) != 1)
+				if (feature.getValue(ref value) != (int)BGAPI_RetCode.SUCCESS)
 				{
 					MessageBox.Show("Error getValue for SlowDown Feature", "CLConfigTool error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 					return;
@@ -174,13 +174,13 @@ namespace bgapiViewer.Extended_API_controls
 
 				// Combo items were added in floatarray order, so the selected index picks the
 				// matching factor.
-				if (value.setFloat(floatarray[comboBox1.SelectedIndex])!=1)
+				if (value.setFloat(floatarray[comboBox1.SelectedIndex])!=(int)BGAPI_RetCode.SUCCESS)
 				{
 					MessageBox.Show("Error setFloat for SlowDown Feature", "CLConfigTool error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 					return;
 				}
 
-				if (mCamera.setFeature(ref feature) != 1)
+				if (mCamera.setFeature(ref feature) != (int)BGAPI_RetCode.SUCCESS)
 				{
 					MessageBox.Show("Error setFeature for SlowDown Feature", "CLConfigTool error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 					return;

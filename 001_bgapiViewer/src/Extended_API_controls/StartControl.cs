@@ -90,12 +90,12 @@ namespace bgapiViewer.Extended_API_controls
 		{
 			if( bUpdateFlag == true ) return;
 
-			bool b = comboBox1.SelectedIndex == 0 ? false:true;
+			bool start = comboBox1.SelectedIndex == 0 ? false:true;
 			// A failure to start or stop shows the exception message. The combo keeps the chosen
 			// entry even then.
 			try
 			{
-				if( b == true ) ((MyCamera)mCamera).StartCamera();
+				if( start == true ) ((MyCamera)mCamera).StartCamera();
 				else ((MyCamera)mCamera).StopCamera();
 			}
 			catch( Exception wException )

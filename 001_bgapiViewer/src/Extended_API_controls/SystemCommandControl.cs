@@ -152,7 +152,7 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         public bool RefreshSystemCommandControls()
         {
-            if (mCamera.getActionCommands(ref ActionState, ref tDeviceKey) != 1)
+            if (mCamera.getActionCommands(ref ActionState, ref tDeviceKey) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
             label_camerakey.Text = "Camera key: " + ((uint)tDeviceKey.current).ToString();
@@ -196,7 +196,7 @@ namespace bgapiViewer.Extended_API_controls
             if (CheckTypedKey() == false) return;
 
             int ret = mCamera.setActionCommands(unchecked((int)mCameraForm.LastDeviceKey));
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setActionCommands returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -211,7 +211,7 @@ namespace bgapiViewer.Extended_API_controls
             if (CheckTypedKey() == false) return;
 
             int ret = mCamera.doActionCommand(unchecked((int)mCameraForm.LastDeviceKey));
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.doActionCommand returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -108,7 +108,7 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         public bool RefreshTemperatureControls()
         {
-            if (mCamera.getTemperatureSensors(ref TemperatureState, ref tTemperature) != 1)
+            if (mCamera.getTemperatureSensors(ref TemperatureState, ref tTemperature) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
             string text = "";

@@ -343,8 +343,8 @@ namespace bgapiViewer.Extended_API_controls
             int status = 0;
 
             // verify that the delay is in bounds
-            if (mDelay < tDelay.minimum) mDelay = (int)tDelay.minimum;
-            if (mDelay > tDelay.maximum) mDelay = (int)tDelay.maximum;
+            if (mDelay < tDelay.minimum) mDelay = tDelay.minimum;
+            if (mDelay > tDelay.maximum) mDelay = tDelay.maximum;
 
             // reupdate controls
             ViewerTimer t = (ViewerTimer)comboBox_selector.SelectedItem;
@@ -455,8 +455,8 @@ namespace bgapiViewer.Extended_API_controls
             int status = 0;
 
             // verify that the duration is in bounds
-            if (mDuration < tDuration.minimum) mDuration = (int)tDuration.minimum;
-            if (mDuration > tDuration.maximum) mDuration = (int)tDuration.maximum;
+            if (mDuration < tDuration.minimum) mDuration = tDuration.minimum;
+            if (mDuration > tDuration.maximum) mDuration = tDuration.maximum;
 
             // reupdate controls
             ViewerTimer t = (ViewerTimer)comboBox_selector.SelectedItem;

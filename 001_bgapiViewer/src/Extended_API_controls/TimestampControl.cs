@@ -112,7 +112,7 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         public bool RefreshTimestampControls()
         {
-            if (mCamera.getTimeStamp(ref TimeStampState, ref tHigh, ref tLow, ref tFrequencyHigh, ref tFrequencyLow) != 1)
+            if (mCamera.getTimeStamp(ref TimeStampState, ref tHigh, ref tLow, ref tFrequencyHigh, ref tFrequencyLow) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
             // The words are unsigned 32 bit values carried in ints.

@@ -32,8 +32,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             this.InitializeComponent();
             this.mCamera = camera;
-            bool boolean = this.UpdateTransmissionControls();
-            if (!boolean)
+            if (!this.UpdateTransmissionControls())
             {
                 base.Enabled = false;
             }
@@ -41,8 +40,7 @@ namespace bgapiViewer.Extended_API_controls
             {
                 // The control is enabled only if the delay could be read and the feature is
                 // available and not locked.
-                boolean = (this.TransmissionState.bIsAvail) && (!this.TransmissionState.bIsLock);
-                if (!boolean)
+                if (!(this.TransmissionState.bIsAvail && !this.TransmissionState.bIsLock))
                 {
                     base.Enabled = false;
                 }
@@ -56,11 +54,9 @@ namespace bgapiViewer.Extended_API_controls
 
         protected override void Dispose(bool disposing)
         {
-            bool boolean = !disposing;
-            if (!boolean)
+            if (disposing)
             {
-                boolean = this.components == null;
-                if (!boolean)
+                if (this.components != null)
                 {
                     this.components.Dispose();
                 }
@@ -84,39 +80,25 @@ namespace bgapiViewer.Extended_API_controls
             this.trackBar1.BeginInit();
             base.SuspendLayout();
             this.textBox1.BorderStyle = BorderStyle.FixedSingle;
-            Point point1 = new Point(0, 0);
-            this.textBox1.Location = point1;
+            this.textBox1.Location = new Point(0, 0);
             this.textBox1.Name = "textBox1";
-            Size size1 = new Size(80, 20);
-            this.textBox1.Size = size1;
+            this.textBox1.Size = new Size(80, 20);
             this.textBox1.TabIndex = 0;
             this.textBox1.Text = "textBox1";
             this.textBox1.TextChanged += new EventHandler(this.textBox1_TextChanged);
             this.textBox1.KeyDown += new KeyEventHandler(this.textBox1_KeyDown);
             this.button1.BackColor = SystemColors.Window;
             this.button1.FlatStyle = FlatStyle.Flat;
-            int num1 = 80;
-            int num2 = 0;
-            Point point2 = new Point(num1, num2);
-            this.button1.Location = point2;
+            this.button1.Location = new Point(80, 0);
             this.button1.Name = "button1";
-            int num3 = 70;
-            int num4 = 20;
-            Size size2 = new Size(num3, num4);
-            this.button1.Size = size2;
+            this.button1.Size = new Size(70, 20);
             this.button1.TabIndex = 1;
             this.button1.Text = "set";
             this.button1.UseVisualStyleBackColor = false;
             this.button1.Click += new EventHandler(this.button1_Click);
-            int num5 = 0;
-            int num6 = 0x30;
-            Point point3 = new Point(num5, num6);
-            this.label1.Location = point3;
+            this.label1.Location = new Point(0, 0x30);
             this.label1.Name = "label1";
-            int num7 = 40;
-            int num8 = 0x10;
-            Size size3 = new Size(num7, num8);
-            this.label1.Size = size3;
+            this.label1.Size = new Size(40, 0x10);
             this.label1.TabIndex = 2;
             this.label1.Text = "min";
             this.label2.Location = new Point(0, 0x48);
@@ -136,15 +118,9 @@ namespace bgapiViewer.Extended_API_controls
             this.label4.Text = "next";
             this.mMinimum.BackColor = SystemColors.Window;
             this.mMinimum.BorderStyle = BorderStyle.FixedSingle;
-            int num9 = 40;
-            int num10 = 0x30;
-            Point point4 = new Point(num9, num10);
-            this.mMinimum.Location = point4;
+            this.mMinimum.Location = new Point(40, 0x30);
             this.mMinimum.Name = "mMinimum";
-            int num11 = 110;
-            int num12 = 0x10;
-            Size size4 = new Size(num11, num12);
-            this.mMinimum.Size = size4;
+            this.mMinimum.Size = new Size(110, 0x10);
             this.mMinimum.TabIndex = 6;
             this.mMinimum.Text = "label5";
             this.mMaximum.BackColor = SystemColors.Window;
@@ -194,8 +170,7 @@ namespace bgapiViewer.Extended_API_controls
             this.Controls.Add(this.button1);
             this.Controls.Add(this.textBox1);
             this.Name = "TransmissionControl";
-            Size size5 = new Size(150, 0x88);
-            this.Size = size5;
+            this.Size = new Size(150, 0x88);
             this.trackBar1.EndInit();
             base.ResumeLayout(false);
             base.PerformLayout();
@@ -203,17 +178,14 @@ namespace bgapiViewer.Extended_API_controls
 
         private bool RefreshTransmissionControls(bool bupdate)
         {
-            bool flag2;
-            bool boolean = !bupdate;
-            if (!boolean)
+            if (bupdate)
             {
                 // When asked to refresh, the range is re-read first; if that read fails the labels
                 // keep their old values.
-                flag2 = this.UpdateTransmissionControls();
-                boolean = flag2;
-                if (!boolean)
+                bool rangeRead = this.UpdateTransmissionControls();
+                if (!rangeRead)
                 {
-                    return flag2;
+                    return rangeRead;
                 }
             }
             // Raised while the controls are written so the key, click and scroll handlers do not
@@ -239,15 +211,13 @@ namespace bgapiViewer.Extended_API_controls
         {
             int selectionStart = this.textBox1.SelectionStart;
             int length = this.textBox1.SelectionLength;
-            bool flag1 = this.textBox1.Text.Length <= 0;
-            if (!flag1)
+            if (this.textBox1.Text.Length > 0)
             {
                 // Any non-digit restores the last accepted text, so a minus sign or letter is
                 // rejected; the caret moves back one to undo the inserted character.
                 for (int index = 0; index < this.textBox1.Text.Length; index++)
                 {
-                    flag1 = (this.textBox1.Text[index] >= '0') && (this.textBox1.Text[index] <= '9');
-                    if (!flag1)
+                    if (!((this.textBox1.Text[index] >= '0') && (this.textBox1.Text[index] <= '9')))
                     {
                         this.textBox1.Text = this.mOldDelay;
                         this.textBox1.SelectionStart = selectionStart - 1;
@@ -278,19 +248,16 @@ namespace bgapiViewer.Extended_API_controls
             int errcode = 0;
             // Typed values outside the camera's range are clamped to the nearest limit before
             // sending.
-            bool flag1 = this.mDelay >= this.tDelay.minimum;
-            if (!flag1)
+            if (this.mDelay < this.tDelay.minimum)
             {
                 this.mDelay = this.tDelay.minimum;
             }
-            flag1 = this.mDelay <= this.tDelay.maximum;
-            if (!flag1)
+            if (this.mDelay > this.tDelay.maximum)
             {
                 this.mDelay = this.tDelay.maximum;
             }
             // The camera call reports success as 1; any other code is shown to the user.
-            flag1 = (errcode = this.mCamera.setTransmissionDelay(this.mDelay)) != 1;
-            if (!flag1)
+            if ((errcode = this.mCamera.setTransmissionDelay(this.mDelay)) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshTransmissionControls(true);
             }
@@ -319,39 +286,33 @@ namespace bgapiViewer.Extended_API_controls
 
         private void trackBar1_Scroll(object sender, EventArgs e)
         {
-            bool flag1 = !this.bUpdateFlag;
-            if (flag1)
+            if (!this.bUpdateFlag)
             {
                 int errcode = 0;
                 // Inverse of the log mapping: position 250 gives 10^2.5, truncated to 316.
-                int num = (int) Math.Pow(10.0, this.trackBar1.Value / 100.0);
-                flag1 = num <= this.tDelay.maximum;
-                if (!flag1)
+                int delay = (int) Math.Pow(10.0, this.trackBar1.Value / 100.0);
+                if (delay > this.tDelay.maximum)
                 {
-                    num = this.tDelay.maximum;
+                    delay = this.tDelay.maximum;
                 }
                 else
                 {
-                    flag1 = num >= this.tDelay.minimum;
-                    if (!flag1)
+                    if (delay < this.tDelay.minimum)
                     {
-                        num = this.tDelay.minimum;
+                        delay = this.tDelay.minimum;
                     }
                 }
                 // The exact end positions snap to the camera's limits, since truncation and the +1
                 // on the maximum would otherwise miss them.
-                flag1 = this.trackBar1.Value == this.trackBar1.Minimum;
-                if (flag1)
+                if (this.trackBar1.Value == this.trackBar1.Minimum)
                 {
-                    num = this.tDelay.minimum;
+                    delay = this.tDelay.minimum;
                 }
-                flag1 = this.trackBar1.Value == this.trackBar1.Maximum;
-                if (flag1)
+                if (this.trackBar1.Value == this.trackBar1.Maximum)
                 {
-                    num = this.tDelay.maximum;
+                    delay = this.tDelay.maximum;
                 }
-                flag1 = (errcode = this.mCamera.setTransmissionDelay(num)) != 1;
-                if (!flag1)
+                if ((errcode = this.mCamera.setTransmissionDelay(delay)) == (int)BGAPI_RetCode.SUCCESS)
                 {
                     this.RefreshTransmissionControls(true);
                     // The text box shows mDelay, the last typed value, not the value just set from
@@ -369,7 +330,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             // Fills both the feature state and the delay range; returns false when the camera does
             // not report 1.
-            if (this.mCamera.getTransmissionDelay(ref this.TransmissionState, ref this.tDelay) != 1)
+            if (this.mCamera.getTransmissionDelay(ref this.TransmissionState, ref this.tDelay) != (int)BGAPI_RetCode.SUCCESS)
             {
                 return false;
             }

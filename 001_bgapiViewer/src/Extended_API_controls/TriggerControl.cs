@@ -340,14 +340,14 @@ namespace bgapiViewer.Extended_API_controls
     { int ret;
       if (mbCheckState == false)
       { ret = mCamera.setTrigger(checkBox_enable.Checked);
-        if (ret == 1)
+        if (ret == (int)BGAPI_RetCode.SUCCESS)
         { ret = mCamera.getTrigger(ref StateTrigger);
-          if (ret != 1)
+          if (ret != (int)BGAPI_RetCode.SUCCESS)
           { System.Windows.Forms.MessageBox.Show("Camera.getTrigger returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
           }
           else
           { ret = mCamera.getTriggerSource(ref StateSource, ref tSource);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
             { System.Windows.Forms.MessageBox.Show("Camera.getTriggerSource returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else
@@ -376,11 +376,11 @@ namespace bgapiViewer.Extended_API_controls
         return;
       int ret;
       ret = mCamera.setTriggerSource( ((TriggerControl.ViewerTriggerSource)comboBox_source.SelectedItem).TriggerSource);
-      if (ret != 1)
+      if (ret != (int)BGAPI_RetCode.SUCCESS)
         System.Windows.Forms.MessageBox.Show("Camera.setTriggerSource returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
       else
       { ret = mCamera.getTriggerActivation(ref StateActivation, ref tActivation);
-        if (ret != 1)
+        if (ret != (int)BGAPI_RetCode.SUCCESS)
           System.Windows.Forms.MessageBox.Show("Camera.getTriggerActivation returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
         else
         { if ((StateActivation.bIsAvail == false) || (StateActivation.bIsLock == true))
@@ -408,7 +408,7 @@ namespace bgapiViewer.Extended_API_controls
         }
 
         ret = mCamera.getTriggerDelay(ref StateDelay, ref tDelay);
-        if (ret != 1)
+        if (ret != (int)BGAPI_RetCode.SUCCESS)
           System.Windows.Forms.MessageBox.Show("Camera.getTriggerDelay returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
         else
         { if (StateDelay.bIsAvail == true)
@@ -440,7 +440,7 @@ namespace bgapiViewer.Extended_API_controls
         return;
       int ret;
       ret = mCamera.setTriggerActivation( ((TriggerControl.ViewerTriggerActivation)comboBox_activation.SelectedItem).TriggerActivation);
-      if (ret != 1)
+      if (ret != (int)BGAPI_RetCode.SUCCESS)
         System.Windows.Forms.MessageBox.Show("Camera.setTriggerActivation returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
     }
 
@@ -456,7 +456,7 @@ namespace bgapiViewer.Extended_API_controls
     { if (mbCheckState == true)
         return;
       int ret = mCamera.setTriggerDelay((int)numericUpDown_delay.Value);
-      if (ret != 1)
+      if (ret != (int)BGAPI_RetCode.SUCCESS)
         System.Windows.Forms.MessageBox.Show("Camera.setTriggerDelay returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
 	  else
 		 mCameraForm.LastTriggerDelay = (int)numericUpDown_delay.Value;
@@ -464,7 +464,7 @@ namespace bgapiViewer.Extended_API_controls
 
     private void button_software_Click(object sender, System.EventArgs e)
     { int ret = mCamera.doTrigger();
-      if (ret != 1)
+      if (ret != (int)BGAPI_RetCode.SUCCESS)
         System.Windows.Forms.MessageBox.Show("Camera.doTrigger returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
     }
 
@@ -474,7 +474,7 @@ namespace bgapiViewer.Extended_API_controls
     /// </summary>
     private void button_delay_Click(object sender, System.EventArgs e)
     { int ret = mCamera.setTriggerDelay((int)numericUpDown_delay.Value);
-      if (ret != 1)
+      if (ret != (int)BGAPI_RetCode.SUCCESS)
         System.Windows.Forms.MessageBox.Show("Camera.setTriggerDelay returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
 	  else
 		 mCameraForm.LastTriggerDelay = (int)numericUpDown_delay.Value;

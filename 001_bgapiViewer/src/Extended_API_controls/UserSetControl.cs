@@ -24,9 +24,9 @@ namespace bgapiViewer.Extended_API_controls
         {
             public BGAPI_UserSet Userset;
 
-            public ViewerUserset(BGAPI_UserSet ro)
+            public ViewerUserset(BGAPI_UserSet userSet)
             {
-                Userset = ro;
+                Userset = userSet;
             }
 
             public override string ToString()
@@ -202,8 +202,8 @@ namespace bgapiViewer.Extended_API_controls
             {
                 for (int i = 0; i < tUserSet.length; i++)
                 {
-                    ViewerUserset ur = new ViewerUserset((BGAPI_UserSet)tUserSet.array[i]);
-                    comboBox_userset.Items.Add(ur);
+                    ViewerUserset item = new ViewerUserset((BGAPI_UserSet)tUserSet.array[i]);
+                    comboBox_userset.Items.Add(item);
                 }
 
                 if (comboBox_userset.Items.Count > 0) comboBox_userset.AdjustDropDownWidth();
@@ -239,8 +239,8 @@ namespace bgapiViewer.Extended_API_controls
                 bInitDefault = true;
                 for (int i = 0; i < tDefaultUserSet.length; i++)
                 {
-                    ViewerUserset ur = new ViewerUserset((BGAPI_UserSet)tDefaultUserSet.array[i]);
-                    comboBox_default.Items.Add(ur);
+                    ViewerUserset item = new ViewerUserset((BGAPI_UserSet)tDefaultUserSet.array[i]);
+                    comboBox_default.Items.Add(item);
                     // Preselect the entry matching the camera's current default.
                     if (tDefaultUserSet.current == tDefaultUserSet.array[i])
                         comboBox_default.SelectedIndex = i;
@@ -270,16 +270,16 @@ namespace bgapiViewer.Extended_API_controls
 
                 // Only a return value of 1 counts as success. Any other value is reported, but the
                 // load is still attempted below.
-                if (ret != 1)
+                if (ret != (int)BGAPI_RetCode.SUCCESS)
                 {
                     MessageBox.Show("getUserSet failed with error code " + ret.ToString(), "BGAPI Viewer Error Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
-                BGAPI.BGAPI_UserSet newRO;
+                BGAPI.BGAPI_UserSet userSet;
 
-                newRO = ((ViewerUserset)comboBox_userset.SelectedItem).Userset;
+                userSet = ((ViewerUserset)comboBox_userset.SelectedItem).Userset;
 
-                ret = mCamera.setUserSet(newRO);
+                ret = mCamera.setUserSet(userSet);
 
                 // -58 gets its own message for a locked user set; any other value except 1 is
                 // shown as a plain error code.
@@ -287,7 +287,7 @@ namespace bgapiViewer.Extended_API_controls
                 {
                     MessageBox.Show("The selected user set is locked.", "BGAPI Viewer Error Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
-                else if (ret != 1)
+                else if (ret != (int)BGAPI_RetCode.SUCCESS)
                 {
                     MessageBox.Show("setUserSet failed with error code " + ret.ToString(), "BGAPI Viewer Error Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -302,21 +302,21 @@ namespace bgapiViewer.Extended_API_controls
             }
             else
             {
-                BGAPI_UserSet newRO;
+                BGAPI_UserSet userSet;
 
-                newRO = ((ViewerUserset)comboBox_userset.SelectedItem).Userset;
+                userSet = ((ViewerUserset)comboBox_userset.SelectedItem).Userset;
 
                 // Storing can take a moment, so show the wait cursor and restore the previous one
                 // afterwards.
                 Cursor cur = Cursor.Current;
                 Cursor.Current = Cursors.WaitCursor;
-                int ret = mCamera.doUserSetStore(newRO);
+                int ret = mCamera.doUserSetStore(userSet);
                 Cursor.Current = cur;
 
-                if (ret != 1)
+                if (ret != (int)BGAPI_RetCode.SUCCESS)
                 {
                     // A failed store on the factory-settings slot is reported as read only.
-                    if (newRO == BGAPI_UserSet.BGAPI_USERSET_FACTORYSETTINGS)
+                    if (userSet == BGAPI_UserSet.BGAPI_USERSET_FACTORYSETTINGS)
                         MessageBox.Show("The user set BGAPI_USERSET_FACTORYSETTINGS is read only and can not be overwritten. doUserSetStore failed with error code " + ret.ToString(), "BGAPI Viewer Error Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     else
                         MessageBox.Show("doUserSetStore failed with error code " + ret.ToString(), "BGAPI Viewer Error Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -330,12 +330,12 @@ namespace bgapiViewer.Extended_API_controls
             // should call setUserSetAsDefault.
             if (bInitDefault) return;
 
-            BGAPI_UserSet newRO = ((ViewerUserset)comboBox_default.SelectedItem).Userset;
+            BGAPI_UserSet userSet = ((ViewerUserset)comboBox_default.SelectedItem).Userset;
 
             Cursor.Current = Cursors.WaitCursor;
-            int ret = mCamera.setUserSetAsDefault(newRO);
+            int ret = mCamera.setUserSetAsDefault(userSet);
 
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("setUserSetAsDefault failed with error code " + ret.ToString(), "BGAPI Viewer Error Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

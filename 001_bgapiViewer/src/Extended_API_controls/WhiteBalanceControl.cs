@@ -460,7 +460,7 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         public bool RefreshWhiteBalanceControls()
         {
-            if (this.mCamera.getWhiteBalance(ref this.WhiteBalanceState, ref this.WhiteBalanceWbred, ref this.WhiteBalanceWbgreen, ref this.WhiteBalanceWbblue, ref this.WhiteBalanceRoi) != 1)
+            if (this.mCamera.getWhiteBalance(ref this.WhiteBalanceState, ref this.WhiteBalanceWbred, ref this.WhiteBalanceWbgreen, ref this.WhiteBalanceWbblue, ref this.WhiteBalanceRoi) != (int)BGAPI_RetCode.SUCCESS)
             {
                 return false;
             }
@@ -549,7 +549,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             // The ROI comes from the number boxes, which have no handlers of their own. This
             // button is the only place their values are used.
-            if (this.mCamera.doWhiteBalance((int) this.numericUpDownL.Value, (int) this.numericUpDownT.Value, (int) this.numericUpDownR.Value, (int) this.numericUpDownB.Value) == 1)
+            if (this.mCamera.doWhiteBalance((int) this.numericUpDownL.Value, (int) this.numericUpDownT.Value, (int) this.numericUpDownR.Value, (int) this.numericUpDownB.Value) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshWhiteBalanceControls();
             }
@@ -564,7 +564,7 @@ namespace bgapiViewer.Extended_API_controls
             {
                 // The factors are resent from the last values read, as the factor handlers do, so
                 // an empty box or text not yet sent with Return does not matter here.
-                if (this.mCamera.setWhiteBalance(this.checkBox1.Checked, this.WhiteBalanceWbred.current, this.WhiteBalanceWbgreen.current, this.WhiteBalanceWbblue.current) == 1)
+                if (this.mCamera.setWhiteBalance(this.checkBox1.Checked, this.WhiteBalanceWbred.current, this.WhiteBalanceWbgreen.current, this.WhiteBalanceWbblue.current) == (int)BGAPI_RetCode.SUCCESS)
                 {
                     this.RefreshWhiteBalanceControls();
                 }
@@ -601,7 +601,7 @@ namespace bgapiViewer.Extended_API_controls
                 this.textBoxB.Clear();
                 // Red and green are resent from the last values read. Only blue takes the typed
                 // value.
-                if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, this.WhiteBalanceWbred.current, this.WhiteBalanceWbgreen.current, current) == 1)
+                if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, this.WhiteBalanceWbred.current, this.WhiteBalanceWbgreen.current, current) == (int)BGAPI_RetCode.SUCCESS)
                 {
                     this.RefreshWhiteBalanceControls();
                 }
@@ -632,7 +632,7 @@ namespace bgapiViewer.Extended_API_controls
                 this.textBoxG.Clear();
                 // Red and blue are resent from the last values read. Only green takes the typed
                 // value.
-                if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, this.WhiteBalanceWbred.current, current, this.WhiteBalanceWbblue.current) == 1)
+                if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, this.WhiteBalanceWbred.current, current, this.WhiteBalanceWbblue.current) == (int)BGAPI_RetCode.SUCCESS)
                 {
                     this.RefreshWhiteBalanceControls();
                 }
@@ -669,7 +669,7 @@ namespace bgapiViewer.Extended_API_controls
                 // The box is refilled only by the refresh. If the camera rejects the value, the
                 // box stays empty.
                 this.textBoxR.Clear();
-                if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, current, this.WhiteBalanceWbgreen.current, this.WhiteBalanceWbblue.current) == 1)
+                if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, current, this.WhiteBalanceWbgreen.current, this.WhiteBalanceWbblue.current) == (int)BGAPI_RetCode.SUCCESS)
                 {
                     this.RefreshWhiteBalanceControls();
                 }
@@ -680,7 +680,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             // Only the bottom edge comes from the slider. The rest of the ROI is the last one read
             // from the camera.
-            if (this.mCamera.doWhiteBalance(this.WhiteBalanceRoi.curleft, this.WhiteBalanceRoi.curtop, this.WhiteBalanceRoi.curright, this.trackBarB.Value) == 1)
+            if (this.mCamera.doWhiteBalance(this.WhiteBalanceRoi.curleft, this.WhiteBalanceRoi.curtop, this.WhiteBalanceRoi.curright, this.trackBarB.Value) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshWhiteBalanceControls();
             }
@@ -699,7 +699,7 @@ namespace bgapiViewer.Extended_API_controls
             {
                 blue = this.WhiteBalanceWbblue.minimum;
             }
-            if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, this.WhiteBalanceWbred.current, this.WhiteBalanceWbgreen.current, blue) == 1)
+            if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, this.WhiteBalanceWbred.current, this.WhiteBalanceWbgreen.current, blue) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshWhiteBalanceControls();
             }
@@ -718,7 +718,7 @@ namespace bgapiViewer.Extended_API_controls
             {
                 green = this.WhiteBalanceWbgreen.minimum;
             }
-            if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, this.WhiteBalanceWbred.current, green, this.WhiteBalanceWbblue.current) == 1)
+            if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, this.WhiteBalanceWbred.current, green, this.WhiteBalanceWbblue.current) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshWhiteBalanceControls();
             }
@@ -728,7 +728,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             // Each ROI slider move runs a full balance pass. The other three edges come from the
             // last ROI read, not from the number boxes.
-            if (this.mCamera.doWhiteBalance(this.trackBarL.Value, this.WhiteBalanceRoi.curtop, this.WhiteBalanceRoi.curright, this.WhiteBalanceRoi.curbottom) == 1)
+            if (this.mCamera.doWhiteBalance(this.trackBarL.Value, this.WhiteBalanceRoi.curtop, this.WhiteBalanceRoi.curright, this.WhiteBalanceRoi.curbottom) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshWhiteBalanceControls();
             }
@@ -736,7 +736,7 @@ namespace bgapiViewer.Extended_API_controls
 
         private void trackBarR_Scroll(object sender, EventArgs e)
         {
-            if (this.mCamera.doWhiteBalance(this.WhiteBalanceRoi.curleft, this.WhiteBalanceRoi.curtop, this.trackBarR.Value, this.WhiteBalanceRoi.curbottom) == 1)
+            if (this.mCamera.doWhiteBalance(this.WhiteBalanceRoi.curleft, this.WhiteBalanceRoi.curtop, this.trackBarR.Value, this.WhiteBalanceRoi.curbottom) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshWhiteBalanceControls();
             }
@@ -758,7 +758,7 @@ namespace bgapiViewer.Extended_API_controls
             }
             // Only red changes here. Green and blue are resent from the last values read from the
             // camera.
-            if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, red, this.WhiteBalanceWbgreen.current, this.WhiteBalanceWbblue.current) == 1)
+            if (this.mCamera.setWhiteBalance(this.WhiteBalanceState.bIsEnabled, red, this.WhiteBalanceWbgreen.current, this.WhiteBalanceWbblue.current) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshWhiteBalanceControls();
             }
@@ -768,7 +768,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             // Only the top edge comes from the slider. The rest of the ROI is the last one read
             // from the camera.
-            if (this.mCamera.doWhiteBalance(this.WhiteBalanceRoi.curleft, this.trackBarT.Value, this.WhiteBalanceRoi.curright, this.WhiteBalanceRoi.curbottom) == 1)
+            if (this.mCamera.doWhiteBalance(this.WhiteBalanceRoi.curleft, this.trackBarT.Value, this.WhiteBalanceRoi.curright, this.WhiteBalanceRoi.curbottom) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshWhiteBalanceControls();
             }

@@ -34,8 +34,8 @@ namespace bgapiViewer.Extended_API_controls
 			else
 			{
 				// An unavailable or locked feature leaves the box empty and disabled.
-				functionSucceeded = BRCState.bIsAvail && !BRCState.bIsLock;
-				if (functionSucceeded == false)
+				bool usable = BRCState.bIsAvail && !BRCState.bIsLock;
+				if (usable == false)
 					{
 						comboBox1.Items.Clear();
 						comboBox1.Enabled = false;
@@ -102,12 +102,10 @@ namespace bgapiViewer.Extended_API_controls
 
 		public bool RefreshBrightnessCorrectionControls()
 		{
-			bool functionSucceeded;
 			// While the flag is set, no read happens and true is returned.
 			if (!m_SelectedIndexFlag)
 			{
-				functionSucceeded = mCamera.getBrightnessCorrection(ref BRCState) == 1; // 1means success
-				if (functionSucceeded == false)
+				if (mCamera.getBrightnessCorrection(ref BRCState) != (int)BGAPI.BGAPI_RetCode.SUCCESS) // 1means success
 					return false;
 			}
 			return true;
@@ -119,7 +117,7 @@ namespace bgapiViewer.Extended_API_controls
 			{
 				// Set Brightness Correction  
 				// 1 means success 
-				if (mCamera.setBrightnessCorrection(comboBox1.SelectedIndex == 0 ? false: true) == 1)
+				if (mCamera.setBrightnessCorrection(comboBox1.SelectedIndex == 0 ? false: true) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				{
 					// The reread updates the stored state only; the box is not reselected from it.
 					RefreshBrightnessCorrectionControls();
