@@ -90,7 +90,7 @@ namespace bgapiViewer.Extended_API_controls
             InitializeComponent();
             this.mCamera = camera;
 
-            if (this.mCamera.getHDRProcessingUnit(ref this.HDRState, ref this.tProcessingUnit) != 1)
+            if (this.mCamera.getHDRProcessingUnit(ref this.HDRState, ref this.tProcessingUnit) != (int)BGAPI_RetCode.SUCCESS)
                 return;
 
             if (!this.HDRState.bIsAvail)
@@ -109,7 +109,7 @@ namespace bgapiViewer.Extended_API_controls
             // The item must be selected before RefreshHDRControls runs, because that method casts
             // SelectedItem to read the processing unit. The camera's current value is used as an
             // index into the order of the list.
-            this.comboBox_processingunit.SelectedIndex = (int)this.tProcessingUnit.current;
+            this.comboBox_processingunit.SelectedIndex = this.tProcessingUnit.current;
             this.RefreshHDRControls(true);
             this.CreateHDRDataGrid();
         }
@@ -119,10 +119,10 @@ namespace bgapiViewer.Extended_API_controls
         ///////////////////////////////////////////////////////
         private bool UpdateHDRControls()
         {
-            if (this.mCamera.getHDREnable(ref this.HDREnableState) != 1)
+            if (this.mCamera.getHDREnable(ref this.HDREnableState) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
-            if (this.mCamera.getHDRNumberOfImages(ref this.HDRImageState, ref this.tNumberOfImages) != 1)
+            if (this.mCamera.getHDRNumberOfImages(ref this.HDRImageState, ref this.tNumberOfImages) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
             return true;
@@ -196,7 +196,7 @@ namespace bgapiViewer.Extended_API_controls
                 BGAPI.BGAPI_FeatureState state = new BGAPI.BGAPI_FeatureState();
                 BGAPIX_TypeArrayINT tParms = new BGAPIX_TypeArrayINT();
                 int errCode = this.mCamera.getHDRParameters(i, ref state, ref tParms);
-                if (errCode == 1)
+                if (errCode == (int)BGAPI_RetCode.SUCCESS)
                 {
                     DataGridViewRow dataRow = new DataGridViewRow();
 
@@ -224,7 +224,7 @@ namespace bgapiViewer.Extended_API_controls
                         ViewerHDRParameter vhdrp = new ViewerHDRParameter((BGAPI.BGAPI_HDRParameter)tParms.array[x]);
 
                         errCode = this.mCamera.getHDRParameter(i, vhdrp.HDRParameter, ref paramState, ref paramInfo);
-                        if (errCode == 1)
+                        if (errCode == (int)BGAPI_RetCode.SUCCESS)
                         {
                             DataGridViewRow row = new DataGridViewRow();
                             DataGridViewTextBoxCell cell = new DataGridViewTextBoxCell();
@@ -306,7 +306,7 @@ namespace bgapiViewer.Extended_API_controls
                     BGAPIX_TypeRangeFLOAT paramInfo = new BGAPIX_TypeRangeFLOAT();
 
                     int errCode = this.mCamera.getHDRParameter(imageindex, vhdrp.HDRParameter, ref paramState, ref paramInfo);
-                    if (errCode == 1)
+                    if (errCode == (int)BGAPI_RetCode.SUCCESS)
                     {
                         row.Cells[1].Value = paramInfo.current.ToString();
                         row.Cells[2].Value = paramInfo.minimum.ToString();
@@ -332,10 +332,9 @@ namespace bgapiViewer.Extended_API_controls
             if (this.mUpdateFlag)
                 return;
 
-            int errCode = 1;
-            errCode = this.mCamera.setHDREnable(this.checkBox_enabled.Checked);
+            int errCode = this.mCamera.setHDREnable(this.checkBox_enabled.Checked);
             
-            if (errCode != 1)
+            if (errCode != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setHDREnable returns with error code " + errCode.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -493,7 +492,7 @@ namespace bgapiViewer.Extended_API_controls
             // Parsed with the current culture and narrowed to float. On success the row is not
             // re-read, so Min and Max keep the values they had before.
             int errCode = this.mCamera.setHDRParameter(imageindex, hdrparam, (float)Convert.ToDouble(dataGridView_parameter.Rows[e.RowIndex].Cells[e.ColumnIndex].Value));
-            if (errCode != 1)
+            if (errCode != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setHDRParameter returns with error code " + errCode.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.RefreshHDRControls(true);
@@ -507,7 +506,7 @@ namespace bgapiViewer.Extended_API_controls
                 return;
 
             int errCode = this.mCamera.setHDRNumberOfImages((int)this.numericUpDown_numberofimages.Value);
-            if (errCode != 1)
+            if (errCode != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setHDRNumberOfImages returns with error code " + errCode.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -155,9 +155,9 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         public bool RefreshHeartBeatControls()
         {
-            if (mCamera.getGVSHeartBeatEnable(ref EnableState) != 1)
+            if (mCamera.getGVSHeartBeatEnable(ref EnableState) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
-            if (mCamera.getGVSHeartBeatTimeout(ref TimeoutState, ref tTimeout) != 1)
+            if (mCamera.getGVSHeartBeatTimeout(ref TimeoutState, ref tTimeout) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
 
             // The flag keeps these programmatic changes from being sent back to the camera.
@@ -176,7 +176,7 @@ namespace bgapiViewer.Extended_API_controls
             if (mUpdateFlag == true) return;
 
             int ret = mCamera.setGVSHeartBeatEnable(checkBox_enable.Checked);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setGVSHeartBeatEnable returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -193,7 +193,7 @@ namespace bgapiViewer.Extended_API_controls
             if (Int32.TryParse(textBox_timeout.Text, out timeout) == true)
             {
                 int ret = mCamera.setGVSHeartBeatTimeout(timeout);
-                if (ret != 1)
+                if (ret != (int)BGAPI_RetCode.SUCCESS)
                 {
                     MessageBox.Show("Camera.setGVSHeartBeatTimeout returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }

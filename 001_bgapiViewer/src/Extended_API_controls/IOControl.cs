@@ -35,7 +35,7 @@ namespace bgapiViewer.Extended_API_controls
 
             mCamera = camera;
 
-            if (mCamera.getLines(ref LineState, ref tLines, ref tLineStatus) != 1)
+            if (mCamera.getLines(ref LineState, ref tLines, ref tLineStatus) != (int)BGAPI_RetCode.SUCCESS)
             {
                 this.Enabled = false;
                 return;
@@ -136,7 +136,7 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         public bool RefreshIOControls()
         {
-            if (mCamera.getLines(ref LineState, ref tLines, ref tLineStatus) != 1)
+            if (mCamera.getLines(ref LineState, ref tLines, ref tLineStatus) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
             if ((tLines.current < 0) || (tLines.current >= comboBox_line.Items.Count))
                 return false;
@@ -185,7 +185,7 @@ namespace bgapiViewer.Extended_API_controls
         private void SetLine(int line, bool high)
         {
             int ret = mCamera.setLines(line, high);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.setLines returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -88,7 +88,7 @@ namespace bgapiViewer.Extended_API_controls
             int retVal = mCamera.getReboot(ref bgfsReboot);
             // The reboot button stays usable only when the query succeeded and the feature is both
             // implemented and available.
-            if(retVal != 1 || bgfsReboot.bIsImpl == false || bgfsReboot.bIsAvail == false)
+            if(retVal != (int)BGAPI_RetCode.SUCCESS || bgfsReboot.bIsImpl == false || bgfsReboot.bIsAvail == false)
                 this.button1.Enabled = false; 
         }
 
@@ -418,8 +418,8 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         private bool RefreshIPConfigurationControls()
         {
-            if(this.mCamera.getGVSPersistentIP(ref IPState, ref tEnable, ref tIp, ref tSubnet, ref tGateway) != 1) return false;
-            if(this.mCamera.getGVSDHCP(ref DHCPState, ref tEnableDHCP) != 1) return false;
+            if(this.mCamera.getGVSPersistentIP(ref IPState, ref tEnable, ref tIp, ref tSubnet, ref tGateway) != (int)BGAPI_RetCode.SUCCESS) return false;
+            if(this.mCamera.getGVSDHCP(ref DHCPState, ref tEnableDHCP) != (int)BGAPI_RetCode.SUCCESS) return false;
 
             // Assigning Text raises each box's TextChanged handler, which validates the box again.
             // The flag marks this stretch as a refresh.
@@ -488,7 +488,7 @@ namespace bgapiViewer.Extended_API_controls
                 // tIp.length is passed as the length of all three arrays, so the arrays must be
                 // the same size. The controls are reread only on success; after a failure, both
                 // the boxes and the buffers keep the typed values.
-                if(this.mCamera.setGVSPersistentIP(checkBox_enable.Checked, tIp.array, tSubnet.array, tGateway.array, tIp.length) == 1)
+                if(this.mCamera.setGVSPersistentIP(checkBox_enable.Checked, tIp.array, tSubnet.array, tGateway.array, tIp.length) == (int)BGAPI_RetCode.SUCCESS)
                 {
                     RefreshIPConfigurationControls();
                 }
@@ -502,7 +502,7 @@ namespace bgapiViewer.Extended_API_controls
         private void button1_Click(object sender, System.EventArgs e)
         {
             
-            if(this.mCamera.doReboot() == 1)
+            if(this.mCamera.doReboot() == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshIPConfigurationControls();
         	}
@@ -513,7 +513,7 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         private void button_dhcp_Click(object sender, System.EventArgs e)
         {
-            if(this.mCamera.setGVSDHCP(this.checkBox_dhcp.Checked) == 1)
+            if(this.mCamera.setGVSDHCP(this.checkBox_dhcp.Checked) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.RefreshIPConfigurationControls();
             }

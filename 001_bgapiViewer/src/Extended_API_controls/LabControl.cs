@@ -334,18 +334,18 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         private bool UpdateLabControls()
         {
-            if (1 != mCamera.getOffsetL(ref mStateOL, ref mtOL))
+            if ((int)BGAPI_RetCode.SUCCESS != mCamera.getOffsetL(ref mStateOL, ref mtOL))
                 return false;
-            if (1 != mCamera.getOffseta(ref mStateOa, ref mtOa))
+            if ((int)BGAPI_RetCode.SUCCESS != mCamera.getOffseta(ref mStateOa, ref mtOa))
                 return false;
-            if (1 != mCamera.getOffsetb(ref mStateOb, ref mtOb))
+            if ((int)BGAPI_RetCode.SUCCESS != mCamera.getOffsetb(ref mStateOb, ref mtOb))
                 return false;
 
-            if (1 != mCamera.getGainL(ref mStateGL, ref mtGL))
+            if ((int)BGAPI_RetCode.SUCCESS != mCamera.getGainL(ref mStateGL, ref mtGL))
                 return false;
-            if (1 != mCamera.getGaina(ref mStateGa, ref mtGa))
+            if ((int)BGAPI_RetCode.SUCCESS != mCamera.getGaina(ref mStateGa, ref mtGa))
                 return false;
-            if (1 != mCamera.getGainb(ref mStateGb, ref mtGb))
+            if ((int)BGAPI_RetCode.SUCCESS != mCamera.getGainb(ref mStateGb, ref mtGb))
                 return false;
 
             return true;
@@ -359,8 +359,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             if (bUpdate)
             {
-                bool ret = UpdateLabControls();
-                if (!ret) return ret;
+                if (!UpdateLabControls()) return false;
             }
 
             mUpdateFlag = true;
@@ -574,7 +573,7 @@ namespace bgapiViewer.Extended_API_controls
                 // The offset text was parsed by Convert.ToInt32, so the cast drops nothing.
                 if ((int)mL < mtOL.minimum) mL = mtOL.minimum;
                 if ((int)mL > mtOL.maximum) mL = mtOL.maximum;
-                if (1 == (ret = mCamera.setOffsetL((int)mL)))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setOffsetL((int)mL)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setOffsetL returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -583,7 +582,7 @@ namespace bgapiViewer.Extended_API_controls
             {
                 if (mL < mtGL.minimum) mL = mtGL.minimum;
                 if (mL > mtGL.maximum) mL = mtGL.maximum;
-                if (1 == (ret = mCamera.setGainL((float)mL)))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setGainL((float)mL)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setGainL returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -618,7 +617,7 @@ namespace bgapiViewer.Extended_API_controls
             int ret = 0;
             if (comboBox1.SelectedItem.ToString() == "Offset")
             {
-                if (1 == (ret = mCamera.setOffsetL((int)trackBar_L.Value)))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setOffsetL(trackBar_L.Value)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setOffsetL returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -626,7 +625,7 @@ namespace bgapiViewer.Extended_API_controls
             else if (comboBox1.SelectedItem.ToString() == "Gain")
             {
                 // Turns the position back into a gain, so 124 is sent as 1.24.
-                if (1 == (ret = mCamera.setGainL((float)(trackBar_L.Value / mTrackBarFactor))))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setGainL(trackBar_L.Value / mTrackBarFactor)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setGainL returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -689,7 +688,7 @@ namespace bgapiViewer.Extended_API_controls
             {
                 if ((int)ma < mtOa.minimum) ma = mtOa.minimum;
                 if ((int)ma > mtOa.maximum) ma = mtOa.maximum;
-                if (1 == (ret = mCamera.setOffseta((int)ma)))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setOffseta((int)ma)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setOffseta returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -698,7 +697,7 @@ namespace bgapiViewer.Extended_API_controls
             {
                 if (ma < mtGa.minimum) ma = mtGa.minimum;
                 if (ma > mtGa.maximum) ma = mtGa.maximum;
-                if (1 == (ret = mCamera.setGaina((float)ma)))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setGaina((float)ma)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setGaina returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -728,14 +727,14 @@ namespace bgapiViewer.Extended_API_controls
             int ret = 0;
             if (comboBox1.SelectedItem.ToString() == "Offset")
             {
-                if (1 == (ret = mCamera.setOffseta((int)trackBar_a.Value)))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setOffseta(trackBar_a.Value)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setOffseta returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else if (comboBox1.SelectedItem.ToString() == "Gain")
             {
-                if (1 == (ret = mCamera.setGaina((float)(trackBar_a.Value / mTrackBarFactor))))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setGaina(trackBar_a.Value / mTrackBarFactor)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setGaina returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -798,7 +797,7 @@ namespace bgapiViewer.Extended_API_controls
             {
                 if ((int)mb < mtOb.minimum) mb = mtOb.minimum;
                 if ((int)mb > mtOb.maximum) mb = mtOb.maximum;
-                if (1 == (ret = mCamera.setOffsetb((int)mb)))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setOffsetb((int)mb)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setOffsetb returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -807,7 +806,7 @@ namespace bgapiViewer.Extended_API_controls
             {
                 if (mb < mtGb.minimum) mb = mtGb.minimum;
                 if (mb > mtGb.maximum) mb = mtGb.maximum;
-                if (1 == (ret = mCamera.setGainb((float)mb)))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setGainb((float)mb)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setGainb returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -837,14 +836,14 @@ namespace bgapiViewer.Extended_API_controls
             int ret = 0;
             if (comboBox1.SelectedItem.ToString() == "Offset")
             {
-                if (1 == (ret = mCamera.setOffsetb((int)trackBar_b.Value)))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setOffsetb(trackBar_b.Value)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setOffsetb returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else if (comboBox1.SelectedItem.ToString() == "Gain")
             {
-                if (1 == (ret = mCamera.setGainb((float)(trackBar_b.Value / mTrackBarFactor))))
+                if ((int)BGAPI_RetCode.SUCCESS == (ret = mCamera.setGainb(trackBar_b.Value / mTrackBarFactor)))
                     RefreshLabControls(true);
                 else
                     MessageBox.Show("Camera.setGainb returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);

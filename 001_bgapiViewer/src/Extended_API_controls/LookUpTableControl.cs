@@ -37,14 +37,13 @@ namespace bgapiViewer.Extended_API_controls
             tCurrentIndex = new BGAPI.BGAPIX_TypeRangeINT();
             tLUTMin = new BGAPI.BGAPIX_TypeINT();
             tLUTMax = new BGAPI.BGAPIX_TypeINT();
-            int retval = 0;
             InitializeComponent();
             mCamera = camera;
             mCameraForm = camForm;
 
             // If this call fails, the table list stays empty.
-            retval = mCamera.getLookUpTable(ref LUTState, ref tLUT);
-            if (retval == 1)
+            int retval = mCamera.getLookUpTable(ref LUTState, ref tLUT);
+            if (retval == (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 if (LUTState.bIsAvail && !LUTState.bIsLock)
                 {
@@ -102,11 +101,11 @@ namespace bgapiViewer.Extended_API_controls
         /// </summary>
         private void comboBox_lut_SelectedIndexChanged(object sender, EventArgs e)
         {
-            BGAPI.BGAPI_FeatureState LUTState;
-            LUTState = new BGAPI.BGAPI_FeatureState();
+            BGAPI.BGAPI_FeatureState tableState;
+            tableState = new BGAPI.BGAPI_FeatureState();
 
-            int retval = mCamera.getLookUpTableState(((ViewerLookUpTable)comboBox_lut.SelectedItem).LookUpTable, ref LUTState);
-            if (retval != 1)
+            int retval = mCamera.getLookUpTableState(((ViewerLookUpTable)comboBox_lut.SelectedItem).LookUpTable, ref tableState);
+            if (retval != (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 MessageBox.Show("Camera.getLookUpTableState returns with error code " + retval.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -118,7 +117,7 @@ namespace bgapiViewer.Extended_API_controls
                 // mbCheckState keeps checkBox_lut_CheckedChanged from writing this value back to
                 // the camera.
                 mbCheckState = true;
-                checkBox_lut.Checked = LUTState.bIsEnabled;
+                checkBox_lut.Checked = tableState.bIsEnabled;
                 mbCheckState = false;
 
                 // Length 0 means not yet loaded. The editing controls start disabled and are
@@ -152,19 +151,19 @@ namespace bgapiViewer.Extended_API_controls
         {
             if (!mbCheckState)
             {
-                BGAPI.BGAPI_FeatureState LUTState;
-                LUTState = new BGAPI.BGAPI_FeatureState();
+                BGAPI.BGAPI_FeatureState tableState;
+                tableState = new BGAPI.BGAPI_FeatureState();
                 int retval = mCamera.setLookUpTableState(((ViewerLookUpTable)comboBox_lut.SelectedItem).LookUpTable, checkBox_lut.Checked);
-                if (retval != 1)
+                if (retval != (int)BGAPI.BGAPI_RetCode.SUCCESS)
                 {
                     MessageBox.Show("Camera.setLookUpTableState returns with error code " + retval.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    retval = mCamera.getLookUpTableState(((ViewerLookUpTable)comboBox_lut.SelectedItem).LookUpTable, ref LUTState);
-                    if (retval != 1) {
+                    retval = mCamera.getLookUpTableState(((ViewerLookUpTable)comboBox_lut.SelectedItem).LookUpTable, ref tableState);
+                    if (retval != (int)BGAPI.BGAPI_RetCode.SUCCESS) {
                         MessageBox.Show("Camera.setLookUpTableState returns with error code " + retval.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
                     mbCheckState = true;
-                    checkBox_lut.Checked = LUTState.bIsEnabled;
+                    checkBox_lut.Checked = tableState.bIsEnabled;
                     mbCheckState = false;
                     RefreshLUTValues();
                     return;
@@ -187,12 +186,12 @@ namespace bgapiViewer.Extended_API_controls
                 listView_lut.Items.Clear();
                 comboBox_index.Items.Clear();
 
-                string[] tt = new string[2];
+                string[] rowTexts = new string[2];
                 for(int i = 0; i < ((ViewerLookUpTable)comboBox_lut.SelectedItem).tLUTValues.length; i++)
                 {
-                    tt[0] = i.ToString();
-                    tt[1] = ((ViewerLookUpTable)comboBox_lut.SelectedItem).tLUTValues.array[i].ToString();
-                    ListViewItem lvi = new ListViewItem(tt);
+                    rowTexts[0] = i.ToString();
+                    rowTexts[1] = ((ViewerLookUpTable)comboBox_lut.SelectedItem).tLUTValues.array[i].ToString();
+                    ListViewItem lvi = new ListViewItem(rowTexts);
                     listView_lut.Items.Add(lvi);
 
                     comboBox_index.Items.Add(i);
@@ -220,7 +219,7 @@ namespace bgapiViewer.Extended_API_controls
 
             // Writes the values straight into the selected table's cache through ref.
             int retval = mCamera.getLookUpTableValues(((ViewerLookUpTable)comboBox_lut.SelectedItem).LookUpTable, ref StateLUTValue, ref tCurrentIndex, ref ((ViewerLookUpTable)comboBox_lut.SelectedItem).tLUTValues, ref tLUTMin, ref tLUTMax);
-            if (retval == 1)
+            if (retval == (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 RefreshLUTValues();
             }
@@ -239,7 +238,7 @@ namespace bgapiViewer.Extended_API_controls
                 return;
             }
             int retval = mCamera.setLookUpTableValue(((ViewerLookUpTable)comboBox_lut.SelectedItem).LookUpTable, comboBox_index.SelectedIndex, value);
-            if (retval == 1)
+            if (retval == (int)BGAPI.BGAPI_RetCode.SUCCESS)
             {
                 // Only the list row is updated. tLUTValues keeps its old entry until the next read
                 // from the camera.

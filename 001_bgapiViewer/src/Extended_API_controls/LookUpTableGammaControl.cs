@@ -55,9 +55,9 @@ namespace bgapiViewer.Extended_API_controls
 		/// One-element placeholders; CreateLookUpTable replaces each with an array of mSize entries
 		/// once a curve is built for that channel.
 		/// </summary>
-		private int[] GammaR = new int[1];
-		private int[] GammaG = new int[1];
-		private int[] GammaB = new int[1];
+		private int[] mLutR = new int[1];
+		private int[] mLutG = new int[1];
+		private int[] mLutB = new int[1];
 		/// <summary>
 		/// Table length: 256, 1024 or 4096 for 8, 10 or 12 bit. It is 0 until a bit-depth button is
 		/// checked.
@@ -92,10 +92,9 @@ namespace bgapiViewer.Extended_API_controls
 
 			// Get values of the LookUpTable
 			mUpdateFlag = true;
-			bool status = RefreshLookUpTableGammaControls();
 			// getLookupTableGamma failed or the camera lacks the feature, so the whole panel is
 			// disabled and no table is sent.
-			if(status == false)
+			if (!RefreshLookUpTableGammaControls())
 			{
 				this.Enabled = false;
 				return;
@@ -393,7 +392,7 @@ namespace bgapiViewer.Extended_API_controls
 					ref LookupTableGammaState,
 					ref LookupTableGammaR,
 					ref LookupTableGammaG,
-					ref LookupTableGammaB) != 1) return false;
+					ref LookupTableGammaB) != (int)BGAPI.BGAPI_RetCode.SUCCESS) return false;
 
 			checkBoxEnable.Checked = LookupTableGammaState.bIsEnabled;
 			return true;
@@ -410,61 +409,61 @@ namespace bgapiViewer.Extended_API_controls
 			// positiv
 			if (mRedCurve == GammaCurve.Positiv)
 			{
-				GammaR = new int[mSize];
+				mLutR = new int[mSize];
 				for(i=0; i<mSize; i++)
-					GammaR[i] = i;
+					mLutR[i] = i;
 			}
 			if (mGreenCurve == GammaCurve.Positiv)
 			{
-				GammaG = new int[mSize];
+				mLutG = new int[mSize];
 				for(i=0; i<mSize; i++)
-					GammaG[i] = i;
+					mLutG[i] = i;
 			}
 			if (mBlueCurve == GammaCurve.Positiv)
 			{
-				GammaB = new int[mSize];
+				mLutB = new int[mSize];
 				for(i=0; i<mSize; i++)
-					GammaB[i] = i;
+					mLutB[i] = i;
 			}
 			// negativ
 			if (mRedCurve == GammaCurve.Negativ)
 			{
-				GammaR = new int[mSize];
+				mLutR = new int[mSize];
 				// This counts down from mSize-1 to 1, so the last entry stays at its default 0.
 				// With 256 entries, [0]=255, [254]=1 and [255]=0.
 				for(i=mSize-1, j=0; i!=0; i--, j++)
-					GammaR[j] = i;
+					mLutR[j] = i;
 			}
 			if (mGreenCurve == GammaCurve.Negativ)
 			{
-				GammaG = new int[mSize];
+				mLutG = new int[mSize];
 				for(i=mSize-1, j=0; i!=0; i--, j++)
-					GammaG[j] = i;
+					mLutG[j] = i;
 			}
 			if (mBlueCurve == GammaCurve.Negativ)
 			{
-				GammaB = new int[mSize];
+				mLutB = new int[mSize];
 				for(i=mSize-1, j=0; i!=0; i--, j++)
-					GammaB[j] = i;
+					mLutB[j] = i;
 			}
 			// gamma
 			if (mRedCurve == GammaCurve.Gamma)
 			{
-				GammaR = new int[mSize];
+				mLutR = new int[mSize];
 				for(i=0; i<mSize; i++)
-					GammaR[i] = (int)(mSize * Math.Pow((double)i/mSize, (double)mGammaR/1000));
+					mLutR[i] = (int)(mSize * Math.Pow((double)i/mSize, (double)mGammaR/1000));
 			}
 			if (mGreenCurve == GammaCurve.Gamma)
 			{
-				GammaG = new int[mSize];
+				mLutG = new int[mSize];
 				for(i=0; i<mSize; i++)
-					GammaG[i] = (int)(mSize * Math.Pow((double)i/mSize, (double)mGammaG/1000));
+					mLutG[i] = (int)(mSize * Math.Pow((double)i/mSize, (double)mGammaG/1000));
 			}
 			if (mBlueCurve == GammaCurve.Gamma)
 			{
-				GammaB = new int[mSize];
+				mLutB = new int[mSize];
 				for(i=0; i<mSize; i++)
-					GammaB[i] = (int)(mSize * Math.Pow((double)i/mSize, (double)mGammaB/1000));
+					mLutB[i] = (int)(mSize * Math.Pow((double)i/mSize, (double)mGammaB/1000));
 			}
 		}
 
@@ -475,7 +474,7 @@ namespace bgapiViewer.Extended_API_controls
 			if (mUpdateFlag)
 				return;
 			int ret = 0;
-			if( (ret = mCamera.setLookupTableGamma(checkBoxEnable.Checked, GammaR, GammaG, GammaB, mSize)) != 1)
+			if( (ret = mCamera.setLookupTableGamma(checkBoxEnable.Checked, mLutR, mLutG, mLutB, mSize)) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				MessageBox.Show("Camera.setLookupTableGamma returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 

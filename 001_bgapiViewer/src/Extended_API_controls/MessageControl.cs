@@ -30,11 +30,11 @@ namespace bgapiViewer.Extended_API_controls {
             InitializeComponent();
 
             mCamera = camera;
-            BGAPI.BGAPI_FeatureState State;
-            State = new BGAPI.BGAPI_FeatureState();
+            BGAPI.BGAPI_FeatureState messageFeatureState;
+            messageFeatureState = new BGAPI.BGAPI_FeatureState();
 
-            BGAPI.BGAPIX_TypeListINT Available;
-            Available = new BGAPI.BGAPIX_TypeListINT();
+            BGAPI.BGAPIX_TypeListINT messageStates;
+            messageStates = new BGAPI.BGAPIX_TypeListINT();
             // Fills state and tAvailable. The selection handlers later look up tAvailable by row
             // index.
             mCamera.getMessage(ref state, ref tAvailable);
@@ -70,17 +70,17 @@ namespace bgapiViewer.Extended_API_controls {
                         MessageID = MessageID.Substring(textMessageId.Length);
                     }
 
-                    // State and Available are reused on every pass and overwritten by each call.
-                    mCamera.getMessageState((BGAPI.BGAPI_MessageId)tAvailable.array[i], ref State, ref Available);
+                    // messageFeatureState and messageStates are reused on every pass and overwritten by each call.
+                    mCamera.getMessageState((BGAPI.BGAPI_MessageId)tAvailable.array[i], ref messageFeatureState, ref messageStates);
                     // One locked message disables the whole list and combo, and that message gets
                     // no row.
-                    if (State.bIsLock) {
+                    if (messageFeatureState.bIsLock) {
                         listView_message.Enabled = false;
                         comboBox1.Enabled = false;
                         continue;
                     }
-                    // The state shown is the entry at Available.current, not the first entry.
-                    string MessageState = ((BGAPI.BGAPI_MessageState)Available.array[Available.current]).ToString();
+                    // The state shown is the entry at messageStates.current, not the first entry.
+                    string MessageState = ((BGAPI.BGAPI_MessageState)messageStates.array[messageStates.current]).ToString();
                     if (MessageState.IndexOf(textMessageState, 0) == 0) {
                         MessageState = MessageState.Substring(textMessageState.Length);
                     }
@@ -103,14 +103,14 @@ namespace bgapiViewer.Extended_API_controls {
         /// </summary>
         private void listView_message_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e) {
             if (e.IsSelected == true) {
-                BGAPI.BGAPI_FeatureState State = new BGAPI.BGAPI_FeatureState();
+                BGAPI.BGAPI_FeatureState messageFeatureState = new BGAPI.BGAPI_FeatureState();
                 comboBox1.Items.Clear();
 
                 // tMessageState is kept for comboBox1_SelectedIndexChanged, which maps combo
                 // positions back to its entries.
-                mCamera.getMessageState((BGAPI.BGAPI_MessageId)tAvailable.array[e.ItemIndex], ref State, ref tMessageState);
+                mCamera.getMessageState((BGAPI.BGAPI_MessageId)tAvailable.array[e.ItemIndex], ref messageFeatureState, ref tMessageState);
                 // The combo was already cleared, so an unusable message shows no editor.
-                if (!State.bIsImpl || !State.bIsAvail)
+                if (!messageFeatureState.bIsImpl || !messageFeatureState.bIsAvail)
                     return;
 
                 string textMessageState = "BGAPI_MESSAGESTATE_";
@@ -168,7 +168,7 @@ namespace bgapiViewer.Extended_API_controls {
                 BGAPI.BGAPI_MessageState MessageState = (BGAPI.BGAPI_MessageState)tMessageState.array[comboBox1.SelectedIndex];
                 retval = mCamera.setMessage(MessageId, MessageState);
                 // Only 1 counts as success; any other return code is logged.
-                if (retval == 1) {
+                if (retval == (int)BGAPI.BGAPI_RetCode.SUCCESS) {
                     listView_message.Items[listView_message.SelectedIndices[0]].Text = comboBox1.Text;
                     listView_message.Items[listView_message.SelectedIndices[0]].Selected = false;
 

@@ -352,10 +352,10 @@ namespace bgapiViewer.Extended_API_controls
 		/// </summary>
 		private bool RefreshMulticastControlControls()
 		{
-			bool bSuccess = mCamera.getMulticast(ref MulticastState, ref tMulticastIP) == 1;
+			bool bSuccess = mCamera.getMulticast(ref MulticastState, ref tMulticastIP) == (int)BGAPI_RetCode.SUCCESS;
 			if (!bSuccess) { return false; }
 
-			bSuccess = mCamera.getMulticastMessage(ref MulticastMessageState, ref tMulticastMessageIP) == 1;
+			bSuccess = mCamera.getMulticastMessage(ref MulticastMessageState, ref tMulticastMessageIP) == (int)BGAPI_RetCode.SUCCESS;
 			if (!bSuccess) { return false; }
 
 			// Each Text assignment below fires the TextChanged handlers, which store the camera's
@@ -399,17 +399,17 @@ namespace bgapiViewer.Extended_API_controls
 		{
 			if (!m_DisableRefresh)
 			{
-				byte u8IP0 = 0;
+				byte octet = 0;
 				try
 				{
-					u8IP0 = Convert.ToByte(textBox_ip0.Text);
-					tMulticastIP.array[0] = u8IP0;
-					u8IP0 = Convert.ToByte(textBox_ip1.Text);
-					tMulticastIP.array[1] = u8IP0;
-					u8IP0 = Convert.ToByte(textBox_ip2.Text);
-					tMulticastIP.array[2] = u8IP0;
-					u8IP0 = Convert.ToByte(textBox_ip3.Text);
-					tMulticastIP.array[3] = u8IP0;
+					octet = Convert.ToByte(textBox_ip0.Text);
+					tMulticastIP.array[0] = octet;
+					octet = Convert.ToByte(textBox_ip1.Text);
+					tMulticastIP.array[1] = octet;
+					octet = Convert.ToByte(textBox_ip2.Text);
+					tMulticastIP.array[2] = octet;
+					octet = Convert.ToByte(textBox_ip3.Text);
+					tMulticastIP.array[3] = octet;
 				}
 				catch
 				{
@@ -420,7 +420,7 @@ namespace bgapiViewer.Extended_API_controls
 				
 				// A return value of 1 is taken as success, the same rule as the reads.
 				int ret = mCamera.setMulticast(checkBox_enable.Checked, tMulticastIP.array);
-				if (!(ret == 1))
+				if (!(ret == (int)BGAPI_RetCode.SUCCESS))
 				{
 					MessageBox.Show("Camera.setMulticast returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
@@ -662,17 +662,17 @@ namespace bgapiViewer.Extended_API_controls
 		{
 			if (!m_DisableRefresh)
 			{
-				byte u8IP0 = 0;
+				byte octet = 0;
 				try
 				{
-					u8IP0 = Convert.ToByte(textBox_mip0.Text);
-					tMulticastMessageIP.array[0] = u8IP0;
-					u8IP0 = Convert.ToByte(textBox_mip1.Text);
-					tMulticastMessageIP.array[1] = u8IP0;
-					u8IP0 = Convert.ToByte(textBox_mip2.Text);
-					tMulticastMessageIP.array[2] = u8IP0;
-					u8IP0 = Convert.ToByte(textBox_mip3.Text);
-					tMulticastMessageIP.array[3] = u8IP0;
+					octet = Convert.ToByte(textBox_mip0.Text);
+					tMulticastMessageIP.array[0] = octet;
+					octet = Convert.ToByte(textBox_mip1.Text);
+					tMulticastMessageIP.array[1] = octet;
+					octet = Convert.ToByte(textBox_mip2.Text);
+					tMulticastMessageIP.array[2] = octet;
+					octet = Convert.ToByte(textBox_mip3.Text);
+					tMulticastMessageIP.array[3] = octet;
 				}
 				catch
 				{
@@ -682,7 +682,7 @@ namespace bgapiViewer.Extended_API_controls
 				}
 				
 				int ret = mCamera.setMulticastMessage(checkBox_menable.Checked, tMulticastMessageIP.array);
-				if (!(ret == 1))
+				if (!(ret == (int)BGAPI_RetCode.SUCCESS))
 				{
 					MessageBox.Show("Camera.setMulticastMessage returns with error code " + ret.ToString(), "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
