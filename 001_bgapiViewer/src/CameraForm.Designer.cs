@@ -64,11 +64,11 @@ namespace bgapiViewer
         private System.ComponentModel.IContainer components;
 
         private string mLastTimeStamp = "";
-        private ulong mTimeStampFreq_in_nsec = 0;
-        public ulong TimeStampFreq_in_nsec
+        private ulong mTimeStampPeriod_in_nsec = 0;
+        public ulong TimeStampPeriod_in_nsec
         {
-            get { return mTimeStampFreq_in_nsec; }
-            set { mTimeStampFreq_in_nsec = value; }
+            get { return mTimeStampPeriod_in_nsec; }
+            set { mTimeStampPeriod_in_nsec = value; }
         }
 
         private string mLastLabItem = "";
@@ -183,11 +183,11 @@ namespace bgapiViewer
 
             textBox1.Text = textBox1.Text + Environment.NewLine + ">";
 
-            int r = 1;
+            int r = (int)BGAPI_RetCode.SUCCESS;
 
             Camera tempCamera;
 
-            tempCamera = (Camera)mMyCamera;
+            tempCamera = mMyCamera;
 
             featurePanel1.BasePanel = featurePanel1;
             featurePanel1.AddControl(ref tempCamera, this, typeof(Extended_API_controls.AsyncResetControl), "AsyncReset");
@@ -240,50 +240,50 @@ namespace bgapiViewer
 
             BGAPI_FeatureState device_information_state = new BGAPI_FeatureState();
             BGAPIX_CameraInfo device_information = new BGAPIX_CameraInfo();
-            if (mMyCamera.getDeviceInformation(ref device_information_state, ref device_information) == 1)
+            if (mMyCamera.getDeviceInformation(ref device_information_state, ref device_information) == (int)BGAPI_RetCode.SUCCESS)
             {
                 this.Text = device_information.modelName + "(" + device_information.serialNumber + ")";
             }
 
             BGAPI_FeatureState fs_frame_count = new BGAPI_FeatureState();
-            BGAPIX_TypeRangeINT fs_count = new BGAPIX_TypeRangeINT();
-            BGAPIX_TypeRangeINT fs_count_max = new BGAPIX_TypeRangeINT();
-            mMyCamera.getFrameCounter(ref fs_frame_count, ref fs_count, ref fs_count_max);
+            BGAPIX_TypeRangeINT softwareCounter = new BGAPIX_TypeRangeINT();
+            BGAPIX_TypeRangeINT hardwareCounter = new BGAPIX_TypeRangeINT();
+            mMyCamera.getFrameCounter(ref fs_frame_count, ref softwareCounter, ref hardwareCounter);
             if( fs_frame_count.bIsAvail == true )
             {
                 mMyCamera.setFrameCounter(0,0);
             }
 
             BGAPI_FeatureState tsfs = new BGAPI_FeatureState();
-            BGAPIX_TypeINT pairs = new BGAPIX_TypeINT();
-            BGAPIX_TypeINT length = new BGAPIX_TypeINT();
-            BGAPIX_TypeINT low = new BGAPIX_TypeINT();
-            BGAPIX_TypeINT high = new BGAPIX_TypeINT();
+            BGAPIX_TypeINT tsHigh = new BGAPIX_TypeINT();
+            BGAPIX_TypeINT tsLow = new BGAPIX_TypeINT();
+            BGAPIX_TypeINT frequencyLow = new BGAPIX_TypeINT();
+            BGAPIX_TypeINT frequencyHigh = new BGAPIX_TypeINT();
 
-            mMyCamera.getTimeStamp(ref tsfs, ref pairs, ref length, ref high, ref low);
+            mMyCamera.getTimeStamp(ref tsfs, ref tsHigh, ref tsLow, ref frequencyHigh, ref frequencyLow);
             if(tsfs.bIsAvail == true)
             {
-                ulong high_value = (ulong)high.current;
-                ulong low_value = (ulong)low.current;
-                mTimeStampFreq_in_nsec = (ulong)(high_value<<32 | low_value);
-                if (mTimeStampFreq_in_nsec != 0)
-                    mTimeStampFreq_in_nsec = 1000000000 / mTimeStampFreq_in_nsec;
+                ulong high_value = (ulong)frequencyHigh.current;
+                ulong low_value = (ulong)frequencyLow.current;
+                mTimeStampPeriod_in_nsec = high_value<<32 | low_value;
+                if (mTimeStampPeriod_in_nsec != 0)
+                    mTimeStampPeriod_in_nsec = 1000000000 / mTimeStampPeriod_in_nsec;
                 else
-                    mTimeStampFreq_in_nsec = 1;
+                    mTimeStampPeriod_in_nsec = 1;
             }
 
             BGAPI_FeatureState state = new BGAPI_FeatureState();
             BGAPIX_TypeListINT listmsg = new BGAPIX_TypeListINT();
  
             r = mMyCamera.getMessage(ref state, ref listmsg);
-            if (r != 1)
+            if (r != (int)BGAPI_RetCode.SUCCESS)
             {
                 ((Form1)CameraTreeNode.TreeView.Parent).StatusBox.AppendText("BGAPI Viewer Function getMessage failed with " + r + "\n");
             }
             else if (state.bIsAvail == true && state.bIsLock == false )
             {
                 r = mMyCamera.registerMessageCallback(this, msgcallback);
-                if (r != 1)
+                if (r != (int)BGAPI_RetCode.SUCCESS)
                 {
                     ((Form1)CameraTreeNode.TreeView.Parent).StatusBox.AppendText("initialize message callback failed with " + r + "\n");
                 }
@@ -299,11 +299,11 @@ namespace bgapiViewer
 
             mDroppedFrames = 0;
 
-            Feature fStatistic = new Feature();
-            BGAPI_FeatureState fsStatistic = new BGAPI_FeatureState();
-            mMyCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATUREID_CAMERA_CONFIGFILE, ref fStatistic);
-            fStatistic.getState(ref fsStatistic);
-            if (!fsStatistic.bIsAvail)
+            Feature fConfigFile = new Feature();
+            BGAPI_FeatureState fsConfigFile = new BGAPI_FeatureState();
+            mMyCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATUREID_CAMERA_CONFIGFILE, ref fConfigFile);
+            fConfigFile.getState(ref fsConfigFile);
+            if (!fsConfigFile.bIsAvail)
                 menuItem19.Enabled = false;
 
             this.Focus();
@@ -433,7 +433,7 @@ namespace bgapiViewer
             this.featurePanel1.Name = "featurePanel1";
             this.featurePanel1.Size = new System.Drawing.Size(229, 320);
             this.featurePanel1.TabIndex = 5;
-            this.featurePanel1.Paint += new System.Windows.Forms.PaintEventHandler(this.FeaturePanle11_Paint);
+            this.featurePanel1.Paint += new System.Windows.Forms.PaintEventHandler(this.featurePanel1_Paint);
             // 
             // CameraForm
             // 
@@ -467,7 +467,7 @@ namespace bgapiViewer
             base.OnPaint(pe);
         }
 
-        private void FeaturePanle11_Paint(object sender, PaintEventArgs e)
+        private void featurePanel1_Paint(object sender, PaintEventArgs e)
         {
         }
 
@@ -493,39 +493,37 @@ namespace bgapiViewer
 
         public string getTimeStampString(ulong hvalue, ulong lvalue)
         {
-            if (TimeStampFreq_in_nsec == 0)
+            if (TimeStampPeriod_in_nsec == 0)
             {
-                ulong value = hvalue << 32 | lvalue;
-                return value.ToString();
+                return (hvalue << 32 | lvalue).ToString();
             }
 
-            ulong value1 = (hvalue << 32 | lvalue) * TimeStampFreq_in_nsec;
-            string tString;
+            ulong remainingNs = (hvalue << 32 | lvalue) * TimeStampPeriod_in_nsec;
             ulong days, hours, minutes, secs, milisecs, microsecs, nanosecs;
 
-            days = value1 / (24UL * 3600 * 1000 * 1000) / 1000;
+            days = remainingNs / (24UL * 3600 * 1000 * 1000) / 1000;
 
-            value1 %= (24UL * 3600 * 1000 * 1000) * 1000;
+            remainingNs %= (24UL * 3600 * 1000 * 1000) * 1000;
 
-            hours = value1 / (1000UL * 1000 * 3600) / 1000;
+            hours = remainingNs / (1000UL * 1000 * 3600) / 1000;
 
-            value1 %= (1000UL * 1000 * 3600) * 1000;
+            remainingNs %= (1000UL * 1000 * 3600) * 1000;
 
-            minutes = value1 / (60UL * 1000 * 1000) / 1000;
-            value1 %= (60UL * 1000 * 1000) * 1000;
+            minutes = remainingNs / (60UL * 1000 * 1000) / 1000;
+            remainingNs %= (60UL * 1000 * 1000) * 1000;
 
-            secs = value1 / 1000 / 1000 / 1000;
-            value1 %= 1000 * 1000 * 1000;
+            secs = remainingNs / 1000 / 1000 / 1000;
+            remainingNs %= 1000 * 1000 * 1000;
 
-            milisecs = value1 / (1000 * 1000);
-            value1 %= 1000 * 1000;
+            milisecs = remainingNs / (1000 * 1000);
+            remainingNs %= 1000 * 1000;
 
-            microsecs = value1 / 1000;
-            value1 %= 1000;
+            microsecs = remainingNs / 1000;
+            remainingNs %= 1000;
 
-            nanosecs = value1;
+            nanosecs = remainingNs;
 
-            tString = string.Concat(
+            return string.Concat(
                 days.ToString(), "d:",
                 hours.ToString(), "h:",
                 minutes.ToString("D02"), "m:",
@@ -533,8 +531,6 @@ namespace bgapiViewer
                 milisecs.ToString("D03"), "ms:",
                 microsecs.ToString("D03"), "us",
                 nanosecs.ToString("D03"), "ns");
-
-            return tString;
         }
 
         private void button_changestatistic_Click(object sender, EventArgs e)
@@ -544,19 +540,17 @@ namespace bgapiViewer
         private void menuItem19_Click(object sender, EventArgs e)
         {
             SaveFileDialog save = new SaveFileDialog();
-            DialogResult ok = DialogResult.Cancel;
             save.FileName = this.Text + ".xml"; // Default file name
             save.Filter = "All files (*.*)|*.*";
-            ok = save.ShowDialog();
-            if (ok == DialogResult.OK)
+            if (save.ShowDialog() == DialogResult.OK)
             {
                 int r = 0;
                 Feature f = new Feature();
                 Value value = new Value();
-                string xmlfile = "testfile";
+                string configXml = "testfile";
 
                 r = this.mMyCamera.getFeature(BGAPI_FeatureId.BGAPI_FEATUREID_CAMERA_CONFIGFILE, ref f);
-                if (r != 1)
+                if (r != (int)BGAPI_RetCode.SUCCESS)
                     MessageBox.Show("Function getFeature with FeatureId BGAPI_FEATUREID_CAMERA_CONFIGFILE retunred with error " + r,
                            "Error - BGAPI Viewer",
                            MessageBoxButtons.OK,
@@ -564,15 +558,15 @@ namespace bgapiViewer
                 else
                 {
                     r = f.getValue(ref value);
-                    if(r != 1)
+                    if(r != (int)BGAPI_RetCode.SUCCESS)
                     MessageBox.Show("Function getValue with retunred with error " + r,
                                            "Error - BGAPI Viewer",
                                            MessageBoxButtons.OK,
                                            MessageBoxIcon.Warning);
                     else
                     { 
-                        r = value.getString(ref xmlfile);
-                        if(r != 1)
+                        r = value.getString(ref configXml);
+                        if(r != (int)BGAPI_RetCode.SUCCESS)
                             MessageBox.Show("Function getString with retunred with error " + r,
                                                            "Error - BGAPI Viewer",
                                                            MessageBoxButtons.OK,
@@ -583,7 +577,7 @@ namespace bgapiViewer
                             {
                                 using (StreamWriter writer = new StreamWriter(save.FileName))
                                 {
-                                    writer.Write(xmlfile);
+                                    writer.Write(configXml);
                                 }
                             }
                             catch
@@ -662,14 +656,14 @@ namespace bgapiViewer
 
                 if (command_text.Length > 0)
                 {
-                    BGAPIX_TypeSTRING Request = new BGAPIX_TypeSTRING();
-                    int retval = mMyCamera.setCommand(command_text, ref Request);
-                    if (retval != 1)
+                    BGAPIX_TypeSTRING answer = new BGAPIX_TypeSTRING();
+                    int retval = mMyCamera.setCommand(command_text, ref answer);
+                    if (retval != (int)BGAPI_RetCode.SUCCESS)
                         textBox1.Text += "Command failed with error " + retval + Environment.NewLine;
                     else
                     {
-                        if (Request.current.Length > 0)
-                            textBox1.Text += Request.current + Environment.NewLine;
+                        if (answer.current.Length > 0)
+                            textBox1.Text += answer.current + Environment.NewLine;
                     }
                 }
                 if (insertPrompt)

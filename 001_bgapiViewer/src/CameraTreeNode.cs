@@ -18,7 +18,7 @@ namespace bgapiViewer
         /// one layer above the BGAPI layer
         /// </summary>
         private MyCamera m_mycamera;
-        private TracePanel tp1;
+        private TracePanel mTracePanel;
         /// <summary>
         /// Form that belongs to this camera
         /// </summary>
@@ -44,7 +44,7 @@ namespace bgapiViewer
         }
         public TracePanel tracepanel
         {
-            get { return tp1; }
+            get { return mTracePanel; }
         }
         /// <summary>
         /// reference to form of form so that it can be added and removed as an owned window
@@ -58,7 +58,7 @@ namespace bgapiViewer
             headForm = form1;
             // The node's ToString() is taken once here, so later changes to the node text do not
             // reach the panel.
-            tp1 = new TracePanel(myCamera, this.ToString() , form1);
+            mTracePanel = new TracePanel(myCamera, this.ToString() , form1);
         }
         /// <summary>
         /// A new camera was just opened. Associate the camera object with this node.
@@ -67,7 +67,7 @@ namespace bgapiViewer
         public void setCameraObject(MyCamera mycamera)
         {
             myCamera = mycamera;
-            tp1.bgapiObject = myCamera;
+            mTracePanel.bgapiObject = myCamera;
         }
         /// <summary>
         /// The camera was closed. Remove the camera object from this node.
@@ -76,7 +76,7 @@ namespace bgapiViewer
         {
             // Detaches the trace panel before the camera reference is dropped, so the panel no
             // longer refers to the closed camera.
-            tp1.bgapiObject = null;
+            mTracePanel.bgapiObject = null;
             myCamera = null;
         }
         /// <summary>

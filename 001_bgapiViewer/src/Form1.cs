@@ -377,7 +377,7 @@ namespace bgapiViewer
 		{
 			int numSystems	= 0;
 			int ret			= 0;
-			int numCustoms  = 0;
+			int numCameras  = 0;
 
 			this.StatusBox.AppendText("\n");
 			this.StatusBox.AppendText("===========================================\n");
@@ -387,7 +387,7 @@ namespace bgapiViewer
 			ret = BGAPI.EntryPoint.countSystems(ref numSystems);
 			// The BGAPI calls return 1 on success; any other value is treated as an error code and
 			// printed.
-			if (ret != 1)
+			if (ret != (int)BGAPI.BGAPI_RetCode.SUCCESS)
 			{
 				this.StatusBox.AppendText("count system returned with error " + ret);
 				this.StatusBox.Refresh();
@@ -404,10 +404,10 @@ namespace bgapiViewer
 					{
 						SystemTreeNode systree = new SystemTreeNode(i, this);
 
-						string bgapiCXPlinkName = "Not created";
+						string systemName = "Not created";
 
 						// create bgapi system
-						if ((ret = systree.CreateSystem()) == 1)
+						if ((ret = systree.CreateSystem()) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 						{
 							// print out system information
 							BGAPI.BGAPI_FeatureState b = new BGAPI.BGAPI_FeatureState();
@@ -419,15 +419,15 @@ namespace bgapiViewer
 							if (si.type == BGAPI.BGAPIX_DeviceType.CustomInterfaceDevice)
 							{
 
-								bgapiCXPlinkName = BGAPIViewerSystemType.BGAPICameraLink.ToString() + " (" + si.type.ToString() + ")";
-								systree.Text = bgapiCXPlinkName;
+								systemName = BGAPIViewerSystemType.BGAPICameraLink.ToString() + " (" + si.type.ToString() + ")";
+								systree.Text = systemName;
 
 								mOptions.addSystemTreeNode(ref systree);
 
 								// open bgapi system
 								ret = systree.OpenSystem();
 
-								if (ret!= 1)
+								if (ret!= (int)BGAPI.BGAPI_RetCode.SUCCESS)
 								{
 									this.StatusBox.AppendText("Function OpenSystem failed with " + ret + "\n");
 									this.StatusBox.AppendText("Abort! Use rescan to initialize again!\n");
@@ -446,8 +446,8 @@ namespace bgapiViewer
 								mCLNode = systree;
 
 								// count the cameras connected to the system
-								ret = systree.bgapiSystem.countCameras(ref numCustoms);
-								if (ret != 1)
+								ret = systree.bgapiSystem.countCameras(ref numCameras);
+								if (ret != (int)BGAPI.BGAPI_RetCode.SUCCESS)
 								{
 									this.StatusBox.AppendText("Function countCameras failed with " + ret + "\n");
 									this.StatusBox.AppendText("Abort! Use rescan to initialize again!\n");
@@ -458,19 +458,19 @@ namespace bgapiViewer
 									return;
 								}
 
-								if (numCustoms > 0)
+								if (numCameras > 0)
 								{
-									this.StatusBox.AppendText(numCustoms + " camera(s) found.\n");
+									this.StatusBox.AppendText(numCameras + " camera(s) found.\n");
 									this.StatusBox.Refresh();
 
-									for (int k = 0; k < numCustoms; k++)
+									for (int k = 0; k < numCameras; k++)
 									{
 										MyCamera cam = new MyCamera();
-										BGAPI.Camera camobj = cam as BGAPI.Camera;
+										BGAPI.Camera camobj = cam;
 										cam.bgapiSystem = systree.bgapiSystem;
 
 										// create camera instance
-										if (systree.bgapiSystem.createCamera(k, ref camobj) == 1)
+										if (systree.bgapiSystem.createCamera(k, ref camobj) == (int)BGAPI.BGAPI_RetCode.SUCCESS)
 										{
 											BGAPI.BGAPIX_CameraInfo ci = new BGAPI.BGAPIX_CameraInfo();
 											camobj.getDeviceInformation(ref b, ref ci);
@@ -487,7 +487,7 @@ namespace bgapiViewer
 											treeView1.Nodes.Add(camtree);
 
 											// release camera
-											if ((ret = systree.bgapiSystem.releaseCamera(ref camobj)) != 1)
+											if ((ret = systree.bgapiSystem.releaseCamera(ref camobj)) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
 											{
 												this.StatusBox.AppendText("release camera " + k + " failed with " + ret + "\n");
 											}
@@ -523,7 +523,7 @@ namespace bgapiViewer
 							}
 							else
 							{
-								if ((r = systree.FreeSystem()) != 1)
+								if ((r = systree.FreeSystem()) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
 								{
 									this.StatusBox.AppendText("Free SystemTreeNode (System.release) failed with " + r);
 								}
@@ -648,8 +648,8 @@ namespace bgapiViewer
 			// create camera
 			int ret = 0;
 			MyCamera cam = new MyCamera();
-			BGAPI.Camera camobj = cam as BGAPI.Camera;
-			if ((ret = mCLNode.bgapiSystem.createCamera(node.Index, ref camobj)) != 1)
+			BGAPI.Camera camobj = cam;
+			if ((ret = mCLNode.bgapiSystem.createCamera(node.Index, ref camobj)) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
 			{
 				this.StatusBox.AppendText("create camera " + node.Index + " failed with " + ret + ".\n");
 				this.StatusBox.Refresh();
@@ -664,7 +664,7 @@ namespace bgapiViewer
 					mOptions.UpdateTracePages();
 
 				// open camera
-				if ((ret = camobj.open()) != 1)
+				if ((ret = camobj.open()) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
 				{
 					this.StatusBox.AppendText("open camera " + node.Index + " failed with " + ret + ".\n");
 					this.StatusBox.Refresh();
@@ -713,7 +713,7 @@ namespace bgapiViewer
 			node.DisposeCameraForm();
 
 			// release camera
-			if ((ret = mCLNode.bgapiSystem.releaseCamera(ref camobj)) != 1)
+			if ((ret = mCLNode.bgapiSystem.releaseCamera(ref camobj)) != (int)BGAPI.BGAPI_RetCode.SUCCESS)
 			{
 				this.StatusBox.AppendText("release camera " + node.Index + " failed with " + ret + ".\n");
 				this.StatusBox.Refresh();

@@ -86,9 +86,7 @@ namespace bgapiViewer
 		/// </summary>
 		public PropertyDescriptorCollection GetProperties()
 		{
-			PropertyDescriptorCollection pds = new PropertyDescriptorCollection(null);
-
-			return pds;
+			return new PropertyDescriptorCollection(null);
 		}
 		#endregion
 

@@ -125,7 +125,7 @@ namespace bgapiViewer
 		{
 			MessageOutputCtrl window = mMessageWindow;
 			if (window == null || window.IsDisposed)
-				return 1;
+				return (int)BGAPI.BGAPI_RetCode.SUCCESS;
 
 			try
 			{
@@ -137,11 +137,11 @@ namespace bgapiViewer
 			catch (InvalidOperationException)
 			{
 				// The window was disposed while the line was on its way; the line is dropped.
-				return 1;
+				return (int)BGAPI.BGAPI_RetCode.SUCCESS;
 			}
 
 			window.mForm1.mbMessageVisibleRequest = true;
-			return 1;
+			return (int)BGAPI.BGAPI_RetCode.SUCCESS;
 		}
 
 		/// <summary>

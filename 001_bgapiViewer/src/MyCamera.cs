@@ -90,13 +90,13 @@ namespace bgapiViewer
         /// </summary>
         public int ReleaseAllImages()
         {
-            int ret = 1;
+            int ret = (int)BGAPI_RetCode.SUCCESS;
 
             for (int i = 0; i < m_BgapiImageColl.Count; i++)
             {
                 BGAPI.Image bgimg = m_BgapiImageColl[i];
                 int bgret = EntryPoint.releaseImage(ref bgimg);
-                if (bgret != 1)
+                if (bgret != (int)BGAPI_RetCode.SUCCESS)
                     ret = bgret;
             }
 
@@ -111,13 +111,13 @@ namespace bgapiViewer
         /// </summary>
         public int CreateImages(int bufcount)
         {
-            int ret = 1;
+            int ret = (int)BGAPI_RetCode.SUCCESS;
 
             for (int i = 0; i < bufcount; i++)
             {
                 BGAPI.Image bgimg = new BGAPI.Image();
                 ret = EntryPoint.createImage(ref bgimg);
-                if (ret != 1)
+                if (ret != (int)BGAPI_RetCode.SUCCESS)
                     return ret;
 
                 m_BgapiImageColl.Add(bgimg);
@@ -132,14 +132,14 @@ namespace bgapiViewer
         /// </summary>
         public int ReleaseImages(int imgcount)
         {
-            int ret = 1;
+            int ret = (int)BGAPI_RetCode.SUCCESS;
 
             // release the last 'imgcount' available images
             for (int i = 0; i < imgcount; i++)
             {
                 BGAPI.Image bgimg = m_BgapiImageColl[m_BgapiImageColl.Count - 1];   // last image in the buffer
                 int bgret = EntryPoint.releaseImage(ref bgimg);
-                if (bgret != 1)
+                if (bgret != (int)BGAPI_RetCode.SUCCESS)
                     ret = bgret;
                 else
                     m_BgapiImageColl.RemoveAt(m_BgapiImageColl.Count - 1);
@@ -149,14 +149,14 @@ namespace bgapiViewer
 
         public int setAllImages()
         {
-            int ret = 1;
+            int ret = (int)BGAPI_RetCode.SUCCESS;
 
             for (int i = 0; i < m_BgapiImageColl.Count; i++)
             {
                 BGAPI.Image bgimg = m_BgapiImageColl[i];
                 ret = base.setImage(ref bgimg);
                 // A return of 2 from setImage is accepted like 1, so filling continues past it.
-                if (ret != 1 && ret != 2)
+                if (ret != (int)BGAPI_RetCode.SUCCESS && ret != 2)
                     return ret;
             }
             return ret;
@@ -164,7 +164,7 @@ namespace bgapiViewer
 
         public int setAllBackImages()
         {
-            int ret = 1;
+            int ret = (int)BGAPI_RetCode.SUCCESS;
             // The list is cleared only after every image has been returned. On an error it returns
             // early and keeps the full list, including images already handed back.
             lock (backImages)   // synchronized -> important because concurrent pattern processing and image processing may take place simultanously
@@ -173,7 +173,7 @@ namespace bgapiViewer
                 {
                     BGAPI.Image bgimg = backImages[i];
                     ret = base.setImage(ref bgimg);
-                    if (ret != 1)
+                    if (ret != (int)BGAPI_RetCode.SUCCESS)
                     {
                         MessageBox.Show("Camera.setImage returns with error code " + ret.ToString(),
                             "Error BGAPI Viewer Extended API", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -199,9 +199,9 @@ namespace bgapiViewer
         /// </summary>
         public bool RefreshStartFeature()
         {
-            if (getFeature(BGAPI_FeatureId.BGAPI_FEATURE_ACQUISITION_START, ref StartFeature) != 1)
+            if (getFeature(BGAPI_FeatureId.BGAPI_FEATURE_ACQUISITION_START, ref StartFeature) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
-            if (StartFeature.getState(ref StartState) != 1)
+            if (StartFeature.getState(ref StartState) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
             if (StartState.bIsAvail == false)
                 return false;
@@ -210,9 +210,9 @@ namespace bgapiViewer
 
         public bool RefreshStopFeature()
         {
-            if (getFeature(BGAPI_FeatureId.BGAPI_FEATURE_ACQUISITION_STOP, ref StopFeature) != 1)
+            if (getFeature(BGAPI_FeatureId.BGAPI_FEATURE_ACQUISITION_STOP, ref StopFeature) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
-            if (StopFeature.getState(ref StopState) != 1)
+            if (StopFeature.getState(ref StopState) != (int)BGAPI_RetCode.SUCCESS)
                 return false;
             if (StopState.bIsAvail == false)
                 return false;
@@ -230,17 +230,17 @@ namespace bgapiViewer
             BGAPI.Value mv = new BGAPI.Value();
 
             ret = StartFeature.getValue(ref mv);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
                 throw new Exception("Start Camera getValue failed with " + ret.ToString());
 
 
             ret = mv.setInt(1);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
                 throw new Exception("Start Camera setInt failed with " + ret.ToString());
 
 
             ret = setFeature(ref StartFeature);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
                 throw new Exception("Start Camera setFeature failed with " + ret.ToString());
 
             // Rereads the feature state after the write; its result is ignored.
@@ -257,15 +257,15 @@ namespace bgapiViewer
             int ret = 0;
             BGAPI.Value mv = new BGAPI.Value();
             ret = StopFeature.getValue(ref mv);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
                 throw new Exception("Stop Camera getValue failed with " + ret.ToString());
 
             ret = mv.setInt(1);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
                 throw new Exception("Stop Camera setInt failed with " + ret.ToString());
 
             ret = setFeature(ref StopFeature);
-            if (ret != 1)
+            if (ret != (int)BGAPI_RetCode.SUCCESS)
                 throw new Exception("Stop Camera setFeature failed with " + ret.ToString());
 
             RefreshStopFeature();

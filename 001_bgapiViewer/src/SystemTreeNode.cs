@@ -5,7 +5,7 @@ namespace bgapiViewer
 	public class SystemTreeNode : System.Windows.Forms.TreeNode
 	{
 		private BGAPI.System bgapisystem = null;
-		private TracePanel tp1 = null;
+		private TracePanel mTracePanel = null;
 		private int mSystemIndex;
 		private bool mEnableOptions = true;
 
@@ -31,7 +31,7 @@ namespace bgapiViewer
 		public TracePanel tracepanel
 		{
 			get
-			{	return tp1;}
+			{	return mTracePanel;}
 		}
 
 
@@ -58,7 +58,7 @@ namespace bgapiViewer
 
 			// At this point bgapisystem is still null and Text is empty, so the panel starts
 			// without a system or name.
-			tp1 = new TracePanel(bgapisystem, ToString(), form1);
+			mTracePanel = new TracePanel(bgapisystem, ToString(), form1);
 			mSystemIndex = systemindex;
 		}
 
@@ -84,17 +84,17 @@ namespace bgapiViewer
 			// Code 2 means the system already exists; it counts as success, so callers only need
 			// to check for 1.
 			if (functionReturnValue == 2)
-				functionReturnValue = 1; // success, but already open
-			else if (functionReturnValue != 1)
+				functionReturnValue = (int)BGAPI.BGAPI_RetCode.SUCCESS; // success, but already open
+			else if (functionReturnValue != (int)BGAPI.BGAPI_RetCode.SUCCESS)
 			{
 				// On failure the panel's object and the node's system are both cleared so neither
 				// points at a half-made system.
-				tp1.bgapiObject = null;
+				mTracePanel.bgapiObject = null;
 				bgapisystem = null;
 			}			
 
-			if (functionReturnValue == 1)
-				tp1.bgapiObject = bgapisystem;
+			if (functionReturnValue == (int)BGAPI.BGAPI_RetCode.SUCCESS)
+				mTracePanel.bgapiObject = bgapisystem;
 
 			return functionReturnValue;
 		}
@@ -112,7 +112,7 @@ namespace bgapiViewer
 			functionReturnValue = bgapisystem.open();
 			// As in CreateSystem, 2 is folded into the success code 1.
 			if (functionReturnValue == 2)
-				functionReturnValue = 1;
+				functionReturnValue = (int)BGAPI.BGAPI_RetCode.SUCCESS;
 
 			return functionReturnValue;
 		}
@@ -123,11 +123,11 @@ namespace bgapiViewer
 		public int FreeSystem()
 		{
 			// With no system there is nothing to release, so this reports success.
-			int functionReturnValue = 1;
+			int functionReturnValue = (int)BGAPI.BGAPI_RetCode.SUCCESS;
 			if (bgapisystem != null)
 			{
 				// The panel is detached before release so it never holds a released system.
-				tp1.bgapiObject = null;
+				mTracePanel.bgapiObject = null;
 				functionReturnValue = bgapisystem.release();
 				bgapisystem = null;
 			}
