@@ -238,7 +238,7 @@ namespace CLConfigTool.Tests
                 option.Checked = false;
                 p.DoubleClick(0);
                 Assert.False(p.Node(0).myCamera.mbIsRunning);
-                Assert.Equal(1, p.Node(0).myCamera.setUserSet(BGAPI_UserSet.BGAPI_USERSET_FACTORYSETTINGS));
+                Assert.Equal((int)BGAPI_RetCode.SUCCESS, p.Node(0).myCamera.setUserSet(BGAPI_UserSet.BGAPI_USERSET_FACTORYSETTINGS));
             }
         }
 

@@ -24,7 +24,7 @@ namespace CLConfigTool.Tests
         static bool Enabled(StateGetter get)
         {
             BGAPI_FeatureState state = new BGAPI_FeatureState();
-            Assert.Equal(1, get(ref state));
+            Assert.Equal((int)BGAPI_RetCode.SUCCESS, get(ref state));
             return state.bIsEnabled;
         }
 
@@ -33,7 +33,7 @@ namespace CLConfigTool.Tests
         {
             BGAPI_FeatureState state = new BGAPI_FeatureState();
             BGAPIX_TypeListINT list = new BGAPIX_TypeListINT();
-            Assert.Equal(1, get(ref state, ref list));
+            Assert.Equal((int)BGAPI_RetCode.SUCCESS, get(ref state, ref list));
             return list.array[list.current];
         }
 
@@ -41,7 +41,7 @@ namespace CLConfigTool.Tests
         {
             BGAPI_FeatureState state = new BGAPI_FeatureState();
             BGAPIX_TypeRangeINT range = new BGAPIX_TypeRangeINT();
-            Assert.Equal(1, get(ref state, ref range));
+            Assert.Equal((int)BGAPI_RetCode.SUCCESS, get(ref state, ref range));
             return range.current;
         }
 
@@ -49,8 +49,8 @@ namespace CLConfigTool.Tests
         static long CameraTime(Camera camera)
         {
             BGAPI_FeatureState state = new BGAPI_FeatureState();
-            BGAPIX_TypeINT high = new BGAPIX_TypeINT(), low = new BGAPIX_TypeINT(), fh = new BGAPIX_TypeINT(), fl = new BGAPIX_TypeINT();
-            Assert.Equal(1, camera.getTimeStamp(ref state, ref high, ref low, ref fh, ref fl));
+            BGAPIX_TypeINT high = new BGAPIX_TypeINT(), low = new BGAPIX_TypeINT(), frequencyHigh = new BGAPIX_TypeINT(), frequencyLow = new BGAPIX_TypeINT();
+            Assert.Equal((int)BGAPI_RetCode.SUCCESS, camera.getTimeStamp(ref state, ref high, ref low, ref frequencyHigh, ref frequencyLow));
             return ((long)(uint)high.current << 32 | (uint)low.current) * 1000;
         }
 
@@ -244,7 +244,7 @@ namespace CLConfigTool.Tests
                 BGAPI_FeatureState state = new BGAPI_FeatureState();
                 BGAPIX_TypeListINT lines = new BGAPIX_TypeListINT();
                 BGAPIX_TypeINT status = new BGAPIX_TypeINT();
-                Assert.Equal(1, p.Node(0).myCamera.getLines(ref state, ref lines, ref status));
+                Assert.Equal((int)BGAPI_RetCode.SUCCESS, p.Node(0).myCamera.getLines(ref state, ref lines, ref status));
                 Assert.Equal(2, lines.array[lines.current]);
                 Assert.Equal(1 << 2, status.current);
             }
@@ -343,7 +343,7 @@ namespace CLConfigTool.Tests
                 Ui.Call(editor, "textBox1_KeyDown", box, new KeyEventArgs(Keys.Return));
                 BGAPI_FeatureState state = new BGAPI_FeatureState();
                 BGAPIX_TypeINT delay = new BGAPIX_TypeINT();
-                Assert.Equal(1, p.Node(0).myCamera.getGVSPacketDelay(ref state, ref delay));
+                Assert.Equal((int)BGAPI_RetCode.SUCCESS, p.Node(0).myCamera.getGVSPacketDelay(ref state, ref delay));
                 Assert.Equal(250, delay.current);
             }
         }

@@ -45,7 +45,7 @@ namespace CLConfigTool.Tests
             Assert.Empty(p.Main.treeView1.Nodes);
             Assert.Equal((int)BGAPI.BGAPI_RetCode.NOTOPEN, camera.open());
             BGAPI.System system = null;
-            Assert.Equal(1, BGAPI.EntryPoint.createSystem(0, ref system));
+            Assert.Equal((int)BGAPI.BGAPI_RetCode.SUCCESS, BGAPI.EntryPoint.createSystem(0, ref system));
             system.release();
         }
 

@@ -31,7 +31,7 @@ namespace Jalrono.NET {
         /// <summary>
         /// Destructor callback.
         /// </summary>
-        private void InitObj() {
+        private void FreeDelegateHandle() {
             
             // Deal with unallocated delegate gcHandle return
             if (this.m_hDelegate.IsAllocated == false) {

@@ -28,10 +28,9 @@ namespace Jalrono.Camera.NET {
             this.m_iDeviceCount = 0;
 
             // Keep the handler alive inside a holder we can hand to the native layer
-            NativeStatusMessageHandler xHandler = this.OnNativeStatusMessage;
             // The holder keeps the delegate reachable for as long as this connector holds it, so
             // the native side can keep calling back.
-            this.m_xNativeDelegate = new NativeDelegateHolder(xHandler);
+            this.m_xNativeDelegate = new NativeDelegateHolder(this.OnNativeStatusMessage);
         }
 
         public virtual event StatusMessageHandler StatusMessage;

@@ -28,10 +28,8 @@ namespace Jalrono.Camera.NET {
             this.m_iDeviceCount = 0;
             
             // Store our native handler
-            NativeStatusMessageHandler xNativeDelegate = this.OnNativeStatusMessage;
-            
             // Now the native delegate we can hand to whoever may auditioning for our messages
-            this.m_xNativeDelegate = new NativeDelegateHolder(xNativeDelegate);
+            this.m_xNativeDelegate = new NativeDelegateHolder(this.OnNativeStatusMessage);
         }       
         
         /// <summary>
