@@ -117,7 +117,7 @@ namespace BGAPI
 
         public int getArrayInt(int[] array, ref int length)
         {
-            double[] list = ArrayList(array == null ? 0 : array.Length);
+            double[] list = ListIfItFits(array == null ? 0 : array.Length);
             if (list == null) return (int)BGAPI_RetCode.INVALIDPARAMETER;
             for (int i = 0; i < list.Length; i++) array[i] = (int)list[i];
             length = list.Length;
@@ -126,7 +126,7 @@ namespace BGAPI
 
         public int getArrayFloat(float[] array, ref int length)
         {
-            double[] list = ArrayList(array == null ? 0 : array.Length);
+            double[] list = ListIfItFits(array == null ? 0 : array.Length);
             if (list == null) return (int)BGAPI_RetCode.INVALIDPARAMETER;
             for (int i = 0; i < list.Length; i++) array[i] = (float)list[i];
             length = list.Length;
@@ -134,7 +134,7 @@ namespace BGAPI
         }
 
         /// <summary>The feature's list when this is an array value and the caller's array holds it.</summary>
-        double[] ArrayList(int room)
+        double[] ListIfItFits(int room)
         {
             Setting s = feature != null && kind == Kind.Array ? feature.Setting : null;
             return s == null || s.List.Length > room ? null : s.List;
