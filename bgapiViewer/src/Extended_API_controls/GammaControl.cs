@@ -128,8 +128,7 @@ namespace bgapiViewer.Extended_API_controls
             mCamera = camera;
             // Reads state and range first, so the min and max labels are filled even when the
             // checks below disable the control.
-            bool bIsOk = RefreshGammaControls(); 		        // Getting camera gamma status
-            if (bIsOk == false)
+            if (!RefreshGammaControls()) 		        // Getting camera gamma status
             {
                 this.Enabled = false;
             }
@@ -137,8 +136,7 @@ namespace bgapiViewer.Extended_API_controls
             {
                 // Gamma is usable only when it is available, implemented and not locked; any one
                 // failing disables the whole panel.
-                bIsOk = GammaState.bIsAvail && !GammaState.bIsLock && GammaState.bIsImpl;
-                if (bIsOk == false)
+                if (!(GammaState.bIsAvail && !GammaState.bIsLock && GammaState.bIsImpl))
                 {
                     this.Enabled = false;
                 }

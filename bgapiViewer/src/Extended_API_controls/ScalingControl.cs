@@ -213,8 +213,7 @@ namespace bgapiViewer.Extended_API_controls
 		{
 			if( bUpdate == true )
 			{
-				bool b = UpdateScalingControls();
-				if( b == false ) return ( b );
+				if( !UpdateScalingControls() ) return false;
 			}
 
 			mUpdateFlag = true;

@@ -182,8 +182,7 @@ namespace bgapiViewer.Extended_API_controls
         {
             if (bUpdate)
             {
-                bool rv = UpdateTimerControls();
-                if (!rv) return rv;
+                if (!UpdateTimerControls()) return false;
             }
 
             mUpdateFlag = true; // do not allow handling of events while updating

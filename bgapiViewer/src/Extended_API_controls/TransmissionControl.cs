@@ -182,10 +182,9 @@ namespace bgapiViewer.Extended_API_controls
             {
                 // When asked to refresh, the range is re-read first; if that read fails the labels
                 // keep their old values.
-                bool rangeRead = this.UpdateTransmissionControls();
-                if (!rangeRead)
+                if (!this.UpdateTransmissionControls())
                 {
-                    return rangeRead;
+                    return false;
                 }
             }
             // Raised while the controls are written so the key, click and scroll handlers do not

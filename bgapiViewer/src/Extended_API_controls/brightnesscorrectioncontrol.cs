@@ -25,17 +25,14 @@ namespace bgapiViewer.Extended_API_controls
 			mCamera = camera;
 			// A failed first read disables the whole control; otherwise the state read here
 			// decides what the box offers.
-			bool functionSucceeded = RefreshBrightnessCorrectionControls();
-
-			if (functionSucceeded == false)
+			if (!RefreshBrightnessCorrectionControls())
 			{
 				this.Enabled = false;
 			}
 			else
 			{
 				// An unavailable or locked feature leaves the box empty and disabled.
-				bool usable = BRCState.bIsAvail && !BRCState.bIsLock;
-				if (usable == false)
+				if (!(BRCState.bIsAvail && !BRCState.bIsLock))
 					{
 						comboBox1.Items.Clear();
 						comboBox1.Enabled = false;
